@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using System.Security.Cryptography;
 
-using BelvoTia.OpenBSBase.OBSSecurity;
 using BelvoTia.OpenBSBase.OBSTools;
 using BelvoTia.OpenBSBase.OBSPersistance;
 

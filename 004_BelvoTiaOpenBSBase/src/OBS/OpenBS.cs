@@ -301,7 +301,7 @@ namespace BelvoTia.OpenBSBase.OBS
 
             // Get dictionaries
             if( data != null && data.Accounts != null ) data.Accounts.RefreshDico();
-            if( data != null && data.AccountsJoints != null ) data.Accounts.RefreshDico();
+            if( data != null && data.AccountsJoints != null ) data.AccountsJoints.RefreshDico();
             if( data != null && data.Journals != null ) data.Journals.RefreshDico();
             if( data != null && data.JournalsJoints != null ) data.JournalsJoints.RefreshDico();
             if( data != null && data.ProfitCentersAxis != null ) data.ProfitCentersAxis.RefreshDico();
@@ -378,7 +378,7 @@ namespace BelvoTia.OpenBSBase.OBS
 
             // Get dictionaries
             if( data != null && data.Accounts != null ) data.Accounts.RefreshDico();
-            if( data != null && data.AccountsJoints != null ) data.Accounts.RefreshDico();
+            if( data != null && data.AccountsJoints != null ) data.AccountsJoints.RefreshDico();
             if( data != null && data.Journals != null ) data.Journals.RefreshDico();
             if( data != null && data.JournalsJoints != null ) data.JournalsJoints.RefreshDico();
             if( data != null && data.ProfitCentersAxis != null ) data.ProfitCentersAxis.RefreshDico();
@@ -468,7 +468,7 @@ namespace BelvoTia.OpenBSBase.OBS
 
             // Get dictionaries
             if( data != null && data.Accounts != null ) data.Accounts.RefreshDico();
-            if( data != null && data.AccountsJoints != null ) data.Accounts.RefreshDico();
+            if( data != null && data.AccountsJoints != null ) data.AccountsJoints.RefreshDico();
             if( data != null && data.Journals != null ) data.Journals.RefreshDico();
             if( data != null && data.JournalsJoints != null ) data.JournalsJoints.RefreshDico();
             if( data != null && data.ProfitCentersAxis != null ) data.ProfitCentersAxis.RefreshDico();
@@ -827,7 +827,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     // The type is recomputed from the prefix rules when the caller gave none, or
                     // when the format asks for its journal and account parameters to decide. In
                     // the second case an explicit caller type is overwritten.
-                    if( accountExisting.Type == EnumAccountTypes.None ||
+                    if( accountExisting.Type == EnumAccountTypes.Inconnu ||
                         format.ParamsFormat.UseJournalsAccountsParameters )
                         ApplyAccountType( accountExisting );
 
@@ -835,7 +835,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     accountJoint = formatJoint.ProposalAccount( accountExisting, this );
 
                     // Valids and/or prepare account to accountExisting joint
-                    if( accountJoint.Type == EnumAccountTypes.None ||
+                    if( accountJoint.Type == EnumAccountTypes.Inconnu ||
                         formatJoint.ParamsFormat.UseJournalsAccountsParameters )
                         ApplyAccountType( accountJoint );
 
@@ -860,7 +860,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     if( accountJoint == null ) return new Account();
 
                     // New 3B Account type
-                    if( account.Type != EnumAccountTypes.None )
+                    if( account.Type != EnumAccountTypes.Inconnu )
                     {
                         accountExisting.Type = account.Type;
                     }
@@ -966,6 +966,11 @@ namespace BelvoTia.OpenBSBase.OBS
             return null;
         }
 
+        public bool IsExistAccount( string general, string auxilliaire, Guid format )
+        {
+            return GetAccount( general, auxilliaire, format ) != null;
+        }
+
         public Account GetAccountJoint( Account account, bool format1to2 )
         {
             // Requires data to be set. The direction flag chooses which side of the joint is
@@ -1050,7 +1055,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     }
 
                     // Apply special rules of format to journal Type
-                    if( journalExisting.Type == EnumJournalTypes.None )
+                    if( journalExisting.Type == EnumJournalTypes.Inconnu )
                         ApplyJournalType( journalExisting );
 
                     // Propose journalExisting existing
@@ -1077,7 +1082,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     if( journalJoint == null ) return new Journal();
 
                     // Valid and/or prepare journal to journal joint
-                    if( journal.Type != EnumJournalTypes.None )
+                    if( journal.Type != EnumJournalTypes.Inconnu )
                     {
                         journalExisting.Type = journal.Type;
                     }
@@ -1143,6 +1148,11 @@ namespace BelvoTia.OpenBSBase.OBS
             return null;
         }
 
+        public bool IsExistJournal( string code, Guid format )
+        {
+            return GetJournal( code, format ) != null;
+        }
+
         public Journal GetJournalJoint( Journal journal, bool format1to2 )
         {
             return data.JournalsJoints.Find( journal, format1to2 );
@@ -1198,6 +1208,11 @@ namespace BelvoTia.OpenBSBase.OBS
                     format );
             }
             return null;
+        }
+
+        public bool IsExistProfitCenterAxis( string fullname, Guid format )
+        {
+            return GetProfitCenterAxis( fullname, format ) != null;
         }
 
         //called by DocumentAdd

@@ -4,10 +4,8 @@ using System.Xml.XPath;
 using System.ComponentModel;
 using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSError;
-using BelvoTia.OpenBSBase.OBSResources;
 using BelvoTia.OpenBSBase.OBSPersistance;
 using BelvoTia.OpenBSBase.OBSTools;
-using BelvoTia.OpenBSBase.OBSExport;
 
 namespace BelvoTia.OpenBSBase.OBSMetier
 {

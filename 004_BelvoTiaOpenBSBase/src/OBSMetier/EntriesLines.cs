@@ -3,10 +3,8 @@ using System.Xml.XPath;
 using System.Collections.Generic;
 using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSError;
-using BelvoTia.OpenBSBase.OBSResources;
 using BelvoTia.OpenBSBase.OBSPersistance;
 using BelvoTia.OpenBSBase.OBSTools;
-using BelvoTia.OpenBSBase.OBSExport;
 
 
 

@@ -72,15 +72,9 @@ namespace BelvoTia.OpenBSBase.OBSMetier
             {
                 year = value;
 
-                // Two-digit years are widened, e.g. 24 becomes 2024; three-digit values move too,
-                // e.g. 999 becomes 2999.
-                if (year < 1000)
+                // Two-digit years are widened, e.g. 24 becomes 2024; four-digit years stay as given.
+                if (year < 100)
                     year += 2000;
-
-                // Years from 1000 to 1999 get 1000 added, e.g. 1998 becomes 2998, so four-digit
-                // years must already be 2000 or later.
-                if (year < 2000)
-                    year += 1000;
             }
         }
 

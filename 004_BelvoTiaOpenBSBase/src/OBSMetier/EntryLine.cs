@@ -270,7 +270,7 @@ return guid;}
         /// Les lignes d'affectation analytique
         /// </summary>
         [BS(BSXmlType.Object)]
-        public profitCenterLines ProfitCenterLines
+        public ProfitCenterLines ProfitCenterLines
         {
             // Unlike Dues, there is no lazy creation here: a null stored through the protected
             // setter is returned as is.
@@ -344,7 +344,7 @@ return guid;}
         private float currencyConversionRate;
 
         private Dues dues;
-        private profitCenterLines profitCenterLines;
+        private ProfitCenterLines profitCenterLines;
         private VAT vat;
 
         private Users users;
@@ -377,7 +377,7 @@ return guid;}
             voucherAmount = new Amount();
  
             dues = new Dues();
-            this.profitCenterLines = new profitCenterLines();
+            this.profitCenterLines = new ProfitCenterLines();
             vat = new VAT();
 
             users = new Users();

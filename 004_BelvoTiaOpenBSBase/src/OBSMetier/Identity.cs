@@ -8,7 +8,6 @@ using BelvoTia.OpenBSBase.OBSTools;
 using BelvoTia.OpenBSBase.OBSError;
 using BelvoTia.OpenBSBase.OBSMetier;
 using BelvoTia.OpenBSBase.OBSPersistance;
-using BelvoTia.OpenBSBase.OBSLanguages;
 #endregion
 
 namespace BelvoTia.OpenBSBase.OBSMetier

@@ -1,10 +1,8 @@
 using System.Xml.XPath;
 using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSError;
-using BelvoTia.OpenBSBase.OBSResources;
 using BelvoTia.OpenBSBase.OBSPersistance;
 using BelvoTia.OpenBSBase.OBSTools;
-using BelvoTia.OpenBSBase.OBSExport;
 
 
 
@@ -12,16 +10,16 @@ namespace BelvoTia.OpenBSBase.OBSMetier
 {
     //==========================================================================================================
 	/// <summary>
-	/// Summary description for profitCenterLines.
+	/// Summary description for ProfitCenterLines.
 	/// </summary>
-	public class profitCenterLines 
+	public class ProfitCenterLines 
         : ListBS<ProfitCenterLine>
 	{
 
 		/// <summary>
 		/// A plain typed list of profit-centre lines with no duplicate check or lookup.
 		/// </summary>
-		public profitCenterLines() 
+		public ProfitCenterLines() 
 			: base()
 		{
 		}

@@ -87,8 +87,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
       // Parsed with the current thread culture. The error keeps the raw text.
       if (!DateTime.TryParseExact(date, format, Thread.CurrentThread.CurrentCulture.DateTimeFormat, DateTimeStyles.AdjustToUniversal,out dateTime))
       {
-        result = new Error(EnumErrors.EDate, Resource.DateInvalid);
-        result.InfoComp.Add(Resource.Date, date);
+        result = new Error(true, EnumErrors.EDate, Resource.DateInvalid, Resource.Date + " : " + date, 0, string.Empty);
       }
       return result;
     }

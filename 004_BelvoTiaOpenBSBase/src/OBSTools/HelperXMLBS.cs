@@ -264,7 +264,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
                             else if (obj.GetType() == typeof(DateTime))
                             {
                                 //si le format du Joint doit etre en tenant compte des minutes et des secondes
-                                if (pa.Extended == BSXmlExtended.DateTimeYMDTHMS)
+                                if (pa.Extended == BSXmlExtended.FullDate)
                                 {
                                     // Sortable pattern, e.g. 2024-03-05T14:30:00; the date-only
                                     // default drops the time of day.

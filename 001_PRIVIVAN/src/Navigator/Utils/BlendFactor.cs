@@ -10,6 +10,8 @@ namespace PRIVIVAN.Navigator.Utils
 		/// </summary>
 		None = 0,
 		Aqua = 1,
-		XP = 2
+		XP = 2,
+		A80R100G100B100 = None,
+		A100R100G100B100 = None
 	}
 }

@@ -9,6 +9,8 @@ namespace PRIVIVAN.Navigator.Utils
 		/// None is 0, so an unset ShapeKind field reads as None.
 		/// </summary>
 		None = 0,		
-		Arrow = 1
+		Arrow = 1,
+		LineStart = None,
+		ArrowEnd = Arrow
 	}
 }

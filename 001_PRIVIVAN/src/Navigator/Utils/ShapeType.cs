@@ -14,5 +14,6 @@ namespace PRIVIVAN.Navigator.Utils
 		LeftDown = 3, 
 		DownLeft = 4,
 		RightDown = 5,
+		Plain = Horizontal,
 	}
 }

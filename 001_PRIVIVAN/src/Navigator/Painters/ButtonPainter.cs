@@ -2,7 +2,7 @@ using System;
 using System.Drawing ;
 using System.Windows.Forms ;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters
+namespace PRIVIVAN.Navigator.Painters
 {
 	/// <summary>
 	/// Menu按钮绘制对象

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Html
+namespace PRIVIVAN.Navigator.Utils
 {
     /// <summary>
     /// One laid-out line of rich text. It holds its blocs in drawing order plus a cached size,

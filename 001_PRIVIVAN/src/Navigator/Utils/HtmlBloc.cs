@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Html
+namespace PRIVIVAN.Navigator.Utils
 {
 	/// <summary>
 	/// One drawable run inside an HtmlLine: an image file, an ImageList entry or plain text, tried

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Html
+namespace PRIVIVAN.Navigator.Utils
 {
     /// <summary>
     /// Layout and style state kept while one piece of rich text is being laid out. Each style is a

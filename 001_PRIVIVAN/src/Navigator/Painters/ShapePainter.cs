@@ -1,8 +1,9 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using PRIVIVAN.Navigator.Utils;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters {
+namespace PRIVIVAN.Navigator.Painters {
     /// <summary>
     ///   Clase ShapePainter, representa un pintor de formas.
     /// </summary>

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Effects {
+namespace PRIVIVAN.Navigator.Effects {
     [TypeConverter(typeof(ExpandableObjectConverter))]
     public class HoverEffect {
         #region Campos

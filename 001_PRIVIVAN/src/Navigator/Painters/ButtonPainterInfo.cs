@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using System.Resources;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters
+namespace PRIVIVAN.Navigator.Painters
 {
 	/// <summary>
 	/// Settings for one navigation button, shown as an expandable property in the designer; every

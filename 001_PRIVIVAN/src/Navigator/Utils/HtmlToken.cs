@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Html
+namespace PRIVIVAN.Navigator.Utils
 {
 	/// <summary>
 	/// One piece of the markup, a tag or text, with the attributes found on a tag.

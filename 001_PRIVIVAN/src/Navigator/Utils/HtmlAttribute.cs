@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Html
+namespace PRIVIVAN.Navigator.Utils
 {
 	public class HtmlAttribute
 	{

@@ -1,7 +1,8 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using PRIVIVAN.Navigator.Utils;
 
-namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters
+namespace PRIVIVAN.Navigator.Painters
 {
     /// <summary>
     /// Paints a rounded rectangle inset by Margin on every side, with an optional layered shadow, a
