@@ -605,6 +605,9 @@ namespace BelvoTia.OpenBSBase.OBS
             // Save data to folder
             if( data != null )
             {
+                // As SaveFolder, a folder saved for the first time gets its directory here
+                if( !Directory.Exists( folderPath ) )
+                    Directory.CreateDirectory( folderPath );
                 return data.SaveAsXml(
                     Path.Combine( folderPath, "Data.Xml" ),
                     null,

@@ -316,14 +316,15 @@ namespace BelvoTia.OpenBSBase.OBSFormats
         }
 
         /// <summary>
-        /// The date must be a real date inside the folder's fiscal year, when the folder has one.
+        /// The date must be a real date inside the folder's fiscal year, when the folder has one (the
+        /// folder's dates default to 1900-01-01).
         /// </summary>
         public virtual Errors CheckDate( bool isImport, DateTime date, OpenBS obs, int lineNumber )
         {
             Folder folder = obs.Folder;
             if( date == DateTime.MinValue )
                 return Fault( true, EnumErrors.EDate, Resource.DateInvalid, string.Empty, lineNumber );
-            if( folder.StartingDate != DateTime.MinValue && folder.EndingDate >= folder.StartingDate
+            if( folder.StartingDate.Year > 1900 && folder.EndingDate >= folder.StartingDate
                 && ( date.Date < folder.StartingDate.Date || date.Date > folder.EndingDate.Date ) )
                 return Fault( true, EnumErrors.EDate, Resource.PeriodInvalid, Resource.Date + " : " + date.ToShortDateString(), lineNumber );
             return new Errors();
@@ -482,9 +483,9 @@ namespace BelvoTia.OpenBSBase.OBSFormats
             entry.Balanced = balance == 0;
 
             DateTime month = new DateTime( entry.Year, Math.Max( entry.Month, 1 ), 1 );
-            if( folder.StartingDateSel != DateTime.MinValue && month < new DateTime( folder.StartingDateSel.Year, folder.StartingDateSel.Month, 1 ) )
+            if( folder.StartingDateSel.Year > 1900 && month < new DateTime( folder.StartingDateSel.Year, folder.StartingDateSel.Month, 1 ) )
                 return false;
-            if( folder.EndingDateSel != DateTime.MinValue && folder.EndingDateSel >= folder.StartingDateSel && month > folder.EndingDateSel )
+            if( folder.EndingDateSel.Year > 1900 && month > folder.EndingDateSel )
                 return false;
             return entry.EntriesLines.Count > 0 && ( entry.Balanced || folder.AllowUnBalancedExport );
         }

@@ -139,32 +139,32 @@ namespace BelvoTia.LorvaLor
 			ParamsFormat.CutVoucherRight = false;
 			ParamsFormat.CapitalLetters = false;
 			ParamsFormat.Ascii = false;
-			ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators._comma;
-			ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators._comma;
+			ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+			ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
 			// Journals.
-			ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes._purchase));
-			ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes._reserve));
-			ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes._bankPayment));
-			ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes._cash));
-			ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes._exchangeDifference));
-			ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes._opening));
-			ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes._miscellaneous));
+			ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+			ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+			ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+			ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+			ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+			ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+			ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
 			// Accounts.
-			ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes._capital));
-			ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes._asset));
-			ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes._inventory));
-			ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes._debtCredit));
-			ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes._debt));
-			ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes._credit));
-			ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes._credited));
-			ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes._liquid));
-			ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes._bank));
-			ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes._cashBook));
-			ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes._expense));
-			ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes._revenues));
-			ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes._result));
+			ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+			ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+			ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+			ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+			ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+			ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+			ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+			ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+			ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+			ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+			ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+			ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+			ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 		}
 
 		/// <summary>

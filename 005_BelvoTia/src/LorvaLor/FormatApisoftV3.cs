@@ -137,33 +137,33 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.CapitalLetters = AccountCapitalLetters;
             ParamsFormat.Ascii = false;
 
-            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Optionnel;
-            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Optionnel;
+            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
+            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             // Journal codes of the target package mapped to internal journal types.
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.HA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
             ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
             ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
             ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DIV));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
             ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
             ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             // Account prefixes mapped to account types; longer prefixes such as "40" refine the
             // one-digit class "4".
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Bilan));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisation));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.AutreC));
-            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseur));
-            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Salarie));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financier));
-            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Tresorerie));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
             ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charge));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produit));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Resultat));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
             splitter = new StringSplitter();
             splitter.FixedLength = false;
@@ -196,7 +196,7 @@ namespace BelvoTia.LorvaLor
 
             if (items == null)
             {
-                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.Parameter, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.EFormatParam, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 return errors;
             }
 
@@ -276,7 +276,7 @@ namespace BelvoTia.LorvaLor
 
             if (items == null)
             {
-                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.Parameter, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.EFormatParam, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 return errors;
             }
 
@@ -354,12 +354,12 @@ namespace BelvoTia.LorvaLor
                      
             if (account == null)
             {
-                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.Account, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, entryLine.LineNumber, string.Empty));
+                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, entryLine.LineNumber, string.Empty));
                 return errors;
             }
             else if (journal == null)
             {
-                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.Journal, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, entryLine.LineNumber, string.Empty));
+                errors.Add(new OBSError.Error(true, OBSError.EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, entryLine.LineNumber, string.Empty));
                 return errors;
             }
 

@@ -155,8 +155,8 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.CutVoucherRight = false;
             ParamsFormat.CapitalLetters = false;
             ParamsFormat.Ascii = false;
-            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Dot;
-            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Dot;
+            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
+            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             // These centralizators pair account prefixes "08" and "01" with "401" and "411". "08"
             // and "01" are also mapped below to the supplier and client account types.
@@ -164,32 +164,32 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.Centralizators.Add(new Centralizator("01","411"));
 
             //Journaux
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Different));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.To_A_Nouveaux));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Bilan));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Cloture));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Diverse));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Ouverture));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.A_Vouchernouveaux));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             //Comptes
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Cp1));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Cp2));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Cp3));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Cp4));
-            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseur));
-            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Salarie));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Cp5));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
             ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Cp6));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Cp7));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Cp8));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
             // The two-character prefixes "08" and "01" classify accounts as supplier and client,
             // next to the "40" and "41" class prefixes.
-            ParamsFormat.AccountsParams.Add(new AccountParams("08", EnumAccountTypes.Fournisseur));
-            ParamsFormat.AccountsParams.Add(new AccountParams("01", EnumAccountTypes.Client));
+            ParamsFormat.AccountsParams.Add(new AccountParams("08", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("01", EnumAccountTypes.Clients));
 
             //Initialisation du Splitter
             splitter = new StringSplitter();
@@ -227,7 +227,7 @@ namespace BelvoTia.LorvaLor
             //FolderNumber
             if (obs.Folder.Format1To2 && string.IsNullOrEmpty(champs[(int)enHeaderLine.FolderID].Trim(new char[] { '0' })))
             {
-                errors.Add(new Error(true, EnumErrors.Folder_ID_Invalid, Resource.FolderIDInvalid, "", lineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EFolderID, Resource.FolderIDInvalid, "", lineNumber, ""));
             }
 
             //Starting date
@@ -267,7 +267,7 @@ namespace BelvoTia.LorvaLor
                 // folder's is a fatal error. The 3-character format check still runs afterwards.
                 if (devise != obs.Folder.Currency)
                 {
-                    errors.Add(new Error(true, EnumErrors.MultiCurrency_Not_Supported, Resource.MultiCurrencyNotSupported, Resource.Currency + " : " + devise, lineNumber, ""));
+                    errors.Add(new Error(true, EnumErrors.ECurrency, Resource.MultiCurrencyNotSupported, Resource.Currency + " : " + devise, lineNumber, ""));
                 }
                 errors.AddRange(
                     CheckCurrency(devise, 3, lineNumber)
@@ -570,22 +570,22 @@ namespace BelvoTia.LorvaLor
             line += journal.Code.PadRight(JournalCodeSizeMax);
             line += HelperFormat.TruncateRight(journal.FullName, fieldsLengthJournal[(int)enJournalLine.JournalPurpose]).PadRight(fieldsLengthJournal[(int)enJournalLine.JournalPurpose]);
 
-            // To_A_Nouveaux is written as "N", not as its parameter code "AN", because the Type
-            // field is one character wide. Every type not listed here, including Cloture and
-            // Ouverture, is written as "D".
-            if (journal.Type == EnumJournalTypes.Different)
+            // AN is written as "N", not as its parameter code "AN", because the Type
+            // field is one character wide. Every type not listed here, including CA and
+            // OD, is written as "D".
+            if (journal.Type == EnumJournalTypes.AC)
             {
                 line += "A";
             }
-            else if (journal.Type == EnumJournalTypes.To_A_Nouveaux)
+            else if (journal.Type == EnumJournalTypes.AN)
             {
                 line += "N";
             }
-            else if (journal.Type == EnumJournalTypes.A_Vouchernouveaux)
+            else if (journal.Type == EnumJournalTypes.VE)
             {
                 line += "V";
             }
-            else if (journal.Type == EnumJournalTypes.Bilan)
+            else if (journal.Type == EnumJournalTypes.BQ)
             {
                 line += "B";
             }
@@ -613,11 +613,11 @@ namespace BelvoTia.LorvaLor
 
             // The type letter is "F" for supplier-type accounts and "C" for client-type accounts.
             // Every other type is written as "G".
-            if (account.Type.Equals(EnumAccountTypes.Fournisseur))
+            if (account.Type.Equals(EnumAccountTypes.Fournisseurs))
             {
                 line += "F";
             }
-            else if (account.Type.Equals(EnumAccountTypes.Client))
+            else if (account.Type.Equals(EnumAccountTypes.Clients))
             {
                 line += "C";
             }
@@ -650,13 +650,13 @@ namespace BelvoTia.LorvaLor
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountJoint_Null, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return errors;
             }
 
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.Journal_Null, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
 
@@ -838,8 +838,8 @@ namespace BelvoTia.LorvaLor
                 // Each entry line records the file line number it came from.
                 EntryLine entryLine = new EntryLine(lineNumber);
                 entryLine.FormatGuid = Guid;
-                Journal journal = obs.AddJournal(_champs[(int)enentryLine.Journal], Guid);
-                entryLine.Account = obs.AddAccount(_champs[(int)enentryLine.Account], "", Guid);
+                Journal journal = obs.AddJournal(_champs[(int)enentryLine.Journal], Guid, "", EnumJournalTypes.Inconnu);
+                entryLine.Account = obs.AddAccount(_champs[(int)enentryLine.Account], "", Guid, "", EnumAccountTypes.Inconnu);
                 DateTime dateEntry = new DateTime();
                 errors.Add(HelperFormat.ParseDate(_champs[(int)enentryLine.Date], new string[] { dateFormat }, out dateEntry));
 

@@ -185,27 +185,27 @@ namespace BelvoTia.LorvaLor
             base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
             base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Nouveaux));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
             base.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Banque));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Caisse));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Divers));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Bilan_ouverture));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Ventes));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Bilan));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Salaires));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Tresorerie));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banques));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Spéciaux));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
             // With fixed-length splitting, fields are cut by position using FieldsLength, not by a
             // separator.
@@ -231,7 +231,7 @@ namespace BelvoTia.LorvaLor
             // Code Operation
             if (champs[(int)CheckLineContent.Code] != "10")
             {
-                errors.Add(new Error(true, EnumErrors.StructureContentInvalid, Resource.LineNumberInvalid, "", lineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineNumberInvalid, "", lineNumber, ""));
                 return errors;
             }
 
@@ -287,14 +287,14 @@ namespace BelvoTia.LorvaLor
 
             // Code Operation
             if (champs[(int)CheckFooter.Code] != "90")
-                errors.Add(new Error(false, EnumErrors.StructureInvalid, Resource.LineInvalid, "", lineNumber, ""));
+                errors.Add(new Error(false, EnumErrors.ELine, Resource.LineInvalid, "", lineNumber, ""));
 
             // Nb Lines
             decimal nbLines;
             // The count only has to parse as a number; it is not compared with the number of lines
             // actually read.
             if (!decimal.TryParse(champs[(int)CheckFooter.LinesCount], out nbLines))
-                errors.Add(new Error(false, EnumErrors.StructureInvalid, Resource.LinesCount, "", lineNumber, ""));
+                errors.Add(new Error(false, EnumErrors.ELine, Resource.LinesCount, "", lineNumber, ""));
 
             return errors;
         }
@@ -305,12 +305,12 @@ namespace BelvoTia.LorvaLor
 
             // Folder ID
             if (obs.Folder.Format1To2 && string.IsNullOrEmpty(champs[(int)CheckHeader.FolderID].Trim(new char[] { '0' })))
-                errors.Add(new Error(true, EnumErrors.FolderIDInvalid, Resource.FolderIDInvalid, "", lineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EFolderID, Resource.FolderIDInvalid, "", lineNumber, ""));
 
             // Code Operation
             if (champs[(int)CheckHeader.Code] != "00")
             {
-                errors.Add(new Error(true, EnumErrors.StructureContentInvalid, Resource.LineNumberInvalid, "", lineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineNumberInvalid, "", lineNumber, ""));
                 return errors;
             }
 
@@ -370,7 +370,7 @@ namespace BelvoTia.LorvaLor
             // Number of Fields
             if (champs.Count < maxFields)
             {
-                errors.Add(new Error(true, EnumErrors.StructureInvalid, Resource.FieldsNumberInvalid, "", lineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.FieldsNumberInvalid, "", lineNumber, ""));
                 return errors;
             }
 
@@ -431,13 +431,13 @@ namespace BelvoTia.LorvaLor
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.NoDataToImportExport, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EDocument, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return errors;
             }
 
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalJointNull, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
             journal.Code = journal.Code;
@@ -595,7 +595,7 @@ namespace BelvoTia.LorvaLor
                     entryLine.FormatGuid = this.Guid;
                     // The account is added to obs as an account of undefined type; this method
                     // does not look it up first.
-                    entryLine.Account = obs.AddAccount(champs[(int)CheckLineContent.Account], "", this.Guid, "", EnumAccountTypes.UNDEFINED);
+                    entryLine.Account = obs.AddAccount(champs[(int)CheckLineContent.Account], "", this.Guid, "", EnumAccountTypes.Inconnu);
                     DateTime date = new DateTime();
                     HelperFormat.ParseDate(champs[(int)CheckLineContent.Date], new string[] { "yyMMdd" }, out date);
                     entryLine.Day = date.Day;
@@ -623,7 +623,7 @@ namespace BelvoTia.LorvaLor
                     entryLine.VoucherAmount = amount;
                     entryLine.VoucherAmount.Currency = obs.Folder.Currency;
 
-                    Journal journal = obs.AddJournal(champs[(int)CheckLineContent.JournalCode], this.Guid, "", EnumJournalTypes.UNDEFINED);
+                    Journal journal = obs.AddJournal(champs[(int)CheckLineContent.JournalCode], this.Guid, "", EnumJournalTypes.Inconnu);
                     // Lines for the same month, year and journal join one entry; a new entry is
                     // created and counted only the first time.
                     Entry entry = obs.GetEntry(date.Month, date.Year, journal.Code, this.Guid);

@@ -163,8 +163,8 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.CapitalLetters = false;
             ParamsFormat.Ascii = false;
 
-            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Comma;
-            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Comma;
+            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
             // Centralizator accounts are selected by prefix: 401 for suppliers, 411 for customers,
             // and a single leading digit for general classes.
@@ -184,41 +184,41 @@ namespace BelvoTia.LorvaLor
             // These are journal-code-to-type defaults for the package's common journal letters.
             // They are distinct from the numeric JournalType field read in ImportEntryLine.
             ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.DB));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.CG));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.EX));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
             ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.AN));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VT));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             // Account types are assigned by account-number prefix. The longer prefixes (40, 41,
             // 51...) refine the single-digit classes.
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Centralisateur));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Actif));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Passif));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Exploitation));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
             ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
             ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financier));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.BanqueInterne));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
             ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
             ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Neutre));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G1", EnumAccountTypes.Centralisateur));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G2", EnumAccountTypes.Actif));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G3", EnumAccountTypes.Passif));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G4", EnumAccountTypes.Exploitation));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G4", EnumAccountTypes.Tiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("F", EnumAccountTypes.Fournisseurs));
             ParamsFormat.AccountsParams.Add(new AccountParams("C", EnumAccountTypes.Clients));
             ParamsFormat.AccountsParams.Add(new AccountParams("G42", EnumAccountTypes.Personnel));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G5", EnumAccountTypes.Financier));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G5", EnumAccountTypes.Financiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("G51", EnumAccountTypes.Banque));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G53", EnumAccountTypes.BanqueInterne));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G53", EnumAccountTypes.Caisse));
             ParamsFormat.AccountsParams.Add(new AccountParams("G6", EnumAccountTypes.Charges));
             ParamsFormat.AccountsParams.Add(new AccountParams("G7", EnumAccountTypes.Produits));
-            ParamsFormat.AccountsParams.Add(new AccountParams("G8", EnumAccountTypes.Neutre));
+            ParamsFormat.AccountsParams.Add(new AccountParams("G8", EnumAccountTypes.Speciaux));
             #endregion
 
             // The splitter is built after EntryLineFields is initialised, so it picks up the
@@ -311,7 +311,7 @@ namespace BelvoTia.LorvaLor
                 errors.AddRange(CheckCurrency(currency, 1, lineNumber));
                 if (currency != "E" && currency != "F")
                 {
-                    errors.Add(new Error(true, EnumErrors.MultiCurrencyNotSupported, Resource.MultiCurrencyNotSupported, Resource.Currency + " : " + currency, lineNumber, ""));
+                    errors.Add(new Error(true, EnumErrors.ECurrency, Resource.MultiCurrencyNotSupported, Resource.Currency + " : " + currency, lineNumber, ""));
                 }
             }
             #endregion
@@ -455,12 +455,12 @@ namespace BelvoTia.LorvaLor
 
             #region journal
             // This numeric JournalType digit (0 to 3) is the inverse of the export switch. Any
-            // other digit, including the 4 that export writes, gives the Default type.
-            EnumJournalTypes jt = EnumJournalTypes.Default;
-            if (splitted[(int)enEntryLine.JournalType] == "0") jt = EnumJournalTypes.DB;
+            // other digit, including the 4 that export writes, gives the Inconnu type.
+            EnumJournalTypes jt = EnumJournalTypes.Inconnu;
+            if (splitted[(int)enEntryLine.JournalType] == "0") jt = EnumJournalTypes.AN;
             if (splitted[(int)enEntryLine.JournalType] == "1") jt = EnumJournalTypes.AC;
-            if (splitted[(int)enEntryLine.JournalType] == "2") jt = EnumJournalTypes.VT;
-            if (splitted[(int)enEntryLine.JournalType] == "3") jt = EnumJournalTypes.CG;
+            if (splitted[(int)enEntryLine.JournalType] == "2") jt = EnumJournalTypes.VE;
+            if (splitted[(int)enEntryLine.JournalType] == "3") jt = EnumJournalTypes.BQ;
             Journal journal = obs.AddJournal(splitted[(int)enEntryLine.JournalCode], Guid, "", jt);
             #endregion
 
@@ -549,12 +549,12 @@ namespace BelvoTia.LorvaLor
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountJoint, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return errors;
             }
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalJoint, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
             // The date comes from the entry's year and month plus the line's day. The DateTime
@@ -636,21 +636,21 @@ namespace BelvoTia.LorvaLor
             line = line + label.PadRight(EntryLineFields[(int)enEntryLine.AccountLabel]);
             // The 4 here is the JournalCode width, matching JournalCodeSizeMax.
             line = line + journal.Code.PadRight(4); // code journal
-            // This switch writes the JournalType digit read back by ImportEntryLine. EX shares "3"
-            // with CG, and any other type writes "4".
+            // This switch writes the JournalType digit read back by ImportEntryLine. CA shares "3"
+            // with BQ, and any other type writes "4".
             switch (journal.Type)
             {
-                case EnumJournalTypes.DB:
+                case EnumJournalTypes.AN:
                     line = line + "0";
                     break;
                 case EnumJournalTypes.AC:
                     line = line + "1";
                     break;
-                case EnumJournalTypes.VT:
+                case EnumJournalTypes.VE:
                     line = line + "2";
                     break;
-                case EnumJournalTypes.CG:
-                case EnumJournalTypes.EX:
+                case EnumJournalTypes.BQ:
+                case EnumJournalTypes.CA:
                     line = line + "3";
                     break;
                 default:

@@ -173,35 +173,35 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.CapitalLetters = false;
             ParamsFormat.Ascii = false;
 
-            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Comma;
-            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Comma;
+            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
             #region --Initialize standards parameters
 
             // Default journal codes and their types offered for mapping.
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Purchase));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.ANouveaux));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Bank));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Forward));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Miscellaneous));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Opening));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Sell));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
  
             // Default account prefixes; longer prefixes such as "40" refine the single-digit
             // classes.
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capital));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Investment));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.StockAccount));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.BalanceAccounts));
-            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Vendor));
-            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Customer));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Staff));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.PhysicalAccount));
-            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.DailyCash));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Expenses));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Income));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Analytic));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
             #endregion
 
@@ -247,7 +247,7 @@ namespace BelvoTia.LorvaLor
             // after this check, so the splitter must still return them for shorter lines.
             if (fields.Count < 11)
             {
-                errors.Add(new Error(true, EnumErrors.Line_Struct_Invalid_Fields_Number, Resource.FieldsNumberInvalid, string.Empty, lineNumber));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.FieldsNumberInvalid, string.Empty, lineNumber, line));
                 return errors;
             }
 
@@ -263,7 +263,7 @@ namespace BelvoTia.LorvaLor
 
             if (errors.Fatal == 0)
             {
-                errors.Add(HelperFormat.ParseDate(fields[(int)CheckLabel.Date], "yyyyMMdd", out date));
+                errors.Add(HelperFormat.ParseDate(fields[(int)CheckLabel.Date], new string[] { "yyyyMMdd" }, out date));
             }
 
             if (errors.Fatal == 0)
@@ -273,7 +273,7 @@ namespace BelvoTia.LorvaLor
 
             // The parse result is ignored; a blank or invalid due date leaves the default value,
             // which skips the due-date check below.
-            HelperFormat.ParseDate(fields[(int)CheckLabel.DueDate], "yyyyMMdd", out dueDate);
+            HelperFormat.ParseDate(fields[(int)CheckLabel.DueDate], new string[] { "yyyyMMdd" }, out dueDate);
             // Due date is only compared with the entry date when it parsed to something other than
             // MinValue.
             if (errors.Fatal == 0 && DateTime.Compare(dueDate, DateTime.MinValue) != 0)
@@ -319,10 +319,10 @@ namespace BelvoTia.LorvaLor
                     currency.ToUpper() != "E")
                 {
                     errors.Add(new Error(true,
-                                         EnumErrors.Line_Content_Invalid_Currency,
+                                         EnumErrors.ECurrency,
                                          Resource.CurrencyInvalid,
                                          Resource.Currency + " : " + currency.ToUpper(),
-                                         lineNumber));
+                                         lineNumber, line));
                     return errors;
                 }
             }
@@ -361,13 +361,13 @@ namespace BelvoTia.LorvaLor
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.Account_Joint_Null, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, entryLine.LineNumber));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, entryLine.LineNumber, ""));
                 return errors;
             }
 
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.Journal_Joint_Null, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, entryLine.LineNumber));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, entryLine.LineNumber, ""));
                 return errors;
             }
 
@@ -555,10 +555,10 @@ namespace BelvoTia.LorvaLor
                     entryLine.FormatGuid = Guid;
 
                     entryLine.Account = obs.AddAccount(fields[(int)CheckLabel.Account], string.Empty, Guid,
-                        fields[(int)CheckLabel.AccountPurpose], EnumAccountTypes.Unspecified);
+                        fields[(int)CheckLabel.AccountPurpose], EnumAccountTypes.Inconnu);
 
                     DateTime date;
-                    HelperFormat.ParseDate(fields[(int)CheckLabel.Date], "yyyyMMdd", out date);
+                    HelperFormat.ParseDate(fields[(int)CheckLabel.Date], new string[] { "yyyyMMdd" }, out date);
 
                     entryLine.Purpose = fields[(int)CheckLabel.ManuelPurpose];
                     entryLine.VoucherNumber = fields[(int)CheckLabel.VoucherNumber];
@@ -630,12 +630,12 @@ namespace BelvoTia.LorvaLor
                     if (!string.IsNullOrEmpty(fields[(int)CheckLabel.DueDate]))
                     {
                         DateTime duedate;
-                        HelperFormat.ParseDate(fields[(int)CheckLabel.DueDate], "yyyyMMdd", out duedate);
+                        HelperFormat.ParseDate(fields[(int)CheckLabel.DueDate], new string[] { "yyyyMMdd" }, out duedate);
                         entryLine.Dues.Add(new Due(duedate, amount));
                         errors.AddRange(CheckDues(date, entryLine, true, lineCounter));
                     }
 
-                    Journal journal = obs.AddJournal(fields[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes.Unspecified);
+                    Journal journal = obs.AddJournal(fields[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes.Inconnu);
 
                     if (entry == null)
                     {

@@ -168,25 +168,25 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             #region Paramètres Journal
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.ACH));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.ANO));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQE));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CAI));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DIV));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.ODA));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VEN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
             #endregion
             //Paramètres Compte
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.CapitauxPropres));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisation));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
             ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("40",EnumAccountTypes.Fournisseurs));
             ParamsFormat.AccountsParams.Add(new AccountParams("41",EnumAccountTypes.Clients));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42",EnumAccountTypes.Salaries));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financier));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42",EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("51",EnumAccountTypes.Banque));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53",EnumAccountTypes.Cheques));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53",EnumAccountTypes.Caisse));
             ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
             ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
             ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
@@ -260,8 +260,8 @@ namespace BelvoTia.LorvaLor
             // this test.
             if (fields.Count < 11)
             {
-                errors.Add(new Error(true, EnumErrors.FieldsNumberInvalid,
-                                           Resource.FieldsNumberInvalid, "", lineNumber));
+                errors.Add(new Error(true, EnumErrors.ELine,
+                                           Resource.FieldsNumberInvalid, "", lineNumber, line));
                 return errors;
             }
             #endregion
@@ -363,9 +363,9 @@ namespace BelvoTia.LorvaLor
                 if ( currency != string.Empty 
                      && currency.ToUpper() != "O" && currency.ToUpper() != "N" && currency.ToUpper() != "E" )
                 {
-                    errors.Add(new Error(true, EnumErrors.CurrencyInvalid, 
+                    errors.Add(new Error(true, EnumErrors.ECurrency, 
                                          Resource.CurrencyInvalid, 
-                                         Resource.Currency + " : " + currency.ToUpper(), lineNumber));
+                                         Resource.Currency + " : " + currency.ToUpper(), lineNumber, line));
                     // Returns early so the closed-journal, voucher and purpose checks are skipped
                     // for this line.
                     return errors;
@@ -431,12 +431,12 @@ namespace BelvoTia.LorvaLor
 
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountJointNull, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return errors;
             }
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalJointNull, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
 
@@ -709,7 +709,7 @@ namespace BelvoTia.LorvaLor
 
                 entryLine = new EntryLine(lineCounter);
                 entryLine.FormatGuid = Guid;
-                entryLine.Account = obs.AddAccount(data[(int)CheckLabel.Account], string.Empty, Guid, data[(int)CheckLabel.AccountPurpose], EnumAccountTypes.None);
+                entryLine.Account = obs.AddAccount(data[(int)CheckLabel.Account], string.Empty, Guid, data[(int)CheckLabel.AccountPurpose], EnumAccountTypes.Inconnu);
 
                 DateTime date;
                 // If the date does not parse, the date keeps whatever ParseDate leaves in it. Day,
@@ -789,7 +789,7 @@ namespace BelvoTia.LorvaLor
                     errors.AddRange( CheckDues( date, entryLine, true, lineCounter ) );
                 }
 
-                Journal journal = obs.AddJournal(data[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes.None);
+                Journal journal = obs.AddJournal(data[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes.Inconnu);
 
                 // Lines are grouped into one entry per journal and calendar month. A new entry is
                 // created the first time a combination appears.

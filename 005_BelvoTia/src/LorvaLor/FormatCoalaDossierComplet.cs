@@ -36,7 +36,7 @@ namespace BelvoTia.LorvaLor
             base.AccountingYear = false;
             base.FolderNumber = false;
             // French number formatting uses a comma as the decimal separator, so amounts look like
-            // "1234,50". This agrees with DecimalSeparatorImport/Export set to VIRGULE.
+            // "1234,50". This agrees with DecimalSeparatorImport/Export set to Virgule.
             base.Nfi = new CultureInfo("fr-FR", false).NumberFormat;
             base.DecimalSeparator = true;
             base.DecimalNumberMin = 2;
@@ -95,29 +95,29 @@ namespace BelvoTia.LorvaLor
             base.ParamsFormat.CutVoucherRight = false;
             base.ParamsFormat.CapitalLetters = false;
             base.ParamsFormat.Ascii = false;
-            base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.VIRGULE;
-            base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.VIRGULE;
+            base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+            base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.ACHAT));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
             base.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BANQUE));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CAISSE));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.ODA));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OPERATION));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VENTE));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.BILAN_PASSIF));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.BILAN_ACTIF));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.STOCK));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.TIERS));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.FOURNISSEUR));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.CLIENT));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.PERSONNEL));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.FINANCIER));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.BANQUE));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.CAISSE));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.CHARGE));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.PRODUIT));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.SPECIAL));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
             // Fields are delimited by spaces, and quoted text may contain spaces. Export relies on
             // this by quoting the voucher and the purpose.
             this.splitter = new StringSplitter();
@@ -132,29 +132,29 @@ namespace BelvoTia.LorvaLor
         }
 
         /// <summary>
-        /// Unknown or unexpected codes, including null, fall through to OPERATION instead of
-        /// NULL_TYPE.
+        /// Unknown or unexpected codes, including null, fall through to OD instead of
+        /// Inconnu.
         /// </summary>
         private EnumJournalTypes ConverType(string stringType)
         {
-            EnumJournalTypes eNULL_TYPE = EnumJournalTypes.NULL_TYPE;
+            EnumJournalTypes eNULL_TYPE = EnumJournalTypes.Inconnu;
             switch (stringType)
             {
                 case "A":
-                    eNULL_TYPE = EnumJournalTypes.ACHAT;
+                    eNULL_TYPE = EnumJournalTypes.AC;
                     return eNULL_TYPE;
 
                 case "V":
-                    eNULL_TYPE = EnumJournalTypes.VENTE;
+                    eNULL_TYPE = EnumJournalTypes.VE;
                     return eNULL_TYPE;
             }
-            return EnumJournalTypes.OPERATION;
+            return EnumJournalTypes.OD;
         }
 
         private Error CheckType(string type, int lineNumber)
         {
             bool fatal = true;
-            EnumErrors operationCompta = EnumErrors.OperationCompta;
+            EnumErrors operationCompta = EnumErrors.EType;
             string textError = Resource.TypeInvalid;
             string lineData = Resource.Type + " : " + type;
             if (string.IsNullOrEmpty(type))
@@ -167,7 +167,7 @@ namespace BelvoTia.LorvaLor
                 return new Error(fatal, operationCompta, textError, lineData, lineNumber, "");
             }
             // The accepted type letters are A, V, T, O, C, P and B. ConverType maps only A and V
-            // specifically; every other accepted letter becomes OPERATION.
+            // specifically; every other accepted letter becomes OD.
             if (((((type != "A") && (type != "V")) && ((type != "T") && (type != "O"))) && (type != "C")) && ((type != "P") && (type != "B")))
             {
                 return new Error(fatal, operationCompta, textError, lineData, lineNumber, "");
@@ -183,7 +183,7 @@ namespace BelvoTia.LorvaLor
             {
                 return null;
             }
-            return new Error(false, EnumErrors.CodeLibelle, Resource.MemoNotValid, Resource.Memo + " : " + memo, lineNumber, "");
+            return new Error(false, EnumErrors.EMemo, Resource.MemoNotValid, Resource.Memo + " : " + memo, lineNumber, "");
         }
 
         private Errors CheckEcriture(string line, bool import, OpenBS obs, int lineNumber)
@@ -291,7 +291,7 @@ namespace BelvoTia.LorvaLor
             // Account;Memo;Libelle
             List<string> words = this.splitter.Split(line, true);
             // The memo field (index 1) is validated but not imported.
-            obs.AddAccount(words[0], "", base.Guid, words[2]);
+            obs.AddAccount(words[0], "", base.Guid, words[2], EnumAccountTypes.Inconnu);
             return null;
         }
 
@@ -311,7 +311,7 @@ namespace BelvoTia.LorvaLor
             entryLine.FormatGuid = base.Guid;
             // Accounts that are referenced by entries but absent from the chart are added through
             // this call with an empty label.
-            entryLine.Account = obs.AddAccount(words[2], "", Guid);
+            entryLine.Account = obs.AddAccount(words[2], "", Guid, "", EnumAccountTypes.Inconnu);
             DateTime dateTime = DateTime.MinValue;
             // The parse result is ignored here because the check pass has already validated the
             // date. On failure dateTime would stay at its parsed default.
@@ -372,7 +372,7 @@ namespace BelvoTia.LorvaLor
                 amount.Currency = currency;
                 entryLine.VoucherAmount = amount;
             }
-            Journal journal = obs.AddJournal(words[1], base.Guid, "");
+            Journal journal = obs.AddJournal(words[1], base.Guid, "", EnumJournalTypes.Inconnu);
             // Entries are grouped per month, year and journal code, so every line of the same
             // journal in the same month goes into one Entry. The counter only counts new groups.
             Entry entry = obs.GetEntry(dateTime.Month, dateTime.Year, journal.Code, base.Guid);
@@ -404,12 +404,12 @@ namespace BelvoTia.LorvaLor
             Journal journalJoint = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (accountJoint == null)
             {
-                errors.Add(new Error(true, EnumErrors.JointAccountMissing, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return errors;
             }
             if (journalJoint == null)
             {
-                errors.Add(new Error(true, EnumErrors.JointJournalMissing, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
             DateTime dateTime = new DateTime(entry.Year, entry.Month, entryLine.Day);
@@ -533,25 +533,25 @@ namespace BelvoTia.LorvaLor
             {
                 if (journal.FormatGuid == base.Guid)
                 {
-                    // BANQUE, CAISSE and TRESORERIE all export as "T". Import reads "T" back as
-                    // OPERATION, so these types are not recovered on a round trip.
-                    if (journal.Type == EnumJournalTypes.VENTE)
+                    // BQ, CA and TR all export as "T". Import reads "T" back as
+                    // OD, so these types are not recovered on a round trip.
+                    if (journal.Type == EnumJournalTypes.VE)
                     {
                         sw.WriteLine('\t' + journal.Code + " \"" + journal.FullName + "\" V");
                     }
-                    else if (journal.Type == EnumJournalTypes.ACHAT)
+                    else if (journal.Type == EnumJournalTypes.AC)
                     {
                         sw.WriteLine('\t' + journal.Code + " \"" + journal.FullName + "\" A");
                     }
-                    else if (journal.Type == EnumJournalTypes.BANQUE)
+                    else if (journal.Type == EnumJournalTypes.BQ)
                     {
                         sw.WriteLine('\t' + journal.Code + " \"" + journal.FullName + "\" T");
                     }
-                    else if (journal.Type == EnumJournalTypes.CAISSE)
+                    else if (journal.Type == EnumJournalTypes.CA)
                     {
                         sw.WriteLine('\t' + journal.Code + " \"" + journal.FullName + "\" T");
                     }
-                    else if (journal.Type == EnumJournalTypes.TRESORERIE)
+                    else if (journal.Type == EnumJournalTypes.TR)
                     {
                         sw.WriteLine('\t' + journal.Code + " \"" + journal.FullName + "\" T");
                     }

@@ -130,27 +130,27 @@ namespace BelvoTia.LorvaLor
       ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
       ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
-      ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Treasury));
-      ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.Imperfection));
-      ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Miscellaneous));
-      ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Purchase));
-      ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Sale));
-      ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Opening));
-      ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Bank));
+      ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+      ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+      ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+      ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+      ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+      ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+      ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
-      ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capital));
-      ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.FixedAssets));
-      ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.SupplyOfGoods));
-      ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.ThirdParty));
-      ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Provider));
-      ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));
-      ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Employee));
-      ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financial));
-      ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-      ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Treasury));
-      ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Loss));
-      ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Profit));
-      ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Miscellaneous));
+      ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+      ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+      ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+      ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+      ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+      ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+      ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+      ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+      ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+      ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+      ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+      ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+      ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
       // Fields are separated by single spaces, and '"' is registered as a special character so a
       // quoted label or voucher number can contain spaces.
@@ -171,17 +171,17 @@ namespace BelvoTia.LorvaLor
 
     #region ConverType
     /// <summary>
-    /// Only "A" and "V" map to a specific type; every other code becomes Opening.
+    /// Only "A" and "V" map to a specific type; every other code becomes OD.
     /// </summary>
     private EnumJournalTypes ConverType(string stringType)
     {
-      EnumJournalTypes type = EnumJournalTypes.Opening;
+      EnumJournalTypes type = EnumJournalTypes.OD;
 
       switch (stringType)
       {
-        case "A": type = EnumJournalTypes.Treasury; break;
-        case "V": type = EnumJournalTypes.Bank; break;
-        default: type = EnumJournalTypes.Opening; break;
+        case "A": type = EnumJournalTypes.AC; break;
+        case "V": type = EnumJournalTypes.VE; break;
+        default: type = EnumJournalTypes.OD; break;
       }
 
       return type;
@@ -194,7 +194,7 @@ namespace BelvoTia.LorvaLor
       // Vérifie la validité du type
       if ((type == null) || (type.Length != 1))
       {
-        return new Error(true, EnumErrors.TypeInvalid, Resource.TypeInvalid,
+        return new Error(true, EnumErrors.EType, Resource.TypeInvalid,
             Resource.Type + " : " + type, lineNumber, "");
       }
 
@@ -203,7 +203,7 @@ namespace BelvoTia.LorvaLor
       if ((type != "A") && (type != "V") && (type != "T") && (type != "O")
           && (type != "C") && (type != "P") && (type != "B"))
       {
-        return new Error(true, EnumErrors.TypeInvalid, Resource.TypeInvalid,
+        return new Error(true, EnumErrors.EType, Resource.TypeInvalid,
             Resource.Type + " : " + type, lineNumber, "");
       }
 
@@ -217,7 +217,7 @@ namespace BelvoTia.LorvaLor
       // Vérifie le contenu du libelle de contrepartie
       if ((memo != null) && (memo.Length >= 4))
       {
-        return new Error(true, EnumErrors.MemoNotValid,
+        return new Error(true, EnumErrors.EMemo,
           Resource.MemoNotValid, Resource.Memo + " : " + memo, 0, "");
       }
       return null;
@@ -320,7 +320,7 @@ namespace BelvoTia.LorvaLor
       importEcriture = new EntryLine(lineNumber);
       importEcriture.FormatGuid = Guid;
 
-      importEcriture.Account = obs.AddAccount(fields[(int)CheckEcritureType.Account], "", Guid, "", EnumAccountTypes.None);
+      importEcriture.Account = obs.AddAccount(fields[(int)CheckEcritureType.Account], "", Guid, "", EnumAccountTypes.Inconnu);
 
       DateTime entryDate = DateTime.MinValue;
       // The parse result is ignored here because the check pass has already validated the date.
@@ -393,7 +393,7 @@ namespace BelvoTia.LorvaLor
         importEcriture.VoucherAmount = amount;
       }
 
-      Journal journal = obs.AddJournal(fields[(int)CheckEcritureType.JournalCode], Guid, "", EnumJournalTypes.None);
+      Journal journal = obs.AddJournal(fields[(int)CheckEcritureType.JournalCode], Guid, "", EnumJournalTypes.Inconnu);
 
       // Recherche d'une écriture existante
       entry = obs.GetEntry(entryDate.Month, entryDate.Year, journal.Code, Guid);
@@ -438,13 +438,13 @@ namespace BelvoTia.LorvaLor
 
       if (account == null)
       {
-        errors.Add(new Error(true, EnumErrors.AccountJointNull, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+        errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
         return errors;
       }
 
       if (journal == null)
       {
-        errors.Add(new Error(true, EnumErrors.JournalJointNull, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+        errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
         return errors;
       }
 

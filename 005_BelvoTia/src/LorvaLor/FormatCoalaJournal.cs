@@ -116,34 +116,34 @@ namespace BelvoTia.LorvaLor
       ParamsFormat.CapitalLetters      = false;
       ParamsFormat.Ascii               = false;
 
-      ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.DotOrComma;
-      ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.DotOrComma;
+      ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+      ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
       // These are the default journal code mappings. The Clear calls above ensure that only these
       // defaults are present when the format is created.
-      ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AN));
-      ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.B));
-      ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.S));
-      ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.R));
-      ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.D));
+      ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+      ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+      ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+      ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+      ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
       ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
-      ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.F));
+      ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
       // These are the default account-type mappings keyed by account number prefix. Longer
       // prefixes such as "40" sit alongside their parent "4".
-      ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Immobilisation));
-      ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.AmortissementDepreciation));
-      ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));
+      ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+      ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+      ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
       ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
-      ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseur));
-      ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));
-      ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.PersonnelRémunération));
-      ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Caisse));
+      ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+      ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+      ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+      ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
       ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
-      ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Postal));
-      ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.ComptesChargeHAO));
-      ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.RevenuHAO));
-      ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.BesoinEmploi));
+      ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+      ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+      ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+      ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
       splitter = new StringSplitter();
       // Columns are separated by tabs, not fixed widths.
@@ -316,14 +316,14 @@ namespace BelvoTia.LorvaLor
       // line.
       if (account == null)
       {
-        errors.Add(new Error(true, EnumErrors.AccountJointIsNull, string.Format(Resource.AccountJointNull, entryLine.Account),
+        errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account),
                             string.Empty, entryLine.LineNumber, string.Empty));
         return errors;
       } // if
 
       if (journal == null)
       {
-        errors.Add(new Error(true, EnumErrors.JournalJointIsNull, string.Format(Resource.JournalJointNull, entry.Journal),
+        errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal),
                             string.Empty, entryLine.LineNumber, string.Empty));
         return errors;
       } // if

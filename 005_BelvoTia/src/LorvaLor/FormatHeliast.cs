@@ -147,32 +147,32 @@ namespace BelvoTia.LorvaLor
 			ParamsFormat.CutVoucherRight = false;
 			ParamsFormat.CapitalLetters = false;
 			ParamsFormat.Ascii = false;
-			ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators._comma;
-			ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators._comma;
+			ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
+			ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
 
 			// Journals.
-			ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes._purchase));
-			ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes._reserve));
-			ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes._bankPayment));
-			ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes._cash));
-			ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes._exchangeDifference));
-			ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes._opening));
-			ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes._miscellaneous));
+			ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+			ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+			ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+			ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+			ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+			ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+			ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
 			// Accounts.
-			ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes._capital));
-			ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes._asset));
-			ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes._inventory));
-			ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes._debtCredit));
-			ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes._debt));
-			ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes._credit));
-			ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes._credited));
-			ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes._liquid));
-			ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes._bank));
-			ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes._cashBook));
-			ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes._expense));
-			ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes._revenues));
-			ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes._result));
+			ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+			ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+			ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+			ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+			ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+			ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+			ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+			ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+			ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+			ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+			ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+			ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+			ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
 			// The splitter cuts each line by the widths above instead of looking for separators;
 			// the widths have to be added once here, since every line goes through the same
@@ -209,7 +209,7 @@ namespace BelvoTia.LorvaLor
 			// absent, yet it is read unchecked in the account step and in the import.
 			if (lstLines.Count < (int)CheckLabel.Amount + 1)
 			{
-				oeErrors.Add(new Error(true, EnumErrors._lineFileInvalid, Resource.FieldsNumberInvalid, "", lineNumber, ""));
+				oeErrors.Add(new Error(true, EnumErrors.ELine, Resource.FieldsNumberInvalid, "", lineNumber, ""));
 				return oeErrors;
 			}
 
@@ -347,7 +347,7 @@ namespace BelvoTia.LorvaLor
 
 					oeEntryLine = new EntryLine(intLineNumber);
 					oeEntryLine.FormatGuid = Guid;
-					oeEntryLine.Account = obs.AddAccount(lstLine[(int)CheckLabel.Account], string.Empty, Guid, lstLine[(int)CheckLabel.AccountPurpose], EnumAccountTypes._none);
+					oeEntryLine.Account = obs.AddAccount(lstLine[(int)CheckLabel.Account], string.Empty, Guid, lstLine[(int)CheckLabel.AccountPurpose], EnumAccountTypes.Inconnu);
 					DateTime dt;
 					oeErrors.Add(HelperFormat.ParseDate(lstLine[(int)CheckLabel.Date], new string[] { "ddMMyyyy" }, out dt));
 
@@ -373,7 +373,7 @@ namespace BelvoTia.LorvaLor
 					// attached to.
 					oeEntryLine.Day = dt.Day;
 
-					Journal oeJournal = obs.AddJournal(lstLine[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes._none);
+					Journal oeJournal = obs.AddJournal(lstLine[(int)CheckLabel.JournalCode], Guid, string.Empty, EnumJournalTypes.Inconnu);
 
 					Amount oeAmount = new Amount();
 					oeAmount.Debit = oeAmount.Credit = 0;

@@ -158,32 +158,32 @@ namespace BelvoTia.LorvaLor
             ParamsFormat.CutVoucherRight = true;
             ParamsFormat.CapitalLetters = false;
             ParamsFormat.Ascii = false;
-            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Dot;
-            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Dot;
+            ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
+            ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             // Journals
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Cash));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.Material));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Bank));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Purchase));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Ventes));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Forecasted));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Off));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             //Accounts
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capital));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Investment));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Other));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
             ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
             ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
             ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financial));
-            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Cashbox));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charge));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Product));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Extraordinary));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
             #endregion
 
             // Split cuts by the FieldsLength widths instead of by a separator.
@@ -247,7 +247,7 @@ namespace BelvoTia.LorvaLor
             {
                 // On a missing joint journal, line stays empty and the error is returned; the
                 // export writes that empty line anyway.
-                errors.Add(new Error(true, EnumErrors.BADJOURNALCODE, String.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber)); // Journal joint null
+                errors.Add(new Error(true, EnumErrors.EJournal, String.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, "")); // Journal joint null
                 return errors;
             }
 
@@ -298,7 +298,7 @@ namespace BelvoTia.LorvaLor
             Account a = obs.GetAccountJoint(entryLine.Account, obs.Folder.Format1To2);
             if (a == null)
             {
-                errors.Add(new Error(true, EnumErrors.BADACCOUNT, String.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber)); // Compte joint null
+                errors.Add(new Error(true, EnumErrors.EAccount, String.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, "")); // Compte joint null
                 return errors;
             }
             l.Append(HelperFormat.TruncateRight(a.General, 10).PadLeft(10)); // Compte comptable (10 caractères)
@@ -429,7 +429,7 @@ namespace BelvoTia.LorvaLor
             getFields.FieldsLength.AddRange(AccountFieldsLength);
             List<string> _fields = getFields.Split(line, true);
 
-            obs.AddAccount(_fields[(int)enAccount.Number], String.Empty, Guid, _fields[(int)enAccount.Purpose], EnumAccountTypes.None);
+            obs.AddAccount(_fields[(int)enAccount.Number], String.Empty, Guid, _fields[(int)enAccount.Purpose], EnumAccountTypes.Inconnu);
 
             return null;
         }
@@ -443,7 +443,7 @@ namespace BelvoTia.LorvaLor
             getFields.FieldsLength.AddRange(JournalFieldsLength);
             List<string> _fields = getFields.Split(line, true);
 
-            obs.AddJournal(_fields[(int)enJournal.Code], Guid, "", EnumJournalTypes.None);
+            obs.AddJournal(_fields[(int)enJournal.Code], Guid, "", EnumJournalTypes.Inconnu);
 
             return null;
         }
@@ -472,7 +472,7 @@ namespace BelvoTia.LorvaLor
                 entry.FormatGuid = Guid;
                 entry.Month = dateTime.Month;
                 entry.Year = dateTime.Year;
-                entry.Journal = obs.AddJournal(_fields[(int)enEntry.JournalCode], Guid, "", EnumJournalTypes.None);
+                entry.Journal = obs.AddJournal(_fields[(int)enEntry.JournalCode], Guid, "", EnumJournalTypes.Inconnu);
                 string voucherNumber = _fields[(int)enEntry.VoucherNumber];
 
                 getFields.FieldsLength.Clear();
@@ -487,7 +487,7 @@ namespace BelvoTia.LorvaLor
                 // Day comes from the ECR date while month and year are set on the entry, so every
                 // line keeps the day of its own header line.
                 entryLine.Day = dateTime.Day;
-                entryLine.Account = obs.AddAccount(_fields[(int)enEntryLine.Account], "", Guid, "", EnumAccountTypes.None);
+                entryLine.Account = obs.AddAccount(_fields[(int)enEntryLine.Account], "", Guid, "", EnumAccountTypes.Inconnu);
 
                 // montants
                 amount = new Amount();

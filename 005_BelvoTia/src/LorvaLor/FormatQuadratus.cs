@@ -160,8 +160,8 @@ namespace BelvoTia.LorvaLor
             base.ParamsFormat.CapitalLetters = false;
             base.ParamsFormat.Ascii = false;
 
-            base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Dot;
-            base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Dot;
+            base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Point;
+            base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             /// les centralisateurs déduis des chapitres
 
@@ -189,40 +189,40 @@ namespace BelvoTia.LorvaLor
             base.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
             base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
             base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Other));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
             base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VT));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             /// les comptes déduis des chapitres
 
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Class1));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
             // Account prefixes give the account type; the two-character entries such as "40" and
             // "41" refine the class-level one-character entries, and "0"/"9" prefixes mark
             // customer and supplier auxiliary accounts.
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Class2));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Class3));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Class4));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Supplier));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Employer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Class5));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Cash));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Class6));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Class7));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Class8));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("0", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("00", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("01", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("02", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("03", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("04", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("05", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("06", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("07", EnumAccountTypes.Customer));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("9", EnumAccountTypes.Supplier));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("08", EnumAccountTypes.Supplier));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("09", EnumAccountTypes.Supplier));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("0", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("00", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("01", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("02", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("03", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("04", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("05", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("06", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("07", EnumAccountTypes.Clients));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("9", EnumAccountTypes.Fournisseurs));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("08", EnumAccountTypes.Fournisseurs));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("09", EnumAccountTypes.Fournisseurs));
 
             // Lines are split by fixed widths, not by separators.
             getFields.FixedLength = true;
@@ -458,7 +458,7 @@ namespace BelvoTia.LorvaLor
             // Customers and suppliers get a fixed centralizing account and the "CN"/"FN" markers;
             // other accounts get "GN" with the gap filled by spaces so every branch has the same
             // length.
-            if (account.Type == EnumAccountTypes.Customer)
+            if (account.Type == EnumAccountTypes.Clients)
             {
                 stbLine.Append("41100000");
                 stbLine.AppendFormat(String.Empty.PadLeft(111));
@@ -466,7 +466,7 @@ namespace BelvoTia.LorvaLor
                 stbLine.AppendFormat(String.Empty.PadLeft(62));
                 stbLine.Append("0 0 0 0");
             }
-            else if (account.Type == EnumAccountTypes.Supplier)
+            else if (account.Type == EnumAccountTypes.Fournisseurs)
             {
                 stbLine.Append("40100000");
                 stbLine.AppendFormat(String.Empty.PadLeft(111));
@@ -511,7 +511,7 @@ namespace BelvoTia.LorvaLor
                 !fields[(int)enAccount.AccountType].Equals("F"))
             {
                 /// type de compte incorrect
-                errors.Add(new Error(true, EnumErrors.InvalidAccountType,
+                errors.Add(new Error(true, EnumErrors.EType,
                     Resource.AccountTypeInvalid,
                     Resource.Account + " : " + fields[(int)enAccount.Account], lineNumber, ""));
                 return errors;
@@ -663,7 +663,7 @@ namespace BelvoTia.LorvaLor
 
             // Imported accounts always get type Unknown; the type letter in the record is not
             // used.
-            obs.AddAccount(fields[(int)enAccount.Account], string.Empty, this.Guid, fields[(int)enAccount.Purpose], EnumAccountTypes.Unknown);
+            obs.AddAccount(fields[(int)enAccount.Account], string.Empty, this.Guid, fields[(int)enAccount.Purpose], EnumAccountTypes.Inconnu);
 
             return null;
         }
@@ -734,17 +734,17 @@ namespace BelvoTia.LorvaLor
             
                 // AddAccount and AddJournal are used to get or create the account and journal for
                 // each line.
-                entryLine.Account = obs.AddAccount(fields[(int)enEntry.Account], "", this.Guid, "", EnumAccountTypes.Unknown);
+                entryLine.Account = obs.AddAccount(fields[(int)enEntry.Account], "", this.Guid, "", EnumAccountTypes.Inconnu);
 
                 Journal journal;
 
                 if (String.IsNullOrEmpty(fields[(int)enEntry.LongJournalCode]))
                 {
-                    journal = obs.AddJournal(fields[(int)enEntry.JournalCode], this.Guid, "", EnumJournalTypes.Unknown);
+                    journal = obs.AddJournal(fields[(int)enEntry.JournalCode], this.Guid, "", EnumJournalTypes.Inconnu);
                 }
                 else
                 {
-                    journal = obs.AddJournal(fields[(int)enEntry.LongJournalCode], this.Guid, "", EnumJournalTypes.Unknown);
+                    journal = obs.AddJournal(fields[(int)enEntry.LongJournalCode], this.Guid, "", EnumJournalTypes.Inconnu);
                 }
 
                 /// On traite le sens qui doit être positif

@@ -160,32 +160,32 @@ namespace BelvoTia.LorvaLor
             this.ParamsFormat.CutVoucherRight = false;				// Non, couper le numéro de pièce par la gauche.
             this.ParamsFormat.CapitalLetters = true;				// Mettre en capitale les libellés.
             this.ParamsFormat.Ascii = false;						// Ne pas convertir les libellés en ASCII.
-            this.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Comma;				// Séparateur décimal à l'importation : la virgule, les deux peuvent être acceptés pour l'importation.
-            this.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Comma;				// Séparateur décimal à l'exportation.
+            this.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;				// Séparateur décimal à l'importation : la virgule, les deux peuvent être acceptés pour l'importation.
+            this.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;				// Séparateur décimal à l'exportation.
 
             // Journaux.
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Grandlivre));							// A
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.Extourne));							// AN A nouveaux
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.OD));									// B
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Correction));							// C
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Result));								// D
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OperationsDiverses));					// O Opérations Diverses
-            this.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Ventes));								// V Ventes
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));							// A
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));							// AN A nouveaux
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));									// B
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));							// C
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));								// D
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));					// O Opérations Diverses
+            this.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));								// V Ventes
             
             // Comptes.
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.FinancePermanent));		// 1
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisation));			// 2 Immobilisations
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));					// 3 Stocks
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Auxilliaire));				// 4 Comptes auxiliaires	
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Achat));					// 40 
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));					// 41 
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));		// 1
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));			// 2 Immobilisations
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));					// 3 Stocks
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));				// 4 Comptes auxiliaires	
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));					// 40 
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));					// 41 
             this.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));				// 42 
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Finance));					// 5  Cmptes financiers
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));					// 5  Cmptes financiers
             this.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));					// 51 
             this.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));					// 53 
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charge));					// 6  Charges
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produit));					// 7
-            this.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Ccounting));				// 8	Compte collectif
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));					// 6  Charges
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));					// 7
+            this.ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));				// 8	Compte collectif
             // The shared splitter cuts entry lines on '#' and keeps quoted text together, so the
             // voucher and label can hold separators between their quotes.
             this.splitter = new StringSplitter
@@ -238,7 +238,7 @@ namespace BelvoTia.LorvaLor
             // is present and non-empty.
             if (string.IsNullOrEmpty(split[9]))
             {
-                errors.Add(new Error(true, EnumErrors.AnalyticalLine, Resource.AnalyticalLineInvalid, "", lineNumber, "")); return errors;
+                errors.Add(new Error(true, EnumErrors.EAnalytic, Resource.AnalyticalLineInvalid, "", lineNumber, "")); return errors;
             }
             // The cost-centre part is split again into groups of three: axis name, centre name,
             // amount.
@@ -275,7 +275,7 @@ namespace BelvoTia.LorvaLor
             var split = this.splitter.Split(line, true);
             if (split == null)
             {
-                errors.Add(new Error(true, EnumErrors.Line, Resource.LineInvalid, "", lineNumber, "")); return errors;
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, "", lineNumber, "")); return errors;
             }
 
             // Check numéro ligne.
@@ -380,11 +380,11 @@ namespace BelvoTia.LorvaLor
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountJointNull, String.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, "")); return errors;
+                errors.Add(new Error(true, EnumErrors.EAccount, String.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, "")); return errors;
             }
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalJointNull, String.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, "")); return errors;
+                errors.Add(new Error(true, EnumErrors.EJournal, String.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, "")); return errors;
             }
 
             // Year and month come from the entry and the day from the line, so an invalid day

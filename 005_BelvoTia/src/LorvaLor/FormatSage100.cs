@@ -129,27 +129,27 @@ namespace BelvoTia.LorvaLor
 			ParamsFormat.Centralizators.Add(new BelvoTia.OpenBSBase.OBSMetier.Centralizator("411","411"));
 			ParamsFormat.Centralizators.Add(new BelvoTia.OpenBSBase.OBSMetier.Centralizator("401","401"));
 
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("A",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.Achat));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("A",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.AC));
 			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("AN",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.AN));
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("B",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.Banque));
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("C",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.Caisse));
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("D",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.OD));
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("O",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.NA));
-			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("V",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.Vente));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("B",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.BQ));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("C",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.CA));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("D",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.DI));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("O",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.OD));
+			ParamsFormat.JournalsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.JournalParams("V",BelvoTia.OpenBSBase.OBSMetier.EnumJournalTypes.VE));
 
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("1",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte1er));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("2",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte2em));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("3",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte3em));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("4",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte4em));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("40",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Fournisseur));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("41",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Client));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("1",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Capitaux));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("2",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Immobilisations));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("3",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Stocks));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("4",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Tiers));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("40",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Fournisseurs));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("41",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Clients));
 			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("42",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Personnel));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("5",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte5eme));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("5",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Financiers));
 			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("51",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Banque));
 			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("53",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Caisse));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("6",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte6eme));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("7",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte7eme));
-			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("8",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Compte8eme));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("6",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Charges));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("7",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Produits));
+			ParamsFormat.AccountsParams.Add(new BelvoTia.OpenBSBase.OBSMetier.AccountParams("8",BelvoTia.OpenBSBase.OBSMetier.EnumAccountTypes.Speciaux));
 
       // splitter
       getFields.FixedLength = true;
@@ -175,11 +175,11 @@ namespace BelvoTia.LorvaLor
       Account account = obs.GetAccountJoint(entryLine.Account, obs.Folder.Format1To2);
       Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
       if (account == null) {
-        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.AccountJointNull, String.Format(OpenBSResources.Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.EAccount, String.Format(OpenBSResources.Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
         return erreurs;
       }
       if (journal == null) {
-        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.JournalJointNull, String.Format(OpenBSResources.Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.EJournal, String.Format(OpenBSResources.Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
         return erreurs;
       }
 
@@ -340,7 +340,7 @@ namespace BelvoTia.LorvaLor
       // A blank or whitespace-only header, or one longer than 30 characters after trimming, is
       // reported as non-fatal.
       if (line.Trim().Length == 0 || line.Trim().Length > 30)
-        erreurs.Add(new Error(false, OpenBSBase.OBSError.EnumErrors.HeaderInvalid, OpenBSResources.Resource.LineInvalid, String.Empty, lineNumber));
+        erreurs.Add(new Error(false, OpenBSBase.OBSError.EnumErrors.EFormat, OpenBSResources.Resource.LineInvalid, String.Empty, lineNumber, line));
       return erreurs;
     }
     /// <summary>
@@ -434,7 +434,7 @@ namespace BelvoTia.LorvaLor
         && fields[(int)CheckLabel.IsAuxiliaire] != "A"
         && fields[(int)CheckLabel.IsAuxiliaire] != "G")
       {
-        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.HeaderInvalid, OpenBSResources.Resource.LineInvalid, String.Empty, lineNumber));
+        erreurs.Add(new Error(true, OpenBSBase.OBSError.EnumErrors.ELine, OpenBSResources.Resource.LineInvalid, String.Empty, lineNumber, line));
       }
       #endregion
 
@@ -525,7 +525,7 @@ namespace BelvoTia.LorvaLor
             entryLine.FormatGuid = Guid;
             // Here the auxiliary field is passed whatever the flag is, unlike CheckStructLine,
             // which ignores it unless the flag is "X".
-            entryLine.Account = obs.AddAccount(fields[(int)CheckLabel.GeneralAccount], fields[(int)CheckLabel.AuxiliaryAccount], Guid, "", EnumAccountTypes.General);
+            entryLine.Account = obs.AddAccount(fields[(int)CheckLabel.GeneralAccount], fields[(int)CheckLabel.AuxiliaryAccount], Guid, "", EnumAccountTypes.Inconnu);
 
             DateTime parseTempDate = new DateTime();
             HelperFormat.ParseDate(fields[(int)CheckLabel.Date], new string[] { "ddMMyy" }, out parseTempDate);
@@ -594,7 +594,7 @@ namespace BelvoTia.LorvaLor
 
             entryLine.HostAmount.Currency = obs.Folder.Currency;
             Journal journal;
-            journal = obs.AddJournal(fields[0], Guid, "", EnumJournalTypes.None);
+            journal = obs.AddJournal(fields[0], Guid, "", EnumJournalTypes.Inconnu);
 
             Entry entry;
             // Entries are grouped by month, year and journal code, so lines of one journal in the

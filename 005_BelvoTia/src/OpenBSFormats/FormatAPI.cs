@@ -144,29 +144,29 @@ namespace BelvoTia.OpenBSFormats
             ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             // Default mapping of this package's journal codes to the application's journal types.
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Op));
-            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.Od));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.An));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Cl));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Id));
-            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.Ao));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Nv));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             // Default mapping of account number prefixes to account types. Both single-digit and
             // two-digit prefixes are listed, for example "4" and "40".
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capital));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.FixedAssets));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
             ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Ds));
-            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Tf));
-            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Hb));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Hc));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Bi));
-            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Cash));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Cg));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Pg));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Sr));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
             // The splitter cuts lines on ';' rather than fixed widths, and treats '"' as a special
             // character.
@@ -198,7 +198,7 @@ namespace BelvoTia.OpenBSFormats
             // A line the splitter rejects gets one fatal error and no field checks.
             if (listLine == null)
             {
-                lstErrors.Add(new Error(true, EnumErrors.Import, Resource.LineInvalid, "", lineNumber, ""));
+                lstErrors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, "", lineNumber, ""));
                 return lstErrors;
             }
 
@@ -274,7 +274,7 @@ namespace BelvoTia.OpenBSFormats
 
             if (listLine == null)
             {
-                lstErrors.Add(new Error(true, EnumErrors.Import, Resource.LineInvalid, "", lineNumber, ""));
+                lstErrors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, "", lineNumber, ""));
                 return lstErrors;
             }
 
@@ -341,12 +341,12 @@ namespace BelvoTia.OpenBSFormats
 
             if (account == null)
             {
-                lstErrors.Add(new Error(true, EnumErrors.AccountJoint, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                lstErrors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return lstErrors;
             }
             if (journal == null)
             {
-                lstErrors.Add(new Error(true, EnumErrors.JournalJoint, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                lstErrors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return lstErrors;
             }
 
@@ -504,7 +504,7 @@ namespace BelvoTia.OpenBSFormats
                     entryLine.FormatGuid = Guid;
                     // AddAccount and AddJournal below take the raw codes and tag them with this
                     // format's Guid.
-                    entryLine.Account = obs.AddAccount(listLine[(int)CheckLabelImport.Account], "", Guid, "", EnumAccountTypes.None);
+                    entryLine.Account = obs.AddAccount(listLine[(int)CheckLabelImport.Account], "", Guid, "", EnumAccountTypes.Inconnu);
 
                     HelperFormat.ParseDate(listLine[(int)CheckLabelImport.Date], new string[] { "ddMMyy" }, out date);
 
@@ -544,7 +544,7 @@ namespace BelvoTia.OpenBSFormats
                     entryLine.HostAmount = amount;
                     entryLine.VoucherAmount = amount;
 
-                    Journal journal = obs.AddJournal(listLine[(int)CheckLabelImport.JournalCode], Guid, "", EnumJournalTypes.None);
+                    Journal journal = obs.AddJournal(listLine[(int)CheckLabelImport.JournalCode], Guid, "", EnumJournalTypes.Inconnu);
 
                     // Lines are grouped into one entry per month, year and journal. A new entry is
                     // created and counted only the first time that combination appears.

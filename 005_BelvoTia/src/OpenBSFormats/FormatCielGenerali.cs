@@ -343,7 +343,7 @@ namespace BelvoTia.OpenBSFormats
                 thisEntryLine.FormatGuid = Guid;
 
                 //Compte
-                thisEntryLine.Account = obs.AddAccount(entryToSplit[(int)CheckLabel.AccountNumber], string.Empty, Guid, "", EnumAccountTypes.Undefined);
+                thisEntryLine.Account = obs.AddAccount(entryToSplit[(int)CheckLabel.AccountNumber], string.Empty, Guid, "", EnumAccountTypes.Inconnu);
                 
                 //Libellé
                 thisEntryLine.Purpose = entryToSplit[(int)CheckLabel.Label];
@@ -412,7 +412,7 @@ namespace BelvoTia.OpenBSFormats
                 }
 
                 //Journal 
-                currentJournal = obs.AddJournal(entryToSplit[(int)CheckLabel.JournalCode], Guid, "", EnumJournalTypes.Undefined);
+                currentJournal = obs.AddJournal(entryToSplit[(int)CheckLabel.JournalCode], Guid, "", EnumJournalTypes.Inconnu);
                 
                 // The entry takes its journal from its first line; the journal codes of later
                 // lines in the same entry are added to the document but not attached to the entry.
@@ -455,7 +455,7 @@ namespace BelvoTia.OpenBSFormats
             // the remaining checks are skipped.
             if (result.Count < 19)
             {
-                tErrors.Add(new Error(true, EnumErrors.StructLine, Resource.FieldsNumberInvalid, "", lineNumber, ""));
+                tErrors.Add(new Error(true, EnumErrors.ELine, Resource.FieldsNumberInvalid, "", lineNumber, ""));
                 return tErrors;
             }
             //Numéro de ligne
@@ -576,7 +576,7 @@ namespace BelvoTia.OpenBSFormats
             Account thisAccount = obs.GetAccountJoint(entryLine.Account, obs.Folder.Format1To2);
             if (thisAccount == null)
             {
-                tErrors.Add(new Error(true, EnumErrors.AccountJointNull, String.Format(OpenBSResources.Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
+                tErrors.Add(new Error(true, EnumErrors.EAccount, String.Format(OpenBSResources.Resource.AccountJointNull, entryLine.Account), "", entryLine.LineNumber, ""));
                 return tErrors;
             }
             //N° de compte
@@ -669,7 +669,7 @@ namespace BelvoTia.OpenBSFormats
             Journal jointJournal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (jointJournal == null)
             {
-                tErrors.Add(new Error(true, EnumErrors.JournalJointNull, String.Format(OpenBSResources.Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
+                tErrors.Add(new Error(true, EnumErrors.EJournal, String.Format(OpenBSResources.Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return tErrors;
             }
             //Code Journal

@@ -175,29 +175,29 @@ namespace BelvoTia.OpenBSFormats
             ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Point;
 
             // Default mapping from journal code prefixes to journal types used by the base class.
-            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Initiale));
+            ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
             ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
-            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Tresorery));
-            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CutOff));
-            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Inventaire));
+            ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
             ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
-            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Sale));
+            ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
 
             // Account classes by leading digits; the longer prefixes such as "40" and "51" refine
             // the one-digit classes.
-            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.HorsBilan));
-            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisation));
-            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stock));
-            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Third));
-            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.VendorLedger));
-            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.CustomerLedger));
-            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Employee));
-            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financial));
-            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Bank));
-            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Cash));
-            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Cost));
-            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Product));
-            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Special));
+            ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
+            ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
+            ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
+            ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
+            ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
+            ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
+            ParamsFormat.AccountsParams.Add(new AccountParams("7", EnumAccountTypes.Produits));
+            ParamsFormat.AccountsParams.Add(new AccountParams("8", EnumAccountTypes.Speciaux));
 
             // Fields are tab-separated and not fixed width; every line parser depends on this
             // splitter.
@@ -232,47 +232,47 @@ namespace BelvoTia.OpenBSFormats
             switch (account.Type)
             {
                 // Codes here must match those parsed in CheckAccountLine and ImportAccountLine;
-                // unmapped types fall back to "DIV", which reads back as Dividende.
-                case EnumAccountTypes.Dividende:
+                // unmapped types fall back to "DIV", which reads back as Autre.
+                case EnumAccountTypes.Autre:
                     line += "DIV";
                     break;
-                case EnumAccountTypes.CustomerLedger:
+                case EnumAccountTypes.Clients:
                     line += "CLI";
                     break;
-                case EnumAccountTypes.VendorLedger:
+                case EnumAccountTypes.Fournisseurs:
                     line += "FOU";
                     break;
-                case EnumAccountTypes.Employee:
+                case EnumAccountTypes.Personnel:
                     line += "PER";
                     break;
-                case EnumAccountTypes.Product:
+                case EnumAccountTypes.Produits:
                     line += "PRO";
                     break;
-                case EnumAccountTypes.Cost:
+                case EnumAccountTypes.Charges:
                     line += "CHA";
                     break;
-                case EnumAccountTypes.Bank:
+                case EnumAccountTypes.Banque:
                     line += "BAN";
                     break;
-                case EnumAccountTypes.Cash:
+                case EnumAccountTypes.Caisse:
                     line += "CAI";
                     break;
-                case EnumAccountTypes.Stock:
+                case EnumAccountTypes.Stocks:
                     line += "STO";
                     break;
-                case EnumAccountTypes.Immobilisation:
+                case EnumAccountTypes.Immobilisations:
                     line += "IMM";
                     break;
-                case EnumAccountTypes.HorsBilan:
+                case EnumAccountTypes.Capitaux:
                     line += "CAP";
                     break;
-                case EnumAccountTypes.Special:
+                case EnumAccountTypes.Speciaux:
                     line += "SPE";
                     break;
-                case EnumAccountTypes.Third:
+                case EnumAccountTypes.Tiers:
                     line += "TIE";
                     break;
-                case EnumAccountTypes.Financial:
+                case EnumAccountTypes.Financiers:
                     line += "FIN";
                     break;
                 default:
@@ -325,29 +325,29 @@ namespace BelvoTia.OpenBSFormats
             switch (journal.Type)
             {
                 // Codes here must stay in step with CheckJournalLine and ImportJournalLine; types
-                // without a code are written as "DI" and come back as Inventaire.
+                // without a code are written as "DI" and come back as DI.
                 case EnumJournalTypes.AN:
                     line += "AN";
                     break;
-                case EnumJournalTypes.CutOff:
+                case EnumJournalTypes.CA:
                     line += "CA";
                     break;
-                case EnumJournalTypes.Initiale:
+                case EnumJournalTypes.AC:
                     line += "AC";
                     break;
                 case EnumJournalTypes.OD:
                     line += "OD";
                     break;
-                case EnumJournalTypes.Sale:
+                case EnumJournalTypes.VE:
                     line += "VE";
                     break;
-                case EnumJournalTypes.Tresorery:
+                case EnumJournalTypes.BQ:
                     line += "BQ";
                     break;
-                case EnumJournalTypes.Inventaire:
+                case EnumJournalTypes.DI:
                     line += "DI";
                     break;
-                case EnumJournalTypes.RAN:
+                case EnumJournalTypes.TR:
                     line += "TR";
                     break;
                 default:
@@ -367,14 +367,14 @@ namespace BelvoTia.OpenBSFormats
             // so the caller writes nothing for this entry line.
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountInvalid, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, lineNumber, string.Empty));
                 return errors;
             }
             //Get Journal
             Journal journal = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalInvalid, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, lineNumber, string.Empty));
                 return errors;
             }
             //Get Date (for AN suprior to StartingDate
@@ -535,12 +535,12 @@ namespace BelvoTia.OpenBSFormats
             Errors errors = new Errors();
 
             if (string.IsNullOrEmpty(line))
-                errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             // The first character is read only when no fatal error is set, which keeps an empty
             // line from reaching line[0].
             if(errors.Fatal==0)
                 if (line[0] != 'C')
-                    errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
 
             if(errors.Fatal==0)
             {
@@ -556,33 +556,33 @@ namespace BelvoTia.OpenBSFormats
                 // Unknown type codes leave the account type at its default instead of raising an
                 // error.
                 if (datas[4] == "CAP")
-                    account.Type = EnumAccountTypes.HorsBilan;
+                    account.Type = EnumAccountTypes.Capitaux;
                 if (datas[4] == "IMM")
-                    account.Type = EnumAccountTypes.Immobilisation;
+                    account.Type = EnumAccountTypes.Immobilisations;
                 if (datas[4] == "STO")
-                    account.Type = EnumAccountTypes.Stock;
+                    account.Type = EnumAccountTypes.Stocks;
                 if (datas[4] == "TIE")
-                    account.Type = EnumAccountTypes.Third;
+                    account.Type = EnumAccountTypes.Tiers;
                 if (datas[4] == "CLI")
-                    account.Type = EnumAccountTypes.CustomerLedger;
+                    account.Type = EnumAccountTypes.Clients;
                 if (datas[4] == "FOU")
-                    account.Type = EnumAccountTypes.VendorLedger;
+                    account.Type = EnumAccountTypes.Fournisseurs;
                 if (datas[4] == "PER")
-                    account.Type = EnumAccountTypes.Employee;
+                    account.Type = EnumAccountTypes.Personnel;
                 if (datas[4] == "FIN")
-                    account.Type = EnumAccountTypes.Financial;
+                    account.Type = EnumAccountTypes.Financiers;
                 if (datas[4] == "BAN")
-                    account.Type = EnumAccountTypes.Bank;
+                    account.Type = EnumAccountTypes.Banque;
                 if (datas[4] == "CAI")
-                    account.Type = EnumAccountTypes.Cash;
+                    account.Type = EnumAccountTypes.Caisse;
                 if (datas[4] == "CHA")
-                    account.Type = EnumAccountTypes.Cost;
+                    account.Type = EnumAccountTypes.Charges;
                 if (datas[4] == "PRO")
-                    account.Type = EnumAccountTypes.Product;
+                    account.Type = EnumAccountTypes.Produits;
                 if (datas[4] == "SPE")
-                    account.Type = EnumAccountTypes.Special;
+                    account.Type = EnumAccountTypes.Speciaux;
                 if (datas[4] == "DIV")
-                    account.Type = EnumAccountTypes.Dividende;
+                    account.Type = EnumAccountTypes.Autre;
 
                 // Only general, auxiliary, full name and type are checked; contact fields are not
                 // validated.
@@ -595,10 +595,10 @@ namespace BelvoTia.OpenBSFormats
             Errors errors = new Errors();
 
             if (string.IsNullOrEmpty(line))
-                errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             if (errors.Fatal == 0)
                 if (line[0] != 'J')
-                    errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
 
             if (errors.Fatal == 0)
             {
@@ -614,17 +614,17 @@ namespace BelvoTia.OpenBSFormats
                 if (datas[3] == "AN")
                     journal.Type = EnumJournalTypes.AN;
                 if (datas[3] == "VE")
-                    journal.Type = EnumJournalTypes.Sale;
+                    journal.Type = EnumJournalTypes.VE;
                 if (datas[3] == "AC")
-                    journal.Type = EnumJournalTypes.Initiale;
+                    journal.Type = EnumJournalTypes.AC;
                 if (datas[3] == "TR")
-                    journal.Type = EnumJournalTypes.RAN;
+                    journal.Type = EnumJournalTypes.TR;
                 if (datas[3] == "CA")
-                    journal.Type = EnumJournalTypes.CutOff;
+                    journal.Type = EnumJournalTypes.CA;
                 if (datas[3] == "BQ")
-                    journal.Type = EnumJournalTypes.Tresorery;
+                    journal.Type = EnumJournalTypes.BQ;
                 if (datas[3] == "DI")
-                    journal.Type = EnumJournalTypes.Inventaire;
+                    journal.Type = EnumJournalTypes.DI;
                 if (datas[3] == "OD")
                     journal.Type = EnumJournalTypes.OD;
 
@@ -641,10 +641,10 @@ namespace BelvoTia.OpenBSFormats
             currentEntryLineDate = DateTime.MinValue;
 
             if (string.IsNullOrEmpty(line))
-                errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             if (errors.Fatal == 0)
                 if (line[0] != 'L')
-                    errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
 
             if(errors.Fatal==0)
             {
@@ -702,10 +702,10 @@ namespace BelvoTia.OpenBSFormats
             Errors errors = new Errors();
 
             if (string.IsNullOrEmpty(line))
-                errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             if (errors.Fatal == 0)
                 if (line[0] != 'E')
-                    errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
 
             if(errors.Fatal==0)
             {
@@ -755,33 +755,33 @@ namespace BelvoTia.OpenBSFormats
             account.Auxiliary = datas[2];
             account.FullName = datas[3];
             if (datas[4] == "CAP")
-                account.Type = EnumAccountTypes.HorsBilan;
+                account.Type = EnumAccountTypes.Capitaux;
             if (datas[4] == "IMM")
-                account.Type = EnumAccountTypes.Immobilisation;
+                account.Type = EnumAccountTypes.Immobilisations;
             if (datas[4] == "STO")
-                account.Type = EnumAccountTypes.Stock;
+                account.Type = EnumAccountTypes.Stocks;
             if (datas[4] == "TIE")
-                account.Type = EnumAccountTypes.Third;
+                account.Type = EnumAccountTypes.Tiers;
             if (datas[4] == "CLI")
-                account.Type = EnumAccountTypes.CustomerLedger;
+                account.Type = EnumAccountTypes.Clients;
             if (datas[4] == "FOU")
-                account.Type = EnumAccountTypes.VendorLedger;
+                account.Type = EnumAccountTypes.Fournisseurs;
             if (datas[4] == "PER")
-                account.Type = EnumAccountTypes.Employee;
+                account.Type = EnumAccountTypes.Personnel;
             if (datas[4] == "FIN")
-                account.Type = EnumAccountTypes.Financial;
+                account.Type = EnumAccountTypes.Financiers;
             if (datas[4] == "BAN")
-                account.Type = EnumAccountTypes.Bank;
+                account.Type = EnumAccountTypes.Banque;
             if (datas[4] == "CAI")
-                account.Type = EnumAccountTypes.Cash;
+                account.Type = EnumAccountTypes.Caisse;
             if (datas[4] == "CHA")
-                account.Type = EnumAccountTypes.Cost;
+                account.Type = EnumAccountTypes.Charges;
             if (datas[4] == "PRO")
-                account.Type = EnumAccountTypes.Product;
+                account.Type = EnumAccountTypes.Produits;
             if (datas[4] == "SPE")
-                account.Type = EnumAccountTypes.Special;
+                account.Type = EnumAccountTypes.Speciaux;
             if (datas[4] == "DIV")
-                account.Type = EnumAccountTypes.Dividende;
+                account.Type = EnumAccountTypes.Autre;
             // Empty fields are skipped so that blank columns do not add empty entries to the
             // identity lists.
             if(!string.IsNullOrEmpty(datas[(int)LineAccount.Adress]))
@@ -828,17 +828,17 @@ namespace BelvoTia.OpenBSFormats
             if (datas[3] == "AN")
                 journal.Type = EnumJournalTypes.AN;
             if (datas[3] == "VE")
-                journal.Type = EnumJournalTypes.Sale;
+                journal.Type = EnumJournalTypes.VE;
             if (datas[3] == "AC")
-                journal.Type = EnumJournalTypes.Initiale;
+                journal.Type = EnumJournalTypes.AC;
             if (datas[3] == "TR")
-                journal.Type = EnumJournalTypes.RAN;
+                journal.Type = EnumJournalTypes.TR;
             if (datas[3] == "CA")
-                journal.Type = EnumJournalTypes.CutOff;
+                journal.Type = EnumJournalTypes.CA;
             if (datas[3] == "BQ")
-                journal.Type = EnumJournalTypes.Tresorery;
+                journal.Type = EnumJournalTypes.BQ;
             if (datas[3] == "DI")
-                journal.Type = EnumJournalTypes.Inventaire;
+                journal.Type = EnumJournalTypes.DI;
             if (datas[3] == "OD")
                 journal.Type = EnumJournalTypes.OD;
 
@@ -866,7 +866,7 @@ namespace BelvoTia.OpenBSFormats
             currentEntryLine.Guid = datas[(int)LineEntryLine.Id];
             // Accounts referenced by entry lines are added as external accounts keyed by this
             // format, not looked up among the imported C lines.
-            currentEntryLine.Account = obs.AddAccount(datas[(int)LineEntryLine.GeneralAccount], datas[(int)LineEntryLine.AuxiliaryAccount], Guid, string.Empty, EnumAccountTypes.UtilisateurExterne);
+            currentEntryLine.Account = obs.AddAccount(datas[(int)LineEntryLine.GeneralAccount], datas[(int)LineEntryLine.AuxiliaryAccount], Guid, string.Empty, EnumAccountTypes.Inconnu);
             currentEntryLine.Day = currentEntryLineDate.Day;
             currentEntryLine.Purpose = datas[(int)LineEntryLine.Label];
             currentEntryLine.VoucherNumber = datas[(int)LineEntryLine.VoucherNumber];
@@ -925,7 +925,7 @@ namespace BelvoTia.OpenBSFormats
                 currentEntry = new Entry();
                 // Journals referenced by L lines are added with an unknown type when not already
                 // known; the J line's type applies only when the J line came first.
-                currentEntry.Journal = obs.AddJournal(datas[(int)LineEntryLine.JournalCode], Guid, string.Empty, EnumJournalTypes.Inconnue);
+                currentEntry.Journal = obs.AddJournal(datas[(int)LineEntryLine.JournalCode], Guid, string.Empty, EnumJournalTypes.Inconnu);
                 currentEntry.Year = currentEntryLineDate.Year;
                 currentEntry.Month = currentEntryLineDate.Month;
                 currentEntry.FormatGuid = Guid;
@@ -963,7 +963,7 @@ namespace BelvoTia.OpenBSFormats
                 currentEntryLine.Dues.Add(due);
             }
             else
-                errors.Add(new Error(true, EnumErrors.LineFormat, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             return errors;
         }
         private Errors ImportProfitCenterLine(bool isImport, string line, int number, OpenBS obs)

@@ -111,21 +111,21 @@ namespace BelvoTia.OpenBSFormats
             base.ParamsFormat.Ascii = false;
             base.ParamsFormat.DecimalSeparatorImport = EnumDecimalSeparators.Virgule;
             base.ParamsFormat.DecimalSeparatorExport = EnumDecimalSeparators.Virgule;
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.Achats));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AnouveauXXX));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.Banque));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.Caisse));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.Disponibilites));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OperationsDiverses));
-            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.Ventes));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.CapitauxXXX));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.ImmobilisationsXXX));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.StocksXXX));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.TiersXXX));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseur));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Client));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("A", EnumJournalTypes.AC));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("AN", EnumJournalTypes.AN));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("B", EnumJournalTypes.BQ));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("C", EnumJournalTypes.CA));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("D", EnumJournalTypes.DI));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("O", EnumJournalTypes.OD));
+            base.ParamsFormat.JournalsParams.Add(new JournalParams("V", EnumJournalTypes.VE));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("1", EnumAccountTypes.Capitaux));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("2", EnumAccountTypes.Immobilisations));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("3", EnumAccountTypes.Stocks));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("4", EnumAccountTypes.Tiers));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("40", EnumAccountTypes.Fournisseurs));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("41", EnumAccountTypes.Clients));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("42", EnumAccountTypes.Personnel));
-            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.FinancierXXX));
+            base.ParamsFormat.AccountsParams.Add(new AccountParams("5", EnumAccountTypes.Financiers));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("51", EnumAccountTypes.Banque));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("53", EnumAccountTypes.Caisse));
             base.ParamsFormat.AccountsParams.Add(new AccountParams("6", EnumAccountTypes.Charges));
@@ -237,7 +237,7 @@ namespace BelvoTia.OpenBSFormats
 
             switch (account.Type)
             {
-                case EnumAccountTypes.OperationsDiverses:
+                case EnumAccountTypes.Autre:
                     line = line + "DIV";
                     break;
                 case EnumAccountTypes.Banque:
@@ -246,22 +246,22 @@ namespace BelvoTia.OpenBSFormats
                 case EnumAccountTypes.Caisse:
                     line = line + "CAI";
                     break;
-                case EnumAccountTypes.CapitauxXXX:
+                case EnumAccountTypes.Capitaux:
                     line = line + "CAP";
                     break;
                 case EnumAccountTypes.Charges:
                     line = line + "CHA";
                     break;
-                case EnumAccountTypes.Client:
+                case EnumAccountTypes.Clients:
                     line = line + "CLI";
                     break;
-                case EnumAccountTypes.FinancierXXX:
+                case EnumAccountTypes.Financiers:
                     line = line + "FIN";
                     break;
-                case EnumAccountTypes.Fournisseur:
+                case EnumAccountTypes.Fournisseurs:
                     line = line + "FOU";
                     break;
-                case EnumAccountTypes.ImmobilisationsXXX:
+                case EnumAccountTypes.Immobilisations:
                     line = line + "IMM";
                     break;
                 case EnumAccountTypes.Personnel:
@@ -273,14 +273,14 @@ namespace BelvoTia.OpenBSFormats
                 case EnumAccountTypes.Speciaux:
                     line = line + "SPE";
                     break;
-                case EnumAccountTypes.StocksXXX:
+                case EnumAccountTypes.Stocks:
                     line = line + "STO";
                     break;
-                case EnumAccountTypes.TiersXXX:
+                case EnumAccountTypes.Tiers:
                     line = line + "TIE";
                     break;
                 // Types with no code in this format are written as "DIV", which imports back as
-                // OperationsDiverses.
+                // Autre.
                 default:
                     line = line + "DIV";
                     break;
@@ -364,32 +364,32 @@ namespace BelvoTia.OpenBSFormats
             //Type
             switch (journal.Type)
             {
-                case EnumJournalTypes.Achats:
+                case EnumJournalTypes.AC:
                     line = line + "AC";
                     break;
-                case EnumJournalTypes.AnouveauXXX:
+                case EnumJournalTypes.AN:
                     line = line + "AN";
                     break;
-                case EnumJournalTypes.Banque:
+                case EnumJournalTypes.BQ:
                     line = line + "BQ";
                     break;
-                case EnumJournalTypes.Caisse:
+                case EnumJournalTypes.CA:
                     line = line + "CA";
                     break;
-                case EnumJournalTypes.Disponibilites:
+                case EnumJournalTypes.DI:
                     line = line + "DI";
                     break;
-                case EnumJournalTypes.OperationsDiverses:
+                case EnumJournalTypes.OD:
                     line = line + "OD";
                     break;
-                case EnumJournalTypes.Ventes:
+                case EnumJournalTypes.VE:
                     line = line + "VE";
                     break;
-                case EnumJournalTypes.Ecartement:
+                case EnumJournalTypes.TR:
                     line = line + "TR";
                     break;
                 // Unmapped journal types are written as "DI", which imports back as
-                // Disponibilites.
+                // DI.
                 default:
                     line = line + "DI";
                     break;
@@ -411,13 +411,13 @@ namespace BelvoTia.OpenBSFormats
 
             if (account == null)
             {
-                errors.Add(new Error(true, EnumErrors.AccountJointNull, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.EAccount, string.Format(Resource.AccountJointNull, entryLine.Account), string.Empty, lineNumber, string.Empty));
                 return errors;
             }
 
             if (journal == null)
             {
-                errors.Add(new Error(true, EnumErrors.JournalJointNull, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), string.Empty, lineNumber, string.Empty));
                 return errors;
             }
 
@@ -426,7 +426,7 @@ namespace BelvoTia.OpenBSFormats
             DateTime dtEntryLine = new DateTime(entry.Year, entry.Month, entryLine.Day);
 
             //Redating des à nouveaux
-            if (obs.Folder.RedatingAN && journal.Type == EnumJournalTypes.AnouveauXXX)
+            if (obs.Folder.RedatingAN && journal.Type == EnumJournalTypes.AN)
             {
                 if (dtEntryLine.CompareTo(obs.Folder.StartingDate) < 0)
                 {
@@ -662,7 +662,7 @@ namespace BelvoTia.OpenBSFormats
             //Checks line
             if (string.IsNullOrEmpty(line))
             {
-                errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             }
             if (errors.Fatal == 0)
             {
@@ -670,7 +670,7 @@ namespace BelvoTia.OpenBSFormats
                 // added a fatal error.
                 if (line[0] != 'C')
                 {
-                    errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 }
             }
             if (errors.Fatal == 0)
@@ -691,27 +691,27 @@ namespace BelvoTia.OpenBSFormats
                 //Type
                 if (splittedLine[(int)LineAccount.Type] == "CAP")
                 {
-                    account.Type = EnumAccountTypes.CapitauxXXX;
+                    account.Type = EnumAccountTypes.Capitaux;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "IMM")
                 {
-                    account.Type = EnumAccountTypes.ImmobilisationsXXX;
+                    account.Type = EnumAccountTypes.Immobilisations;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "STO")
                 {
-                    account.Type = EnumAccountTypes.StocksXXX;
+                    account.Type = EnumAccountTypes.Stocks;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "TIE")
                 {
-                    account.Type = EnumAccountTypes.TiersXXX;
+                    account.Type = EnumAccountTypes.Tiers;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "CLI")
                 {
-                    account.Type = EnumAccountTypes.Client;
+                    account.Type = EnumAccountTypes.Clients;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "FOU")
                 {
-                    account.Type = EnumAccountTypes.Fournisseur;
+                    account.Type = EnumAccountTypes.Fournisseurs;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "PER")
                 {
@@ -719,7 +719,7 @@ namespace BelvoTia.OpenBSFormats
                 }
                 if (splittedLine[(int)LineAccount.Type] == "FIN")
                 {
-                    account.Type = EnumAccountTypes.FinancierXXX;
+                    account.Type = EnumAccountTypes.Financiers;
                 }
                 if (splittedLine[(int)LineAccount.Type] == "BAN")
                 {
@@ -743,7 +743,7 @@ namespace BelvoTia.OpenBSFormats
                 }
                 if (splittedLine[(int)LineAccount.Type] == "DIV")
                 {
-                    account.Type = EnumAccountTypes.OperationsDiverses;
+                    account.Type = EnumAccountTypes.Autre;
                 }
 
                 //Check
@@ -759,13 +759,13 @@ namespace BelvoTia.OpenBSFormats
             //Checks line
             if (string.IsNullOrEmpty(line))
             {
-                errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             }
             if (errors.Fatal == 0)
             {
                 if (line[0] != 'J')
                 {
-                    errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 }
             }
             if (errors.Fatal == 0)
@@ -783,35 +783,35 @@ namespace BelvoTia.OpenBSFormats
                 // Type de journaux
                 if (splittedLine[(int)LineJournal.Type] == "AN")
                 {
-                    journal.Type = EnumJournalTypes.AnouveauXXX;
+                    journal.Type = EnumJournalTypes.AN;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "VE")
                 {
-                    journal.Type = EnumJournalTypes.Ventes;
+                    journal.Type = EnumJournalTypes.VE;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "AC")
                 {
-                    journal.Type = EnumJournalTypes.Achats;
+                    journal.Type = EnumJournalTypes.AC;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "TR")
                 {
-                    journal.Type = EnumJournalTypes.Ecartement;
+                    journal.Type = EnumJournalTypes.TR;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "CA")
                 {
-                    journal.Type = EnumJournalTypes.Caisse;
+                    journal.Type = EnumJournalTypes.CA;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "BQ")
                 {
-                    journal.Type = EnumJournalTypes.Banque;
+                    journal.Type = EnumJournalTypes.BQ;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "DI")
                 {
-                    journal.Type = EnumJournalTypes.Disponibilites;
+                    journal.Type = EnumJournalTypes.DI;
                 }
                 if (splittedLine[(int)LineJournal.Type] == "OD")
                 {
-                    journal.Type = EnumJournalTypes.OperationsDiverses;
+                    journal.Type = EnumJournalTypes.OD;
                 }
 
                 //Check
@@ -831,13 +831,13 @@ namespace BelvoTia.OpenBSFormats
             //Checks line
             if (string.IsNullOrEmpty(line))
             {
-                errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             }
             if (errors.Fatal == 0)
             {
                 if (line[0] != 'L')
                 {
-                    errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 }
             }
             // Each step runs only while no fatal error exists, so the first fatal error stops the
@@ -943,13 +943,13 @@ namespace BelvoTia.OpenBSFormats
             //Checks line
             if (string.IsNullOrEmpty(line))
             {
-                errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
             }
             if (errors.Fatal == 0)
             {
                 if (line[0] != 'E')
                 {
-                    errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
+                    errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, string.Empty));
                 }
             }
             if (errors.Fatal == 0)
@@ -1017,27 +1017,27 @@ namespace BelvoTia.OpenBSFormats
             //Type
             if (splittedLine[(int)LineAccount.Type] == "CAP")
             {
-                account.Type = EnumAccountTypes.CapitauxXXX;
+                account.Type = EnumAccountTypes.Capitaux;
             }
             if (splittedLine[(int)LineAccount.Type] == "IMM")
             {
-                account.Type = EnumAccountTypes.ImmobilisationsXXX;
+                account.Type = EnumAccountTypes.Immobilisations;
             }
             if (splittedLine[(int)LineAccount.Type] == "STO")
             {
-                account.Type = EnumAccountTypes.StocksXXX;
+                account.Type = EnumAccountTypes.Stocks;
             }
             if (splittedLine[(int)LineAccount.Type] == "TIE")
             {
-                account.Type = EnumAccountTypes.TiersXXX;
+                account.Type = EnumAccountTypes.Tiers;
             }
             if (splittedLine[(int)LineAccount.Type] == "CLI")
             {
-                account.Type = EnumAccountTypes.Client;
+                account.Type = EnumAccountTypes.Clients;
             }
             if (splittedLine[(int)LineAccount.Type] == "FOU")
             {
-                account.Type = EnumAccountTypes.Fournisseur;
+                account.Type = EnumAccountTypes.Fournisseurs;
             }
             if (splittedLine[(int)LineAccount.Type] == "PER")
             {
@@ -1045,7 +1045,7 @@ namespace BelvoTia.OpenBSFormats
             }
             if (splittedLine[(int)LineAccount.Type] == "FIN")
             {
-                account.Type = EnumAccountTypes.FinancierXXX;
+                account.Type = EnumAccountTypes.Financiers;
             }
             if (splittedLine[(int)LineAccount.Type] == "BAN")
             {
@@ -1069,7 +1069,7 @@ namespace BelvoTia.OpenBSFormats
             }
             if (splittedLine[(int)LineAccount.Type] == "DIV")
             {
-                account.Type = EnumAccountTypes.OperationsDiverses;
+                account.Type = EnumAccountTypes.Autre;
             }
 
             //Address
@@ -1150,35 +1150,35 @@ namespace BelvoTia.OpenBSFormats
             // Type de journaux
             if (splittedLine[(int)LineJournal.Type] == "AN")
             {
-                journal.Type = EnumJournalTypes.AnouveauXXX;
+                journal.Type = EnumJournalTypes.AN;
             }
             if (splittedLine[(int)LineJournal.Type] == "VE")
             {
-                journal.Type = EnumJournalTypes.Ventes;
+                journal.Type = EnumJournalTypes.VE;
             }
             if (splittedLine[(int)LineJournal.Type] == "AC")
             {
-                journal.Type = EnumJournalTypes.Achats;
+                journal.Type = EnumJournalTypes.AC;
             }
             if (splittedLine[(int)LineJournal.Type] == "TR")
             {
-                journal.Type = EnumJournalTypes.Ecartement;
+                journal.Type = EnumJournalTypes.TR;
             }
             if (splittedLine[(int)LineJournal.Type] == "CA")
             {
-                journal.Type = EnumJournalTypes.Caisse;
+                journal.Type = EnumJournalTypes.CA;
             }
             if (splittedLine[(int)LineJournal.Type] == "BQ")
             {
-                journal.Type = EnumJournalTypes.Banque;
+                journal.Type = EnumJournalTypes.BQ;
             }
             if (splittedLine[(int)LineJournal.Type] == "DI")
             {
-                journal.Type = EnumJournalTypes.Disponibilites;
+                journal.Type = EnumJournalTypes.DI;
             }
             if (splittedLine[(int)LineJournal.Type] == "OD")
             {
-                journal.Type = EnumJournalTypes.OperationsDiverses;
+                journal.Type = EnumJournalTypes.OD;
             }
 
             //Ajout du journal
@@ -1218,7 +1218,7 @@ namespace BelvoTia.OpenBSFormats
                 splittedLine[(int)LineEntryLine.AuxiliaryAccount],
                 base.Guid,
                 string.Empty,
-                EnumAccountTypes.Unknown);
+                EnumAccountTypes.Inconnu);
 
             //===DAY===
             currentEntryLine.Day = currentEntryLineDate.Day;
@@ -1296,7 +1296,7 @@ namespace BelvoTia.OpenBSFormats
                 || currentEntry.Month != currentEntryLineDate.Month)
             {
                 currentEntry = new Entry();
-                currentEntry.Journal = obs.AddJournal(splittedLine[(int)LineEntryLine.JournalCode], base.Guid, string.Empty, EnumJournalTypes.Unknown);
+                currentEntry.Journal = obs.AddJournal(splittedLine[(int)LineEntryLine.JournalCode], base.Guid, string.Empty, EnumJournalTypes.Inconnu);
                 currentEntry.Year = currentEntryLineDate.Year;
                 currentEntry.Month = currentEntryLineDate.Month;
                 currentEntry.FormatGuid = Guid;
@@ -1347,7 +1347,7 @@ namespace BelvoTia.OpenBSFormats
             }
             else
             {
-                errors.Add(new Error(true, EnumErrors.InvalidLine, Resource.LineInvalid, string.Empty, lineNumber, String.Empty));
+                errors.Add(new Error(true, EnumErrors.ELine, Resource.LineInvalid, string.Empty, lineNumber, String.Empty));
             }
 
             return errors;

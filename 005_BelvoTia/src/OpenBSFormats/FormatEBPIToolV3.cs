@@ -66,7 +66,7 @@ namespace BelvoTia.OpenBSFormats
                 // makes Substring throw rather than add an error.
                 if (!short.TryParse(account.General.Substring(0, RootAccountGeneralLength(account)), out classAccount))
                 {
-                    error.Add(new Error(true, EnumErrors.AccountingConsistency, Resource.AccountInvalid,
+                    error.Add(new Error(true, EnumErrors.EAccount, Resource.AccountInvalid,
                         Resource.AccountGeneral + " : " + account.General, lineNumber, ""));
                     return error;
                 }
@@ -78,7 +78,7 @@ namespace BelvoTia.OpenBSFormats
                 // as fatal.
                 if (classFirstDigit < 1 || classFirstDigit > 7)
                 {
-                    error.Add(new Error(true, EnumErrors.AccountingConsistency, Resource.ItoolV2AccountNotBetween1and7,
+                    error.Add(new Error(true, EnumErrors.EAccount, Resource.ItoolV2AccountNotBetween1and7,
                         Resource.AccountGeneral + " : " + account.General, lineNumber, ""));
                     return error;
                 }
@@ -96,7 +96,7 @@ namespace BelvoTia.OpenBSFormats
             // and AccountSizeMax.
             if (!ParamsFormat.FixedGeneral && !AllowedAccountSize.Contains(ParamsFormat.GeneralLength))
             {
-                errors.Add(new Error(true, EnumErrors.FormatParams,Resource.IToolV2Format2ParamsAccountLenghtInvalid,"",0,""));
+                errors.Add(new Error(true, EnumErrors.EFormatParam,Resource.IToolV2Format2ParamsAccountLenghtInvalid,"",0,""));
                 return false;
             }
             return true;
