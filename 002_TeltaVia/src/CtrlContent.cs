@@ -200,13 +200,13 @@ namespace TeltaVia
 						line += "/";
 						line += nodeMonth;
 						line += " ";
-						line += account.General.MakeTrimPadMore(10);
+						line += HelperFormat.MakeTrimPadMore(account.General, 10);
 						line += " ";
-						line += account.Auxiliary.MakeTrimPadMore(10);
+						line += HelperFormat.MakeTrimPadMore(account.Auxiliary, 10);
 						line += " ";
-						line += entryLine.VoucherNumber.MakeTrimPadMore(10);
+						line += HelperFormat.MakeTrimPadMore(entryLine.VoucherNumber, 10);
 						line += " ";
-						line += entryLine.Purpose.MakeTrimPadMore(20);
+						line += HelperFormat.MakeTrimPadMore(entryLine.Purpose, 20);
 						line += " ";
 
 						// Amount in the host currency when present, otherwise in the voucher

@@ -375,9 +375,9 @@ namespace TeltaVia
 				if (journalParam == null)
 				{
 					// A row typed on the new-row line has no object yet. It starts with an empty
-					// key and UNKNOWN and joins formatParam.JournalsParams, and the hidden cell
+					// key and Inconnu and joins formatParam.JournalsParams, and the hidden cell
 					// keeps a reference to that same instance for later edits.
-					journalParam = new JournalParams(string.Empty, EnumJournalTypes.UNKNOWN);
+					journalParam = new JournalParams(string.Empty, EnumJournalTypes.Inconnu);
 					// The object must be in cell 0 before cell 2 is written. Writing cell 2 raises
 					// CellValueChanged again, and that nested call has to find this object rather
 					// than create and add a second one.
@@ -435,7 +435,7 @@ namespace TeltaVia
 
 				if (accountParam == null)
 				{
-					accountParam = new AccountParams(string.Empty, EnumAccountTypes.UNKNOWN);
+					accountParam = new AccountParams(string.Empty, EnumAccountTypes.Inconnu);
 					accountType.Rows[e.RowIndex].Cells[0].Value = accountParam;
 					accountType.Rows[e.RowIndex].Cells[2].Value = accountParam.Value;
 					formatParam.AccountsParams.Add(accountParam);

@@ -150,15 +150,27 @@ namespace PRIVIVAN.Navigator.Controls
 		/// <param name="e">Event Arg</param>
 		protected override void OnInvalidated(InvalidateEventArgs e)
 		{
-			if(this.Parent is ILayerable)
+			if(this.Parent is ILayerable && !forwardingInvalidate)
 			{
 				// Forwards the dirty area to the parent in parent coordinates, grown by one pixel
 				// on every side so the one-pixel overhang of the focus and resize frames is
 				// repainted. At (10,20), a dirty rect of (0,0,50,30) becomes (9,19,52,32).
-				this.Parent.Invalidate(new Rectangle(this.Location.X + e.InvalidRect.X - 1,this.Location.Y + e.InvalidRect.Y - 1,
-					e.InvalidRect.Width + 2, e.InvalidRect.Height + 2));    
+				// Mono invalidates a control's transparent children along with it, which calls back
+				// here: the flag stops that loop.
+				forwardingInvalidate = true;
+				try
+				{
+					this.Parent.Invalidate(new Rectangle(this.Location.X + e.InvalidRect.X - 1,this.Location.Y + e.InvalidRect.Y - 1,
+						e.InvalidRect.Width + 2, e.InvalidRect.Height + 2));    
+				}
+				finally
+				{
+					forwardingInvalidate = false;
+				}
 			}
 		}
+
+		private static bool forwardingInvalidate;
 
 		protected override void OnParentChanged(EventArgs e)
 		{

@@ -109,9 +109,23 @@ namespace PRIVIVAN.Navigator.Controls
 		{
 			// The extra pixel covers the layered focus and resize rectangle, which starts at 1 and
 			// so ends one pixel past Width and Height.
-			if (this.Parent is ILayerable)
-				this.Parent.Invalidate(new Rectangle(this.Location, new Size(this.Size.Width + 1, this.Size.Height + 1)));
+			// Mono invalidates a control's transparent children along with it, which calls back
+			// here: the flag stops that loop.
+			if (this.Parent is ILayerable && !forwardingInvalidate)
+			{
+				forwardingInvalidate = true;
+				try
+				{
+					this.Parent.Invalidate(new Rectangle(this.Location, new Size(this.Size.Width + 1, this.Size.Height + 1)));
+				}
+				finally
+				{
+					forwardingInvalidate = false;
+				}
+			}
 		}
+
+		private static bool forwardingInvalidate;
 		
 		protected override void OnParentChanged(EventArgs e)
 		{
