@@ -475,7 +475,8 @@ namespace BelvoTia.LorvaLor
             compte = account.General;
             journalCode = journal.Code;
             // Amounts are written in hundredths with no separator: a debit of 123.45 becomes
-            // "12345", then "00000012345" after padding to 11.
+            // "12345", then "00000012345" after padding to 11; a negative amount keeps its sign in
+            // front, so -123.45 becomes "-0000012345".
             montant = entryLine.HostAmount.Debit != decimal.Zero ? (entryLine.HostAmount.Debit * 100).ToString("0") : (entryLine.HostAmount.Credit * 100).ToString("0");
             // Debit wins whenever it is non-zero; a line with both sides at zero is written as a
             // credit of "00000000000".
@@ -484,7 +485,7 @@ namespace BelvoTia.LorvaLor
             piece = piece.PadRight(VoucherNumberSizeMax);
             motif = motif.PadRight(ManualPurposeSizeMax);
             journalCode = journalCode.PadRight(JournalCodeSizeMax);
-            montant = montant.PadLeft(AmountSizeMax, '0');
+            montant = montant.StartsWith("-") ? "-" + montant.Substring(1).PadLeft(AmountSizeMax - 1, '0') : montant.PadLeft(AmountSizeMax, '0');
             // Accounts are padded on the right with zeros, so "411" is written as "41100000".
             compte = compte.PadRight(AccountSizeMax, '0');
 
