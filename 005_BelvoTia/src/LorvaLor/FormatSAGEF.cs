@@ -240,10 +240,10 @@ namespace BelvoTia.LorvaLor
             {
                 errors.Add(new Error(true, EnumErrors.EAnalytic, Resource.AnalyticalLineInvalid, "", lineNumber, "")); return errors;
             }
-            // The cost-centre part is split again into groups of three: axis name, centre name,
-            // amount.
-            var splits = this.splitter.Split(split[9], true);
-            for (int i = 0; i < splits.Count; i++)
+            // The cost-centre fields from index 9 on come in groups of three: axis name, centre
+            // name, amount.
+            var splits = split.GetRange(9, split.Count - 9);
+            for (int i = 0; i < splits.Count; )
             {
                 // Stops on an incomplete trailing group, so a group missing its amount is never
                 // read past the end of the list.
@@ -259,9 +259,7 @@ namespace BelvoTia.LorvaLor
                 _ = splits[i++];
                 _ = splits[i++];
                 string amount = splits[i++];
-                // Because the loop also increments i, each pass consumes exactly one group of
-                // three. With splits "Axe1","X","10.00","Axe2" the first group is checked and the
-                // lone "Axe2" is ignored.
+                // Each pass consumes exactly one group of three.
                 errors.AddRange(this.CheckAmount(amount, 0, lineNumber));
             }
             return errors;
