@@ -822,10 +822,8 @@ namespace BelvoTia.LorvaLor
         {
             Errors errors = new Errors();
 
-            // This loop reads ahead from the same reader and keeps going while lines start with
-            // "MV". It stops at the end of the file, on an empty line or on a line with any other
-            // prefix. That stopping line is consumed here and never goes back to the caller.
-            while (!string.IsNullOrEmpty(line) && line.Substring(0, 2) == "MV")
+            // One MV line is imported per call; the caller reads the next line, whatever its prefix.
+            if (!string.IsNullOrEmpty(line) && line.Substring(0, 2) == "MV")
             {
                 splitter.FieldsLength.Clear();
                 splitter.FieldsLength.AddRange(fieldsLengthEcriture);
@@ -898,8 +896,6 @@ namespace BelvoTia.LorvaLor
 
                 entry.EntriesLines.Add(entryLine);
                 obs.InNbEntryLines++;
-                line = sr.ReadLine();
-                lineNumber++;
             }
 
             return errors;
@@ -983,8 +979,6 @@ namespace BelvoTia.LorvaLor
                     }
                     else if (line.Length > 1 && line.Substring(0, 2) == "MV")
                     {
-                        // From here on the entry routine reads further lines itself, so the outer
-                        // loop continues after the last line it consumed.
                         errors.AddRange(ImportLinesEcriture(obs, streamReader, line, lineNumber, ctrl));
                     }
                 }
