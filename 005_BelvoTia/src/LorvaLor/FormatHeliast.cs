@@ -389,11 +389,12 @@ namespace BelvoTia.LorvaLor
 					// second currency.
 					oeEntryLine.VoucherAmount = oeAmount;
 
-					oeEntry = obs.GetEntry(dt.Month, dt.Year, oeJournal.Code, Guid);
+					if (oeEntry == null || oeEntry.Journal != oeJournal || oeEntry.Month != dt.Month || oeEntry.Year != dt.Year)
+						oeEntry = obs.GetEntry(dt.Month, dt.Year, oeJournal.Code, Guid);
 					// Lines are grouped into one entry per journal, month and year. A voucher line
 					// number of 1 starts a new entry even when one already exists for that period,
-					// so each voucher begins its own entry; later lines join the entry last found
-					// by GetEntry.
+					// so each voucher begins its own entry; later lines stay in the current entry,
+					// and GetEntry is asked only when the journal or the period changes.
 					if (oeEntry == null || int.Parse(lstLine[(int)CheckLabel.VoucherLineNumber]) == 1)
 					{
 						oeEntry = new Entry();
