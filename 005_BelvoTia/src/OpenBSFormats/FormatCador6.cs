@@ -65,8 +65,8 @@ namespace BelvoTia.OpenBSFormats
                 }
 
                 // A type-2 record starting with 200000000 is skipped in both the check and the
-                // import; line lengths under nine characters would make Substring throw.
-                if (!string.IsNullOrEmpty(line) && line[0] is '2' && line.Substring(0, 9) == "200000000")
+                // import.
+                if (!string.IsNullOrEmpty(line) && line[0] is '2' && line.StartsWith("200000000"))
                 {
                     continue;
                 }
@@ -118,7 +118,7 @@ namespace BelvoTia.OpenBSFormats
                     continue;
                 }
 
-                if (line[0] == '2' && line.Substring(0, 9) == "200000000")
+                if (line[0] == '2' && line.StartsWith("200000000"))
                 {
                     continue;
                 }
