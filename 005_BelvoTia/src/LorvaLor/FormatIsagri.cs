@@ -568,7 +568,7 @@ namespace BelvoTia.LorvaLor
                     //Journal
                     if (j != e.Journal)
                     {
-                        GetLineJournal(obs.GetJournalJoint(e.Journal, true), out lineOut);
+                        GetLineJournal(obs.GetJournalJoint(e.Journal, obs.Folder.Format1To2), out lineOut);
                         id++;
                         errors.LineNumber = id;
                         errors.LineContent = lineOut;
@@ -651,7 +651,7 @@ namespace BelvoTia.LorvaLor
                     {
                         // Journals are written only as they come up among entries; unlike the
                         // check pass, journals of this format with no entry are not written.
-                        GetLineJournal(obs.GetJournalJoint(e.Journal, true), out lineOut);
+                        GetLineJournal(obs.GetJournalJoint(e.Journal, obs.Folder.Format1To2), out lineOut);
                         id++;
                         errors.LineNumber = id;
                         errors.LineContent = lineOut;
