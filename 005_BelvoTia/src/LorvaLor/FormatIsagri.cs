@@ -443,7 +443,7 @@ namespace BelvoTia.LorvaLor
             getFields.FieldsLength.AddRange(JournalFieldsLength);
             List<string> _fields = getFields.Split(line, true);
 
-            obs.AddJournal(_fields[(int)enJournal.Code], Guid, "", EnumJournalTypes.Inconnu);
+            obs.AddJournal(_fields[(int)enJournal.Code], Guid, _fields[(int)enJournal.Purpose], EnumJournalTypes.Inconnu);
 
             return null;
         }
