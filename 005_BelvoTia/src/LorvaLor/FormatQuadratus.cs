@@ -727,9 +727,10 @@ namespace BelvoTia.LorvaLor
 
                 entryLine.Day = date.Day;
 
-                // The line's due date is taken from the entry date field, not from the due date
-                // field.
-                entryLine.Dues.Add(new Due(DateTime.ParseExact(fields[(int)enEntry.Date], "ddMMyy", new CultureInfo("en-US"))));
+                // The line's due date is read from the due date field; a blank one adds no due.
+                DateTime dueDate;
+                if (HelperFormat.ParseDate(fields[(int)enEntry.DueDate], new string[] { "ddMMyy" }, out dueDate) == null && dueDate != DateTime.MinValue)
+                    entryLine.Dues.Add(new Due(dueDate));
                 errors.AddRange(CheckDues(date, entryLine, true, lineNumber));
             
                 // AddAccount and AddJournal are used to get or create the account and journal for
