@@ -595,6 +595,11 @@ namespace BelvoTia.LorvaLor
             }
 
             /// On vérifie le montant
+            // A record cut inside its 12-digit amount cannot be read as cents.
+            if (errors.Fatal == 0 && fields[(int)enEntry.Amount].Length != 12)
+            {
+                errors.Add(new Error(true, EnumErrors.EAmount, Resource.AmountInvalid, Resource.Amount + " : " + fields[(int)enEntry.Amount], lineNumber, ""));
+            }
             if (errors.Fatal == 0)
             {
                 // The amount string is rebuilt the same way as getAmount, without the sign, before
