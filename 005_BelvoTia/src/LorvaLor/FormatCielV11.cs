@@ -371,9 +371,6 @@ namespace BelvoTia.LorvaLor
                 return errors;
             }
 
-            // Troncature à droite
-            journal.Code = HelperFormat.TruncateRight(journal.Code, JournalCodeSizeMax);
-
             // parametres
             string p_account, p_journal, p_amount, p_accountFullName, p_purpose, p_voucher;
             char p_sens;
@@ -418,7 +415,8 @@ namespace BelvoTia.LorvaLor
             }
 
             p_account = account.General;
-            p_journal = journal.Code;
+            // Troncature à droite, dans la ligne seulement
+            p_journal = HelperFormat.TruncateRight(journal.Code, JournalCodeSizeMax);
 
             decimal HostAmount = 0;
             // Debit wins when both sides are non-zero; a line with both at zero is written as a

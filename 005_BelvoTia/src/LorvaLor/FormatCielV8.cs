@@ -440,9 +440,6 @@ namespace BelvoTia.LorvaLor
                 return errors;
             }
 
-            // The journal code is cut to 2 characters so it fits its fixed-width slot.
-            journal.Code = HelperFormat.TruncateRight(journal.Code, JournalCodeSizeMax);
-
 
 
             #region Préparation Purpose, VoucherNumber
@@ -487,7 +484,9 @@ namespace BelvoTia.LorvaLor
 
             #region Variables intermédiaires
             string account_ = account.General;
-            string journal_ = journal.Code;
+            // The journal code is cut to 2 characters so it fits its fixed-width slot; the joint
+            // journal itself is left as it is.
+            string journal_ = HelperFormat.TruncateRight(journal.Code, JournalCodeSizeMax);
             // The amount is taken from debit when debit is non-zero, otherwise from credit. A line
             // with both debit and credit at zero is written as a credit of 0.00.
             decimal mntPrint=entryLine.HostAmount.Debit != decimal.Zero ? entryLine.HostAmount.Debit : entryLine.HostAmount.Credit;
