@@ -595,6 +595,11 @@ namespace BelvoTia.LorvaLor
             }
 
             /// On vérifie le montant
+            // A record cut inside its 12-digit amount cannot be read as cents.
+            if (errors.Fatal == 0 && fields[(int)enEntry.Amount].Length != 12)
+            {
+                errors.Add(new Error(true, EnumErrors.EAmount, Resource.AmountInvalid, Resource.Amount + " : " + fields[(int)enEntry.Amount], lineNumber, ""));
+            }
             if (errors.Fatal == 0)
             {
                 // The amount string is rebuilt the same way as getAmount, without the sign, before
@@ -727,9 +732,10 @@ namespace BelvoTia.LorvaLor
 
                 entryLine.Day = date.Day;
 
-                // The line's due date is taken from the entry date field, not from the due date
-                // field.
-                entryLine.Dues.Add(new Due(DateTime.ParseExact(fields[(int)enEntry.Date], "ddMMyy", new CultureInfo("en-US"))));
+                // The line's due date is read from the due date field; a blank one adds no due.
+                DateTime dueDate;
+                if (HelperFormat.ParseDate(fields[(int)enEntry.DueDate], new string[] { "ddMMyy" }, out dueDate) == null && dueDate != DateTime.MinValue)
+                    entryLine.Dues.Add(new Due(dueDate));
                 errors.AddRange(CheckDues(date, entryLine, true, lineNumber));
             
                 // AddAccount and AddJournal are used to get or create the account and journal for
