@@ -848,6 +848,13 @@ namespace BelvoTia.OpenBSFormats
         private Errors ImportEntryLine(bool isImport, string line, int lineNumber, OpenBS obs)
         {
             Errors errors = new Errors();
+
+            // The dues of the previous entry line are checked only now, when the next L line
+            // starts, because its E lines follow it in the file and are complete only once another
+            // L line or the end of file is reached; they are checked against that line's own date,
+            // before this line's date replaces it.
+            if (currentEntryLine != null)
+                errors.AddRange(CheckDues(currentEntryLineDate, currentEntryLine, true, lineNumber));
             currentEntryLineDate = DateTime.MinValue;
 
             List<string> datas = splitter.Split(line.Substring(1),true);
@@ -855,12 +862,6 @@ namespace BelvoTia.OpenBSFormats
             // The parse result is ignored here because the check pass has already validated the
             // date; on failure the date stays MinValue.
             HelperFormat.ParseDate(datas[(int)LineEntryLine.Date], new string[] { "yyyyMMdd" }, out currentEntryLineDate);
-
-            // The dues of the previous entry line are checked only now, when the next L line
-            // starts, because its E lines follow it in the file and are complete only once another
-            // L line or the end of file is reached.
-            if (currentEntryLine != null)
-                errors.AddRange(CheckDues(currentEntryLineDate, currentEntryLine, true, lineNumber));
 
             currentEntryLine = new EntryLine(lineNumber);
             currentEntryLine.Guid = datas[(int)LineEntryLine.Id];

@@ -1191,6 +1191,15 @@ namespace BelvoTia.OpenBSFormats
         {
             Errors errors = new Errors();
 
+            //Entry
+            if (currentEntryLine != null)
+            {
+                // This runs before currentEntryLine is replaced, so the previous line's dues are
+                // checked only once all the E lines that follow it have been read, and before
+                // currentEntryLineDate is replaced, so they are checked against that line's date.
+                errors.AddRange(CheckDues(currentEntryLineDate, currentEntryLine, true, lineNumber));
+            }
+
             // This is reset before parsing, so a date that fails to parse leaves MinValue rather
             // than the previous line's date.
             currentEntryLineDate = DateTime.MinValue;
@@ -1200,14 +1209,6 @@ namespace BelvoTia.OpenBSFormats
 
             //Parse date
             HelperFormat.ParseDate(splittedLine[(int)LineEntryLine.Date], new string[] { "yyyyMMdd" }, out currentEntryLineDate);
-
-            //Entry
-            if (currentEntryLine != null)
-            {
-                // This runs before currentEntryLine is replaced, so the previous line's dues are
-                // checked only once all the E lines that follow it have been read.
-                errors.AddRange(CheckDues(currentEntryLineDate, currentEntryLine, true, lineNumber));
-            }
             // The file line number becomes the entry line's number.
             currentEntryLine = new EntryLine(lineNumber);
             currentEntryLine.Guid = splittedLine[(int)LineEntryLine.Id];
