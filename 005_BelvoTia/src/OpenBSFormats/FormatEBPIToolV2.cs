@@ -686,8 +686,8 @@ namespace BelvoTia.OpenBSFormats
                 if (errors.Fatal == 0)
                 {
                     List<string> statuts = new List<string>();
-                    // The space status must survive the split untrimmed; a trimming splitter would
-                    // turn " " into an empty string and reject it.
+                    // The split trims the space status to an empty string; CheckStatut compares
+                    // trimmed values, so it still matches " ".
                     statuts.Add("B"); statuts.Add("V"); statuts.Add(" ");
                     errors.AddRange(CheckStatut(datas[11], statuts, lineNumber));
                     statuts = null;
