@@ -60,11 +60,11 @@ namespace BelvoTia.OpenBSFormats
             var error = base.CheckAccount(account, fullName, lineNumber);
             if (error.Fatal == 0)
             {
-                short classAccount;
-                // The first RootAccountGeneralLength characters must parse as a short; with the
+                long classAccount;
+                // The first RootAccountGeneralLength characters must parse as a number; with the
                 // default of 3, "401000" checks "401". A general number shorter than that length
                 // makes Substring throw rather than add an error.
-                if (!short.TryParse(account.General.Substring(0, RootAccountGeneralLength(account)), out classAccount))
+                if (!long.TryParse(account.General.Substring(0, RootAccountGeneralLength(account)), out classAccount))
                 {
                     error.Add(new Error(true, EnumErrors.EAccount, Resource.AccountInvalid,
                         Resource.AccountGeneral + " : " + account.General, lineNumber, ""));
@@ -72,7 +72,7 @@ namespace BelvoTia.OpenBSFormats
                 }
 
                 // Only reached once the prefix parsed, so the first character is a digit, unless
-                // the prefix had a leading sign that short.TryParse also accepts.
+                // the prefix had a leading sign that long.TryParse also accepts.
                 var classFirstDigit = short.Parse(account.General[0].ToString());
                 // The class digit must be 1 to 7; a general account such as "801000" is rejected
                 // as fatal.
@@ -115,8 +115,8 @@ namespace BelvoTia.OpenBSFormats
         }
 
         /// <summary>
-        /// Treats the whole general number as the class prefix, so every character must parse into
-        /// a short (at most 32767) for the account to pass.
+        /// Treats the whole general number as the class prefix, so the whole number must parse for
+        /// the account to pass.
         /// </summary>
         public override int RootAccountGeneralLength(Account account)
         {
