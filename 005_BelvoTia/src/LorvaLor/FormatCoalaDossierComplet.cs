@@ -511,9 +511,10 @@ namespace BelvoTia.LorvaLor
             {
                 if (account.FormatGuid == base.Guid)
                 {
-                    // Only accounts owned by this format's Guid are written. The label is quoted
+                    // Only accounts owned by this format's Guid are written, as the three fields
+                    // that import reads: account, an empty memo and the label. The label is quoted
                     // but its quotes are not escaped here.
-                    sw.WriteLine('\t' + account.General + " \"" + account.FullName + "\" ");
+                    sw.WriteLine('\t' + account.General + " \"\" \"" + account.FullName + "\" ");
                     nbLines++;
                 }
             }
