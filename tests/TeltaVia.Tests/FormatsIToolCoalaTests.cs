@@ -223,9 +223,9 @@ namespace TeltaVia.Tests
                 "PLAN COMPTABLE",
                 "",
                 "",
-                "\t4110000001 \"\" \"Clients\" ",
-                "\t7060000001 \"\" \"Ventes\" ",
-                "\t5120000001 \"\" \"Banque\" ",
+                "\t4110000000 \"\" \"Clients\" ",
+                "\t7060000000 \"\" \"Ventes\" ",
+                "\t5120000000 \"\" \"Banque\" ",
                 "",
                 "JOURNAUX",
                 "",
@@ -234,16 +234,16 @@ namespace TeltaVia.Tests
                 "",
                 "ECRITURES",
                 "",
-                "\t15/01/2024 VE 4110000001 \"F001\" \"Facture 1\" D 120,00 E ",
-                "\t15/01/2024 VE 7060000001 \"F001\" \"Facture 1\" C 120,00 E ",
-                "\t10/02/2024 BQ 5120000001 \"R001\" \"Reglement 1\" D 120,00 E ",
-                "\t10/02/2024 BQ 4110000001 \"R001\" \"Reglement 1\" C 120,00 E ",
+                "\t15/01/2024 VE 4110000000 \"F001\" \"Facture 1\" D 120,00 E ",
+                "\t15/01/2024 VE 7060000000 \"F001\" \"Facture 1\" C 120,00 E ",
+                "\t10/02/2024 BQ 5120000000 \"R001\" \"Reglement 1\" D 120,00 E ",
+                "\t10/02/2024 BQ 4110000000 \"R001\" \"Reglement 1\" C 120,00 E ",
             }, lines);
 
             // The chart written reads back with its names, without a memo warning.
             string coala = Saved(lines);
             Imported(Run(CoalaDossier, false, coala, out rs, out lines), rs, 2, 3);
-            Assert.Equal("C\t4110000001\t\tClients\tCLI\t\t\t\t\t\t\t\t\t", lines[0]);
+            Assert.Equal("C\t4110000000\t\tClients\tCLI\t\t\t\t\t\t\t\t\t", lines[0]);
             File.Delete(coala);
         }
 
@@ -271,10 +271,10 @@ namespace TeltaVia.Tests
             {
                 "ECRITURES",
                 "",
-                "\t15/01/2024 VE 4110000001 \"F001\" \"Facture 1\" D 120,00 E ",
-                "\t15/01/2024 VE 7060000001 \"F001\" \"Facture 1\" C 120,00 E ",
-                "\t10/02/2024 BQ 5120000001 \"R001\" \"Reglement 1\" D 120,00 E ",
-                "\t10/02/2024 BQ 4110000001 \"R001\" \"Reglement 1\" C 120,00 E ",
+                "\t15/01/2024 VE 4110000000 \"F001\" \"Facture 1\" D 120,00 E ",
+                "\t15/01/2024 VE 7060000000 \"F001\" \"Facture 1\" C 120,00 E ",
+                "\t10/02/2024 BQ 5120000000 \"R001\" \"Reglement 1\" D 120,00 E ",
+                "\t10/02/2024 BQ 4110000000 \"R001\" \"Reglement 1\" C 120,00 E ",
             }, lines);
         }
 
@@ -293,10 +293,10 @@ namespace TeltaVia.Tests
             Assert.True(errors.Fatal == 0, Exchange.Describe(errors));
             Assert.Equal(new[]
             {
-                "15/01/2024\tVE\t4110000001\tF001\tFacture 1\t 120,00\t0,00\tE\t",
-                "15/01/2024\tVE\t7060000001\tF001\tFacture 1\t 0,00\t120,00\tE\t",
-                "10/02/2024\tBQ\t5120000001\tR001\tReglement 1\t 120,00\t0,00\tE\t",
-                "10/02/2024\tBQ\t4110000001\tR001\tReglement 1\t 0,00\t120,00\tE\t",
+                "15/01/2024\tVE\t4110000000\tF001\tFacture 1\t 120,00\t0,00\tE\t",
+                "15/01/2024\tVE\t7060000000\tF001\tFacture 1\t 0,00\t120,00\tE\t",
+                "10/02/2024\tBQ\t5120000000\tR001\tReglement 1\t 120,00\t0,00\tE\t",
+                "10/02/2024\tBQ\t4110000000\tR001\tReglement 1\t 0,00\t120,00\tE\t",
             }, lines);
         }
     }

@@ -245,9 +245,11 @@ namespace BelvoTia.OpenBSBase.OBSFormats
                 proposal.General = HelperFormat.CapitalLetter( proposal.General );
                 proposal.Auxiliary = HelperFormat.CapitalLetter( proposal.Auxiliary );
             }
+            // Cut and made unique first: an account at the maximum length counts as too big there,
+            // which padding first would make every short account of a fixed-length format.
+            HelperProposal.UniqueAccount( false, proposal, documentSource, this );
             if( HelperProposal.IsAccountSizeTooSmall( proposal, this ) )
                 HelperProposal.AccountSizeTooSmall( proposal, this );
-            HelperProposal.UniqueAccount( false, proposal, documentSource, this );
             return proposal;
         }
 
