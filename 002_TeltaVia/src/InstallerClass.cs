@@ -77,6 +77,25 @@ namespace TeltaVia
             }
         }
 
+        /// <summary>
+        /// Mono's installutil runs /u as OnBeforeUninstall, Install, OnAfterUninstall and never
+        /// calls Uninstall, so the key is removed here as well; under .NET, Uninstall comes here
+        /// too, and removing a key already gone is no error.
+        /// </summary>
+        protected override void OnAfterUninstall(IDictionary savedState)
+        {
+            base.OnAfterUninstall(savedState);
+            try
+            {
+                Program.RemoveRegistryInfo();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+                Console.WriteLine(e.StackTrace);
+            }
+        }
+
         #endregion Control Methods
 
         #region Designer
