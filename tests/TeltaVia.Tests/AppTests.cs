@@ -89,7 +89,21 @@ namespace TeltaVia.Tests
                     }
             };
             timer.Start();
+            answering.Add(timer);
             return text;
+        }
+
+        static readonly System.Collections.Generic.List<Timer> answering = new System.Collections.Generic.List<Timer>();
+
+        /// <summary>
+        /// Ends every AnswerMessageBoxes so far, so that a test's answers do not answer another's
+        /// message boxes.
+        /// </summary>
+        public static void StopAnsweringMessageBoxes()
+        {
+            foreach (Timer timer in answering)
+                timer.Dispose();
+            answering.Clear();
         }
 
         public static T Field<T>(object owner, string name)

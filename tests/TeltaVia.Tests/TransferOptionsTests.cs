@@ -49,19 +49,27 @@ namespace TeltaVia.Tests
 
         /// <summary>
         /// Leaves the folder page for the transfer page through the workflow bar, saving the folder,
-        /// and clicks "Lancer le transfert"; every message box is answered Yes.
+        /// and clicks "Lancer le transfert"; every message box is answered Yes, and only by this.
         /// </summary>
         static void Launch(MainForm form)
         {
+            App.StopAnsweringMessageBoxes();
             App.AnswerMessageBoxes(DialogResult.Yes);
-            Control export = App.Field<Control>(form, "workFlowExport");
-            export.Select();
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(export, new object[] { EventArgs.Empty });
-            App.Settle();
-            CtrlGo go = App.Page<CtrlGo>(form);
-            Assert.NotNull(go);
-            App.Field<Button>(go, "launch").PerformClick();
-            App.Settle();
+            try
+            {
+                Control export = App.Field<Control>(form, "workFlowExport");
+                export.Select();
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(export, new object[] { EventArgs.Empty });
+                App.Settle();
+                CtrlGo go = App.Page<CtrlGo>(form);
+                Assert.NotNull(go);
+                App.Field<Button>(go, "launch").PerformClick();
+                App.Settle();
+            }
+            finally
+            {
+                App.StopAnsweringMessageBoxes();
+            }
         }
 
         [Fact]
