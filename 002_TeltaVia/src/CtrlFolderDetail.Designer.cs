@@ -249,6 +249,7 @@ namespace TeltaVia
             this.exportOnlyFolderCurrency.TabIndex = 16;
             this.exportOnlyFolderCurrency.Text = "Transférer uniquement les écritures en devise du dossier";
             this.exportOnlyFolderCurrency.UseVisualStyleBackColor = true;
+            this.exportOnlyFolderCurrency.CheckedChanged += new System.EventHandler(this.UpdateMainForm);
             // 
             // allowUnBalancedExport
             // 
@@ -260,6 +261,7 @@ namespace TeltaVia
             this.allowUnBalancedExport.TabIndex = 15;
             this.allowUnBalancedExport.Text = "Autoriser l\'export des écritures déséquilibrées";
             this.allowUnBalancedExport.UseVisualStyleBackColor = true;
+            this.allowUnBalancedExport.CheckedChanged += new System.EventHandler(this.UpdateMainForm);
             // 
             // genSubByBalancedAmount
             // 

@@ -92,8 +92,8 @@ namespace TeltaVia
                     allowUnBalancedExport.Visible = false;
                 }
                 folderNumber.DataBindings.Add(new Binding(@"Text", mainForm.SelectedFolder.Identity, @"FolderNumber"));
-                startingDate.DataBindings.Add(new Binding(@"Text", mainForm.SelectedFolder, @"StartingDate"));
-                endingDate.DataBindings.Add(new Binding(@"Text", mainForm.SelectedFolder, @"EndingDate"));
+                startingDate.DataBindings.Add(new Binding(@"Value", mainForm.SelectedFolder, @"StartingDate"));
+                endingDate.DataBindings.Add(new Binding(@"Value", mainForm.SelectedFolder, @"EndingDate"));
                 currency.DataBindings.Add(new Binding(@"Text", mainForm.SelectedFolder, @"Currency"));
                 parametersGroupBox.Visible = true;
                 // The fiscal-year dates are editable only when writing and when the target format

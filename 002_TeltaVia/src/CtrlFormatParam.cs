@@ -290,7 +290,9 @@ namespace TeltaVia
 							formatParam.JournalsParams[i].Value
 						};
 
-						journalType.Rows.Add(values);
+						DataGridViewRow row = new DataGridViewRow();
+						row.CreateCells(journalType, values);
+						journalType.Rows.Add(row);
 					}
 					// Rows are sorted by code (column 1). Sorting only reorders rows, and each row
 					// keeps its object in cell 0.
@@ -308,7 +310,9 @@ namespace TeltaVia
 							formatParam.AccountsParams[i].Value
 						};
 
-						accountType.Rows.Add(values);
+						DataGridViewRow row = new DataGridViewRow();
+						row.CreateCells(accountType, values);
+						accountType.Rows.Add(row);
 					}
 
 					accountType.Sort(accountType.Columns[1], ListSortDirection.Ascending);
@@ -325,7 +329,9 @@ namespace TeltaVia
 							formatParam.Centralizators[i].Format
 						};
 
-						auxCollGrid.Rows.Add(values);
+						DataGridViewRow row = new DataGridViewRow();
+						row.CreateCells(auxCollGrid, values);
+						auxCollGrid.Rows.Add(row);
 					}
 					
 					auxCollGrid.Sort(auxCollGrid.Columns[1], ListSortDirection.Ascending);

@@ -108,6 +108,10 @@ namespace PRIVIVAN.Navigator.Controls
       // Draw background
       DrawBackground(e.Graphics);
 
+      // Each child's translation is undone back to this one, not to the identity: a child
+      // window that paints this panel under itself (Mono) passes graphics already translated.
+      Matrix transform = e.Graphics.Transform;
+
       // Determine which controls we need to redraw
       for(int lp=this.Controls.Count; lp>0; lp--)
       {
@@ -135,8 +139,8 @@ namespace PRIVIVAN.Navigator.Controls
 
             // Reset clip boundaries
             e.Graphics.ResetClip();
-            // Both are reset so the next child starts from the identity transform and no clip.
-            e.Graphics.ResetTransform();
+            // Both are reset so the next child starts from the panel's transform and no clip.
+            e.Graphics.Transform = transform;
           }
         }
       }
