@@ -290,6 +290,9 @@ namespace TeltaVia
 							formatParam.JournalsParams[i].Value
 						};
 
+						// The row is filled before it is added, so no CellValueChanged is raised: Mono
+						// raises one per value of Rows.Add(values), while the row's other cells are still
+						// empty, and JournalTypeChangeValue then removes the row as cleared.
 						DataGridViewRow row = new DataGridViewRow();
 						row.CreateCells(journalType, values);
 						journalType.Rows.Add(row);

@@ -7,6 +7,8 @@ using System.Xml.Linq;
 using BelvoTia;
 using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSFormats;
+using BelvoTia.OpenBSBase.OBSMetier;
+using BelvoTia.OpenBSResources;
 using Xunit;
 
 namespace TeltaVia.Tests
@@ -36,21 +38,29 @@ namespace TeltaVia.Tests
 
         /// <summary>
         /// An empty store of exchanges holding one exchange with each given partner, for the host's
-        /// identity, as a transfer leaves it.
+        /// identity, with the joints of the stand-in host's data, as a transfer leaves it.
         /// </summary>
         static Folder[] Stored(params Guid[] partners)
         {
             if (Directory.Exists(Path.GetDirectoryName(Store)))
                 Directory.Delete(Path.GetDirectoryName(Store), true);
             RS rs = new RS("", "", "", true, false);
+            string hostData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "stubs", "host", "HostData.txt");
             return partners.Select(partner =>
             {
-                Folder folder = Exchange.NewFolder(rs, partner, true, "", "");
+                Folder folder = Exchange.NewFolder(rs, partner, true, hostData, "");
                 folder.Name = rs.LorvaLor[partner].FormatName;
                 Assert.True(rs.SetFolder(folder, false, null));
                 Assert.True(rs.SaveFolder(null));
+                Assert.Equal(0, rs.Import(true, null).Fatal);
+                Assert.True(rs.SaveData(null));
                 return folder;
             }).ToArray();
+        }
+
+        static XElement Saved(MainForm form, string file)
+        {
+            return XDocument.Load(Path.Combine(Store, form.SelectedFolder.FolderInfo.Guid.ToString(), file)).Root;
         }
 
         /// <summary>
@@ -224,6 +234,44 @@ namespace TeltaVia.Tests
             XElement folder = XDocument.Load(Path.Combine(Store, form.SelectedFolder.FolderInfo.Guid.ToString(), "Folder.Xml")).Root.Element("Folder");
             Assert.Equal("True", folder.Element("AllowUnBalancedExport").Value);
             Assert.Equal("True", folder.Element("ExportOnlyFolderCurrency").Value);
+            Quit(form);
+        }
+            [Fact]
+        public void FormatParametersAreSavedAndTheStoredJointsCleared()
+        {
+            Stored(Ciel);
+            MainForm form = App.Start(App.HostExchange(), true);
+            Assert.NotEmpty(Saved(form, "Data.Xml").Descendants("JournalJoint"));
+            form.Next();
+            App.Settle();
+            CtrlFormatParam page = App.Page<CtrlFormatParam>(form);
+            Type(App.Field<NumericUpDown>(page, "generalLength"), () => App.Field<NumericUpDown>(page, "generalLength").Value = 8);
+            Type(App.Field<NumericUpDown>(page, "decimalNumber"), () => App.Field<NumericUpDown>(page, "decimalNumber").Value = 3);
+            Type(App.Field<ComboBox>(page, "decimalSeparator"), () => App.Field<ComboBox>(page, "decimalSeparator").SelectedItem = EnumDecimalSeparators.Virgule);
+            App.Field<CheckBox>(page, "centralizator").Checked = true;
+            DataGridView centralizators = App.Field<DataGridView>(page, "auxCollGrid");
+            DataGridViewRow row = centralizators.Rows[centralizators.Rows.Add()];
+            row.Cells[1].Value = "401";
+            row.Cells[2].Value = "F";
+            DataGridView journals = App.Field<DataGridView>(page, "journalType");
+            row = journals.Rows[journals.Rows.Add()];
+            row.Cells[1].Value = "Z";
+            row.Cells[2].Value = EnumJournalTypes.DI;
+            DataGridView accounts = App.Field<DataGridView>(page, "accountType");
+            row = accounts.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "41");
+            row.Cells[2].Value = EnumAccountTypes.Tiers;
+
+            List<string> asked = Answering(DialogResult.Yes, form.Next);
+            Assert.Contains(Resource.DataWillBeCleared, Assert.Single(asked));
+            XElement saved = Saved(form, "Folder.Xml").Element("Folder").Element("Format2Params");
+            Assert.Equal("8", saved.Element("GeneralLength").Value);
+            Assert.Equal("3", saved.Element("DecimalNumber").Value);
+            Assert.Equal("Virgule", saved.Element("DecimalSeparatorExport").Value);
+            Assert.Equal("True", saved.Element("Centralizator").Value);
+            Assert.Equal(new[] { "F", "401" }, saved.Element("Centralizators").Elements().Single().Elements().Select(e => e.Value));
+            Assert.Contains(saved.Element("JournalsParams").Elements(), p => p.Element("Key").Value == "Z" && p.Element("Value").Value == "DI");
+            Assert.Contains(saved.Element("AccountsParams").Elements(), p => p.Element("Key").Value == "41" && p.Element("Value").Value == "Tiers");
+            Assert.Empty(Saved(form, "Data.Xml").Descendants("JournalJoint"));
             Quit(form);
         }
     }
