@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using BelvoTia.OpenBSBase;
 using BelvoTia.OpenBSBase.OBS;
+using BelvoTia.OpenBSBase.OBSFormats;
 using BelvoTia.OpenBSBase.OBSMetier;
 using BelvoTia.OpenBSResources;
 using BelvoTia.OpenBSBase.OBSTools;
@@ -122,20 +123,23 @@ namespace TeltaVia
 					// Amount pattern from the side's decimal count. For example, 2 decimals gives
 					// "0.00", so 1234.5 shows as "1234.50". With 0 decimals, "0" shows whole
 					// numbers.
+					// The side follows the combo's order: the source is format 1 for an export and
+					// format 2 for an import.
 					string format = "0";
+					FormatRSParams side = (this.comboBox1.SelectedIndex == 0) == this.mainForm.CurrentOpenBS.Folder.Format1To2 ? this.mainForm.CurrentOpenBS.Folder.Format1Params : this.mainForm.CurrentOpenBS.Folder.Format2Params;
 					if (this.comboBox1.SelectedIndex == 0)
 					{
-						// Format 1
-						if (this.mainForm.CurrentOpenBS.Folder.Format1Params.DecimalNumber > 0)
-							format += "." + "".PadRight(this.mainForm.CurrentOpenBS.Folder.Format1Params.DecimalNumber, '0');
+						// Source format
+						if (side.DecimalNumber > 0)
+							format += "." + "".PadRight(side.DecimalNumber, '0');
 					}
 					else
 					{
-						// Format 2
+						// Target format
 						journal = this.mainForm.CurrentOpenBS.Data.JournalsJoints.Find(entry.Journal, this.mainForm.CurrentOpenBS.Folder.Format1To2);
 
-						if (this.mainForm.CurrentOpenBS.Folder.Format2Params.DecimalNumber > 0)
-							format += "." + "".PadRight(this.mainForm.CurrentOpenBS.Folder.Format2Params.DecimalNumber, '0');
+						if (side.DecimalNumber > 0)
+							format += "." + "".PadRight(side.DecimalNumber, '0');
 					}
 
 					// Journal
@@ -159,6 +163,11 @@ namespace TeltaVia
 						nodeM = nodeJ.Nodes[n];
 
 						TreeNode noedE = new TreeNode(Resource.Entry);
+
+						// As for the month's other entries: the test also sets entry.Balanced,
+						// which the formats leave unset.
+						if (!this.mainForm.CurrentOpenBS.Format2.IsEntryExportable(entry, this.mainForm.CurrentOpenBS))
+							noedE.ForeColor = Color.Green;
 
 						if (!entry.Balanced)
 							noedE.ForeColor = Color.Red;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -56,6 +57,19 @@ namespace TeltaVia.Tests
                 Assert.True(rs.SaveData(null));
                 return folder;
             }).ToArray();
+        }
+
+        /// <summary>
+        /// The host's exchange file for an import of the partner's file into the host's output file.
+        /// </summary>
+        static string ImportExchange(string input, string output)
+        {
+            return HostExchange(f =>
+            {
+                f.Element("Format1To2").Value = "False";
+                f.Element("InputFile").Value = Exchange.Data(input);
+                f.Element("OutputFile").Value = output;
+            });
         }
 
         static XElement Saved(MainForm form, string file)
@@ -272,6 +286,205 @@ namespace TeltaVia.Tests
             Assert.Contains(saved.Element("JournalsParams").Elements(), p => p.Element("Key").Value == "Z" && p.Element("Value").Value == "DI");
             Assert.Contains(saved.Element("AccountsParams").Elements(), p => p.Element("Key").Value == "41" && p.Element("Value").Value == "Tiers");
             Assert.Empty(Saved(form, "Data.Xml").Descendants("JournalJoint"));
+            Quit(form);
+        }
+            /// <summary>
+        /// The stored exchange with Ciel reopened from the program's start and taken to the page.
+        /// </summary>
+        static T Reopen<T>(out MainForm form, int pages) where T : Control
+        {
+            form = App.Start(App.HostExchange(), true);
+            for (int i = 0; i < pages; i++)
+            {
+                form.Next();
+                App.Settle();
+            }
+            return App.Page<T>(form);
+        }
+
+        static DataGridViewRow Row(Control page, string source)
+        {
+            return App.Field<DataGridView>(page, "joints").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == source);
+        }
+
+        [Fact]
+        public void AJournalJointEditedAndSavedIsThereAfterARestart()
+        {
+            Stored(Ciel);
+            CtrlJointJournal page = Reopen<CtrlJointJournal>(out MainForm form, 2);
+            Assert.Equal(2, App.Field<DataGridView>(page, "joints").Rows.Count);
+            Assert.Equal("BQ", Row(page, "BQ").Cells[3].Value);
+            Row(page, "VE").Cells[3].Value = "VT";
+            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.NotNull(App.Page<CtrlJointAccount>(form));
+            Assert.Contains(Saved(form, "Data.Xml").Descendants("Code"), c => c.Value == "VT");
+            Quit(form);
+
+            page = Reopen<CtrlJointJournal>(out form, 2);
+            Assert.Equal("VT", Row(page, "VE").Cells[3].Value);
+            Quit(form);
+        }
+
+        [Fact]
+        public void AnAccountJointEditedAndSavedIsThereAfterARestart()
+        {
+            Stored(Ciel);
+            CtrlJointAccount page = Reopen<CtrlJointAccount>(out MainForm form, 3);
+            Assert.Equal(3, App.Field<DataGridView>(page, "joints").Rows.Count);
+            Assert.Equal("512000", Row(page, "512000").Cells[4].Value);
+            Row(page, "411000").Cells[4].Value = "411DUP";
+            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.NotNull(App.Page<CtrlContent>(form));
+            Assert.Contains(Saved(form, "Data.Xml").Descendants("General"), c => c.Value == "411DUP");
+            Quit(form);
+
+            page = Reopen<CtrlJointAccount>(out form, 3);
+            Assert.Equal("411DUP", Row(page, "411000").Cells[4].Value);
+            Quit(form);
+        }
+            [Fact]
+        public void PreviewShowsJournalsMonthsEntriesAndTotalsInEitherFormatsCodes()
+        {
+            string exchange = HostExchange(f => f.Element("InputFile").Value = Exchange.Data("Wizard/Unbalanced.txt"));
+            MainForm form = NewExchange(exchange, Ccmx, "Essai CCMX");
+            form.Next();
+            form.Next();
+            App.Settle();
+            Row(App.Page<CtrlJointJournal>(form), "VE").Cells[3].Value = "VT";
+            Answering(DialogResult.Yes, form.Next);
+            form.Next();
+            App.Settle();
+            CtrlContent page = App.Page<CtrlContent>(form);
+            TreeView tree = App.Field<TreeView>(page, "treeView1");
+            Assert.Equal(new[] { Resource.Journal + " VE", Resource.Journal + " BQ" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            TreeNode sale = tree.Nodes[0].Nodes[0].Nodes[0];
+            TreeNode[] payments = tree.Nodes[1].Nodes[0].Nodes.Cast<TreeNode>().ToArray();
+            Assert.Equal("02/2024", tree.Nodes[1].Nodes[0].Text);
+            Assert.Equal(2, payments.Length);
+            Assert.Equal(new[] { false, true, false }, new[] { sale, payments[0], payments[1] }.Select(e => e.ForeColor == Color.Red));
+            Assert.Equal(3, sale.Nodes.Count);
+            Assert.Contains(" 411000 ", sale.Nodes[0].Text);
+            Assert.Matches(@"120\.00 +0\.00 EUR$", sale.Nodes[0].Text);
+            Assert.Matches(@"120\.00 +120\.00 EUR$", sale.Nodes[2].Text);
+            Assert.Equal(Color.Blue, sale.Nodes[2].ForeColor);
+            Assert.Equal(Color.Red, payments[0].Nodes[2].ForeColor);
+
+            App.Field<ComboBox>(page, "comboBox1").SelectedIndex = 1;
+            Assert.Equal(Resource.Journal + " VT", tree.Nodes[0].Text);
+            Quit(form);
+        }
+            [Fact]
+        public void ExportTransferWritesThePartnersFileSavesTheExchangeAndCloses()
+        {
+            string output = Path.Combine(Exchange.NewDirectory(), "ciel.txt");
+            MainForm form = NewExchange(HostExchange(f => f.Element("OutputFile").Value = output), Ciel, "Essai Ciel");
+            for (int i = 0; i < 5; i++)
+                form.Next();
+            App.Settle();
+            Guid guid = form.SelectedFolder.FolderInfo.Guid;
+            List<string> shown = Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            Assert.Contains("L'export s'est correctement effectué vers :", Assert.Single(shown));
+            Assert.True(form.IsDisposed);
+            string[] lines = File.ReadAllLines(output);
+            Assert.Equal(4, lines.Length);
+            Assert.StartsWith("00001VE20240115", lines[0]);
+            Assert.Contains("411000", lines[0]);
+            Assert.Equal("Essai Ciel", XDocument.Load(Path.Combine(Store, guid.ToString(), "Folder.Xml")).Root.Element("Folder").Element("Name").Value);
+            Assert.Equal(2, XDocument.Load(Path.Combine(Store, guid.ToString(), "Data.Xml")).Descendants("JournalJoint").Count());
+        }
+
+        [Fact]
+        public void ImportTransferWritesTheHostsFile()
+        {
+            string output = Path.Combine(Exchange.NewDirectory(), "host.txt");
+            MainForm form = NewExchange(ImportExchange("Wizard/Api.txt", output), Api, "Essai API");
+            for (int i = 0; i < 5; i++)
+                form.Next();
+            App.Settle();
+            List<string> shown = Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            Assert.Contains("L'import s'est correctement effectué depuis :", Assert.Single(shown));
+            string[] lines = File.ReadAllLines(output);
+            Assert.Equal(4, lines.Count(l => l.StartsWith("L")));
+            Assert.Contains(lines, l => l.StartsWith("J") && l.Contains("VT"));
+        }
+
+        [Fact]
+        public void ATransferThatCannotWriteItsFileShowsWhyOnTheErrorsTab()
+        {
+            string output = Path.Combine(Exchange.NewDirectory(), "absent", "ciel.txt");
+            MainForm form = NewExchange(HostExchange(f => f.Element("OutputFile").Value = output), Ciel, "Essai Ciel");
+            for (int i = 0; i < 5; i++)
+                form.Next();
+            App.Settle();
+            Assert.Equal(EnumPage.JointsAccounts, Page(form));
+            TabControl tabs = App.Field<TabControl>(form, "helpErrors");
+            Assert.Equal(Resource.Errors + " (1)", tabs.TabPages[1].Text);
+            Assert.Equal(1, tabs.SelectedIndex);
+            Assert.Contains("absent", (string)App.Field<DataGridView>(form, "errors").Rows[0].Cells[3].Value);
+            Quit(form);
+        }
+
+        [Fact]
+        public void QuittingWithUnsavedChangesAsksToSave()
+        {
+            MainForm form = NewExchange(App.HostExchange(), Ccmx, "Essai CCMX");
+            CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
+            Type(App.Field<TextBox>(page, "folderNumber"), () => App.Field<TextBox>(page, "folderNumber").Text = "42");
+            List<string> asked = Answering(DialogResult.Yes, form.Close);
+            Assert.Contains(Resource.DoYouWantToSave, Assert.Single(asked));
+            Assert.Equal("42", Saved(form, "Folder.Xml").Element("Folder").Element("Identity").Element("FolderNumber").Value);
+        }
+            [Fact]
+        public void ImportPreviewShowsEachFormatsDecimals()
+        {
+            string exchange = ImportExchange("Wizard/Api.txt", Path.Combine(Exchange.NewDirectory(), "host.txt"));
+            XDocument doc = XDocument.Load(exchange);
+            doc.Root.Element("Folder").Element("Format1Params").Element("DecimalNumber").Value = "3";
+            doc.Save(exchange);
+            MainForm form = NewExchange(exchange, Api, "Essai API");
+            for (int i = 0; i < 4; i++)
+                form.Next();
+            App.Settle();
+            CtrlContent page = App.Page<CtrlContent>(form);
+            TreeView tree = App.Field<TreeView>(page, "treeView1");
+            Assert.EndsWith(" 120.00 EUR", tree.Nodes[0].Nodes[0].Nodes[0].Nodes[2].Text);
+            App.Field<ComboBox>(page, "comboBox1").SelectedIndex = 1;
+            Assert.EndsWith(" 120.000 EUR", tree.Nodes[0].Nodes[0].Nodes[0].Nodes[2].Text);
+            Quit(form);
+        }
+            [Fact]
+        public void TheWorkflowAndNavigationBarsShowOnScreenWhatTheirPanelDraws()
+        {
+            MainForm form = App.Start(App.HostExchange());
+            for (int i = 0; i < 20; i++)
+            {
+                App.Settle();
+                System.Threading.Thread.Sleep(20);
+            }
+            foreach (string name in new[] { "workFlowSelectFolder", "navigationBarTitle" })
+            {
+                Control button = App.Field<Control>(form, name);
+                using (Bitmap drawn = new Bitmap(button.Parent.Width, button.Parent.Height))
+                using (Bitmap shot = new Bitmap(button.Width, button.Height))
+                {
+                    button.Parent.DrawToBitmap(drawn, button.Parent.ClientRectangle);
+                    using (Graphics g = Graphics.FromImage(shot))
+                        g.CopyFromScreen(button.PointToScreen(Point.Empty), Point.Empty, button.Size);
+                    int dark = 0, differ = 0;
+                    for (int x = 0; x < shot.Width; x++)
+                        for (int y = 0; y < shot.Height; y++)
+                        {
+                            float brightness = shot.GetPixel(x, y).GetBrightness();
+                            if (brightness < 0.5)
+                                dark++;
+                            if (Math.Abs(brightness - drawn.GetPixel(button.Left + x, button.Top + y).GetBrightness()) > 0.2)
+                                differ++;
+                        }
+                    // The title's strokes on the panel's light ground, where they are drawn.
+                    Assert.InRange(dark, 20, shot.Width * shot.Height / 4);
+                    Assert.InRange(differ, 0, shot.Width * shot.Height / 50);
+                }
+            }
             Quit(form);
         }
     }
