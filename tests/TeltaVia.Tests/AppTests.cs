@@ -86,6 +86,8 @@ namespace TeltaVia.Tests
                             .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(open)));
                         open.DialogResult = answer;
                         open.Close();
+                        // Only the next box: a timer left running would answer other tests' boxes.
+                        timer.Dispose();
                     }
             };
             timer.Start();
