@@ -104,11 +104,12 @@ namespace TeltaVia.Tests
         }
 
         /// <summary>
-        /// Types into a bound control and leaves it, which writes the value to its source.
+        /// Changes a bound control of the page and leaves it, which writes the value to its source.
         /// </summary>
-        static void Type(Control control, Action change)
+        static void Type<T>(Control page, string name, Action<T> change) where T : Control
         {
-            change();
+            T control = App.Field<T>(page, name);
+            change(control);
             foreach (Binding binding in control.DataBindings)
                 binding.WriteValue();
         }
@@ -163,6 +164,17 @@ namespace TeltaVia.Tests
         }
 
         [Fact]
+        public void ExportWhoseOutputFileCannotBeWrittenOpensOnTheJournalJointsWithWhy()
+        {
+            Stored(Ciel);
+            string output = Path.Combine(Exchange.NewDirectory(), "absent", "ciel.txt");
+            MainForm form = App.Start(HostExchange(f => f.Element("OutputFile").Value = output), true);
+            Assert.Equal(EnumPage.JointsJournals, Page(form));
+            Assert.Contains("absent", (string)App.Field<DataGridView>(form, "errors").Rows[0].Cells[3].Value);
+            Quit(form);
+        }
+
+        [Fact]
         public void NewExchangeTakesAGuidAndThePartnersParametersAndOpensItsDetails()
         {
             MainForm form = NewExchange(App.HostExchange(), Ccmx, "Essai CCMX");
@@ -201,22 +213,21 @@ namespace TeltaVia.Tests
             Assert.Equal(stored[1].FolderInfo.Guid, form.SelectedFolder.FolderInfo.Guid);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void FolderDetailsAreSavedInTheStoreOrRestored()
         {
             MainForm form = NewExchange(App.HostExchange(), Ccmx, "Essai CCMX");
             CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
             string output = Path.Combine(Exchange.NewDirectory(), "ccmx.dat");
-            Type(App.Field<TextBox>(page, "fileTextBox"), () => App.Field<TextBox>(page, "fileTextBox").Text = output);
-            Type(App.Field<TextBox>(page, "folderNumber"), () => App.Field<TextBox>(page, "folderNumber").Text = "42");
-            Type(App.Field<DateTimePicker>(page, "endingDate"), () => App.Field<DateTimePicker>(page, "endingDate").Value = new DateTime(2024, 6, 30));
-            Type(App.Field<CheckBox>(page, "zipFile"), () => App.Field<CheckBox>(page, "zipFile").Checked = true);
-            List<string> asked = Answering(DialogResult.Yes, form.Next);
-            Assert.Single(asked);
+            Type<TextBox>(page, "fileTextBox", c => c.Text = output);
+            Type<TextBox>(page, "folderNumber", c => c.Text = "42");
+            Type<DateTimePicker>(page, "endingDate", c => c.Value = new DateTime(2024, 6, 30));
+            Type<CheckBox>(page, "zipFile", c => c.Checked = true);
+            Assert.Single(Answering(DialogResult.Yes, form.Next));
             Assert.Equal(EnumPage.FormatParams, Page(form));
 
-            string saved = Path.Combine(Store, form.SelectedFolder.FolderInfo.Guid.ToString(), "Folder.Xml");
-            XElement folder = XDocument.Load(saved).Root.Element("Folder");
+            XElement folder = Saved(form, "Folder.Xml").Element("Folder");
             Assert.Equal(output, folder.Element("OutputFile").Value);
             Assert.Equal("42", folder.Element("Identity").Element("FolderNumber").Value);
             Assert.StartsWith("2024-06-30", folder.Element("EndingDate").Value);
@@ -226,31 +237,33 @@ namespace TeltaVia.Tests
             form.Previous();
             App.Settle();
             page = App.Page<CtrlFolderDetail>(form);
-            Type(App.Field<TextBox>(page, "folderNumber"), () => App.Field<TextBox>(page, "folderNumber").Text = "43");
+            Type<TextBox>(page, "folderNumber", c => c.Text = "43");
             Answering(DialogResult.No, form.Next);
             Assert.Equal("42", form.SelectedFolder.Identity.FolderNumber);
-            Assert.Equal("42", XDocument.Load(saved).Root.Element("Folder").Element("Identity").Element("FolderNumber").Value);
+            Assert.Equal("42", Saved(form, "Folder.Xml").Element("Folder").Element("Identity").Element("FolderNumber").Value);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void EveryOptionOfTheDetailsAsksToBeSaved()
         {
             MainForm form = NewExchange(App.HostExchange(), Ciel, "Essai Ciel");
             CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
-            Type(App.Field<CheckBox>(page, "allowUnBalancedExport"), () => App.Field<CheckBox>(page, "allowUnBalancedExport").Checked = true);
+            Type<CheckBox>(page, "allowUnBalancedExport", c => c.Checked = true);
             Assert.Single(Answering(DialogResult.Yes, form.Next));
             form.Previous();
             App.Settle();
             page = App.Page<CtrlFolderDetail>(form);
-            Type(App.Field<CheckBox>(page, "exportOnlyFolderCurrency"), () => App.Field<CheckBox>(page, "exportOnlyFolderCurrency").Checked = true);
+            Type<CheckBox>(page, "exportOnlyFolderCurrency", c => c.Checked = true);
             Assert.Single(Answering(DialogResult.Yes, form.Next));
 
-            XElement folder = XDocument.Load(Path.Combine(Store, form.SelectedFolder.FolderInfo.Guid.ToString(), "Folder.Xml")).Root.Element("Folder");
+            XElement folder = Saved(form, "Folder.Xml").Element("Folder");
             Assert.Equal("True", folder.Element("AllowUnBalancedExport").Value);
             Assert.Equal("True", folder.Element("ExportOnlyFolderCurrency").Value);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void FormatParametersAreSavedAndTheStoredJointsCleared()
         {
             Stored(Ciel);
@@ -259,9 +272,9 @@ namespace TeltaVia.Tests
             form.Next();
             App.Settle();
             CtrlFormatParam page = App.Page<CtrlFormatParam>(form);
-            Type(App.Field<NumericUpDown>(page, "generalLength"), () => App.Field<NumericUpDown>(page, "generalLength").Value = 8);
-            Type(App.Field<NumericUpDown>(page, "decimalNumber"), () => App.Field<NumericUpDown>(page, "decimalNumber").Value = 3);
-            Type(App.Field<ComboBox>(page, "decimalSeparator"), () => App.Field<ComboBox>(page, "decimalSeparator").SelectedItem = EnumDecimalSeparators.Virgule);
+            Type<NumericUpDown>(page, "generalLength", c => c.Value = 8);
+            Type<NumericUpDown>(page, "decimalNumber", c => c.Value = 3);
+            Type<ComboBox>(page, "decimalSeparator", c => c.SelectedItem = EnumDecimalSeparators.Virgule);
             App.Field<CheckBox>(page, "centralizator").Checked = true;
             DataGridView centralizators = App.Field<DataGridView>(page, "auxCollGrid");
             DataGridViewRow row = centralizators.Rows[centralizators.Rows.Add()];
@@ -288,7 +301,8 @@ namespace TeltaVia.Tests
             Assert.Empty(Saved(form, "Data.Xml").Descendants("JournalJoint"));
             Quit(form);
         }
-            /// <summary>
+
+        /// <summary>
         /// The stored exchange with Ciel reopened from the program's start and taken to the page.
         /// </summary>
         static T Reopen<T>(out MainForm form, int pages) where T : Control
@@ -342,7 +356,8 @@ namespace TeltaVia.Tests
             Assert.Equal("411DUP", Row(page, "411000").Cells[4].Value);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void PreviewShowsJournalsMonthsEntriesAndTotalsInEitherFormatsCodes()
         {
             string exchange = HostExchange(f => f.Element("InputFile").Value = Exchange.Data("Wizard/Unbalanced.txt"));
@@ -373,7 +388,8 @@ namespace TeltaVia.Tests
             Assert.Equal(Resource.Journal + " VT", tree.Nodes[0].Text);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void ExportTransferWritesThePartnersFileSavesTheExchangeAndCloses()
         {
             string output = Path.Combine(Exchange.NewDirectory(), "ciel.txt");
@@ -391,6 +407,26 @@ namespace TeltaVia.Tests
             Assert.Contains("411000", lines[0]);
             Assert.Equal("Essai Ciel", XDocument.Load(Path.Combine(Store, guid.ToString(), "Folder.Xml")).Root.Element("Folder").Element("Name").Value);
             Assert.Equal(2, XDocument.Load(Path.Combine(Store, guid.ToString(), "Data.Xml")).Descendants("JournalJoint").Count());
+        }
+
+        [Fact]
+        public void TransferDeletesTheExchangeAndInputFilesWhenTheExchangeSaysSo()
+        {
+            Stored(Ciel);
+            string output = Path.Combine(Exchange.NewDirectory(), "ciel.txt");
+            string exchange = HostExchange(f =>
+            {
+                f.Element("OutputFile").Value = output;
+                f.Element("DeleteInputFile").Value = "True";
+                f.Element("DeleteFolderFile").Value = "True";
+            });
+            MainForm form = App.Start(exchange, true);
+            string input = form.SelectedFolder.InputFile;
+            Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            Assert.True(form.IsDisposed);
+            Assert.True(File.Exists(output));
+            Assert.False(File.Exists(input));
+            Assert.False(File.Exists(exchange));
         }
 
         [Fact]
@@ -429,12 +465,13 @@ namespace TeltaVia.Tests
         {
             MainForm form = NewExchange(App.HostExchange(), Ccmx, "Essai CCMX");
             CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
-            Type(App.Field<TextBox>(page, "folderNumber"), () => App.Field<TextBox>(page, "folderNumber").Text = "42");
+            Type<TextBox>(page, "folderNumber", c => c.Text = "42");
             List<string> asked = Answering(DialogResult.Yes, form.Close);
             Assert.Contains(Resource.DoYouWantToSave, Assert.Single(asked));
             Assert.Equal("42", Saved(form, "Folder.Xml").Element("Folder").Element("Identity").Element("FolderNumber").Value);
         }
-            [Fact]
+
+        [Fact]
         public void ImportPreviewShowsEachFormatsDecimals()
         {
             string exchange = ImportExchange("Wizard/Api.txt", Path.Combine(Exchange.NewDirectory(), "host.txt"));
@@ -452,7 +489,8 @@ namespace TeltaVia.Tests
             Assert.EndsWith(" 120.000 EUR", tree.Nodes[0].Nodes[0].Nodes[0].Nodes[2].Text);
             Quit(form);
         }
-            [Fact]
+
+        [Fact]
         public void TheWorkflowAndNavigationBarsShowOnScreenWhatTheirPanelDraws()
         {
             MainForm form = App.Start(App.HostExchange());
