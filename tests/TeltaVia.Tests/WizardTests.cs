@@ -272,6 +272,7 @@ namespace TeltaVia.Tests
             form.Next();
             App.Settle();
             CtrlFormatParam page = App.Page<CtrlFormatParam>(form);
+            Assert.Equal(10, App.Field<NumericUpDown>(page, "generalLength").Value);
             Type<NumericUpDown>(page, "generalLength", c => c.Value = 8);
             Type<NumericUpDown>(page, "decimalNumber", c => c.Value = 3);
             Type<ComboBox>(page, "decimalSeparator", c => c.SelectedItem = EnumDecimalSeparators.Virgule);
