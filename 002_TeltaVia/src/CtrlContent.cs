@@ -120,11 +120,10 @@ namespace TeltaVia
 
 					Journal journal = entry.Journal;
 
-					// Amount pattern from the side's decimal count. For example, 2 decimals gives
-					// "0.00", so 1234.5 shows as "1234.50". With 0 decimals, "0" shows whole
-					// numbers.
-					// The side follows the combo's order: the source is format 1 for an export and
-					// format 2 for an import.
+					// Amount pattern from the side's decimal count, the side following the combo's
+					// order: the source is format 1 for an export and format 2 for an import. For
+					// example, 2 decimals gives "0.00", so 1234.5 shows as "1234.50". With 0
+					// decimals, "0" shows whole numbers.
 					string format = "0";
 					FormatRSParams side = (this.comboBox1.SelectedIndex == 0) == this.mainForm.CurrentOpenBS.Folder.Format1To2 ? this.mainForm.CurrentOpenBS.Folder.Format1Params : this.mainForm.CurrentOpenBS.Folder.Format2Params;
 					if (this.comboBox1.SelectedIndex == 0)
