@@ -70,42 +70,30 @@ namespace TeltaVia.Tests
         }
 
         /// <summary>
-        /// Answers the next message box with the given button, and keeps its text.
+        /// Runs a user's action and answers every message box it opens; returns their texts.
         /// </summary>
-        public static string[] AnswerMessageBoxes(DialogResult answer)
+        public static System.Collections.Generic.List<string> Answering(DialogResult answer, Action action)
         {
-            string[] text = { null };
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            var texts = new System.Collections.Generic.List<string>();
+            using (Timer timer = new Timer { Interval = 50 })
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
-                    if (open.Modal && !(open is MainForm))
-                    {
-                        // Mono's message box draws its text itself and keeps it in a field.
-                        text[0] = string.Join(" ", open.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(open)));
-                        open.DialogResult = answer;
-                        open.Close();
-                        // Only the next box: a timer left running would answer other tests' boxes.
-                        timer.Dispose();
-                    }
-            };
-            timer.Start();
-            answering.Add(timer);
-            return text;
-        }
-
-        static readonly System.Collections.Generic.List<Timer> answering = new System.Collections.Generic.List<Timer>();
-
-        /// <summary>
-        /// Ends every AnswerMessageBoxes so far, so that a test's answers do not answer another's
-        /// message boxes.
-        /// </summary>
-        public static void StopAnsweringMessageBoxes()
-        {
-            foreach (Timer timer in answering)
-                timer.Dispose();
-            answering.Clear();
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                        if (open.Modal && !(open is MainForm))
+                        {
+                            // Mono's message box draws its text itself and keeps it in a field.
+                            texts.Add(string.Join(" ", open.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(open))));
+                            open.DialogResult = answer;
+                            open.Close();
+                        }
+                };
+                timer.Start();
+                action();
+                App.Settle();
+            }
+            return texts;
         }
 
         public static T Field<T>(object owner, string name)
@@ -134,9 +122,8 @@ namespace TeltaVia.Tests
         [Fact]
         public void MissingExchangeFileIsAnsweredWithParametersInvalidAndCloses()
         {
-            string[] text = App.AnswerMessageBoxes(DialogResult.OK);
-            MainForm form = App.Start(Path.Combine(Path.GetTempPath(), "absent.xml"));
-            App.Settle();
+            MainForm form = null;
+            var text = App.Answering(DialogResult.OK, () => form = App.Start(Path.Combine(Path.GetTempPath(), "absent.xml")));
             Assert.Contains(BelvoTia.OpenBSResources.Resource.ParametersInvalid, text[0]);
             Assert.True(form.IsDisposed || !form.Visible);
         }

@@ -53,9 +53,7 @@ namespace TeltaVia.Tests
         /// </summary>
         static void Launch(MainForm form)
         {
-            App.StopAnsweringMessageBoxes();
-            App.AnswerMessageBoxes(DialogResult.Yes);
-            try
+            App.Answering(DialogResult.Yes, () =>
             {
                 Control export = App.Field<Control>(form, "workFlowExport");
                 export.Select();
@@ -64,12 +62,7 @@ namespace TeltaVia.Tests
                 CtrlGo go = App.Page<CtrlGo>(form);
                 Assert.NotNull(go);
                 App.Field<Button>(go, "launch").PerformClick();
-                App.Settle();
-            }
-            finally
-            {
-                App.StopAnsweringMessageBoxes();
-            }
+            });
         }
 
         [Fact]

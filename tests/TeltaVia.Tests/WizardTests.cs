@@ -78,32 +78,6 @@ namespace TeltaVia.Tests
         }
 
         /// <summary>
-        /// Runs a user's action and answers every message box it opens; returns their texts.
-        /// </summary>
-        static List<string> Answering(DialogResult answer, Action action)
-        {
-            List<string> texts = new List<string>();
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
-                        if (open.Modal && !(open is MainForm))
-                        {
-                            texts.Add(string.Join(" ", open.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                                .Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(open))));
-                            open.DialogResult = answer;
-                            open.Close();
-                        }
-                };
-                timer.Start();
-                action();
-                App.Settle();
-            }
-            return texts;
-        }
-
-        /// <summary>
         /// Changes a bound control of the page and leaves it, which writes the value to its source.
         /// </summary>
         static void Type<T>(Control page, string name, Action<T> change) where T : Control
@@ -122,7 +96,7 @@ namespace TeltaVia.Tests
         static void Quit(MainForm form)
         {
             if (!form.IsDisposed)
-                Answering(DialogResult.No, form.Close);
+                App.Answering(DialogResult.No, form.Close);
         }
 
         /// <summary>
@@ -224,7 +198,7 @@ namespace TeltaVia.Tests
             Type<TextBox>(page, "folderNumber", c => c.Text = "42");
             Type<DateTimePicker>(page, "endingDate", c => c.Value = new DateTime(2024, 6, 30));
             Type<CheckBox>(page, "zipFile", c => c.Checked = true);
-            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.Single(App.Answering(DialogResult.Yes, form.Next));
             Assert.Equal(EnumPage.FormatParams, Page(form));
 
             XElement folder = Saved(form, "Folder.Xml").Element("Folder");
@@ -238,7 +212,7 @@ namespace TeltaVia.Tests
             App.Settle();
             page = App.Page<CtrlFolderDetail>(form);
             Type<TextBox>(page, "folderNumber", c => c.Text = "43");
-            Answering(DialogResult.No, form.Next);
+            App.Answering(DialogResult.No, form.Next);
             Assert.Equal("42", form.SelectedFolder.Identity.FolderNumber);
             Assert.Equal("42", Saved(form, "Folder.Xml").Element("Folder").Element("Identity").Element("FolderNumber").Value);
             Quit(form);
@@ -250,12 +224,12 @@ namespace TeltaVia.Tests
             MainForm form = NewExchange(App.HostExchange(), Ciel, "Essai Ciel");
             CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
             Type<CheckBox>(page, "allowUnBalancedExport", c => c.Checked = true);
-            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.Single(App.Answering(DialogResult.Yes, form.Next));
             form.Previous();
             App.Settle();
             page = App.Page<CtrlFolderDetail>(form);
             Type<CheckBox>(page, "exportOnlyFolderCurrency", c => c.Checked = true);
-            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.Single(App.Answering(DialogResult.Yes, form.Next));
 
             XElement folder = Saved(form, "Folder.Xml").Element("Folder");
             Assert.Equal("True", folder.Element("AllowUnBalancedExport").Value);
@@ -289,7 +263,7 @@ namespace TeltaVia.Tests
             row = accounts.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "41");
             row.Cells[2].Value = EnumAccountTypes.Tiers;
 
-            List<string> asked = Answering(DialogResult.Yes, form.Next);
+            List<string> asked = App.Answering(DialogResult.Yes, form.Next);
             Assert.Contains(Resource.DataWillBeCleared, Assert.Single(asked));
             XElement saved = Saved(form, "Folder.Xml").Element("Folder").Element("Format2Params");
             Assert.Equal("8", saved.Element("GeneralLength").Value);
@@ -330,7 +304,7 @@ namespace TeltaVia.Tests
             Assert.Equal(2, App.Field<DataGridView>(page, "joints").Rows.Count);
             Assert.Equal("BQ", Row(page, "BQ").Cells[3].Value);
             Row(page, "VE").Cells[3].Value = "VT";
-            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.Single(App.Answering(DialogResult.Yes, form.Next));
             Assert.NotNull(App.Page<CtrlJointAccount>(form));
             Assert.Contains(Saved(form, "Data.Xml").Descendants("Code"), c => c.Value == "VT");
             Quit(form);
@@ -348,7 +322,7 @@ namespace TeltaVia.Tests
             Assert.Equal(3, App.Field<DataGridView>(page, "joints").Rows.Count);
             Assert.Equal("512000", Row(page, "512000").Cells[4].Value);
             Row(page, "411000").Cells[4].Value = "411DUP";
-            Assert.Single(Answering(DialogResult.Yes, form.Next));
+            Assert.Single(App.Answering(DialogResult.Yes, form.Next));
             Assert.NotNull(App.Page<CtrlContent>(form));
             Assert.Contains(Saved(form, "Data.Xml").Descendants("General"), c => c.Value == "411DUP");
             Quit(form);
@@ -367,7 +341,7 @@ namespace TeltaVia.Tests
             form.Next();
             App.Settle();
             Row(App.Page<CtrlJointJournal>(form), "VE").Cells[3].Value = "VT";
-            Answering(DialogResult.Yes, form.Next);
+            App.Answering(DialogResult.Yes, form.Next);
             form.Next();
             App.Settle();
             CtrlContent page = App.Page<CtrlContent>(form);
@@ -399,7 +373,7 @@ namespace TeltaVia.Tests
                 form.Next();
             App.Settle();
             Guid guid = form.SelectedFolder.FolderInfo.Guid;
-            List<string> shown = Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            List<string> shown = App.Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
             Assert.Contains("L'export s'est correctement effectué vers :", Assert.Single(shown));
             Assert.True(form.IsDisposed);
             string[] lines = File.ReadAllLines(output);
@@ -423,7 +397,7 @@ namespace TeltaVia.Tests
             });
             MainForm form = App.Start(exchange, true);
             string input = form.SelectedFolder.InputFile;
-            Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            App.Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
             Assert.True(form.IsDisposed);
             Assert.True(File.Exists(output));
             Assert.False(File.Exists(input));
@@ -438,7 +412,7 @@ namespace TeltaVia.Tests
             for (int i = 0; i < 5; i++)
                 form.Next();
             App.Settle();
-            List<string> shown = Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
+            List<string> shown = App.Answering(DialogResult.OK, App.Field<Button>(App.Page<CtrlGo>(form), "launch").PerformClick);
             Assert.Contains("L'import s'est correctement effectué depuis :", Assert.Single(shown));
             string[] lines = File.ReadAllLines(output);
             Assert.Equal(4, lines.Count(l => l.StartsWith("L")));
@@ -467,7 +441,7 @@ namespace TeltaVia.Tests
             MainForm form = NewExchange(App.HostExchange(), Ccmx, "Essai CCMX");
             CtrlFolderDetail page = App.Page<CtrlFolderDetail>(form);
             Type<TextBox>(page, "folderNumber", c => c.Text = "42");
-            List<string> asked = Answering(DialogResult.Yes, form.Close);
+            List<string> asked = App.Answering(DialogResult.Yes, form.Close);
             Assert.Contains(Resource.DoYouWantToSave, Assert.Single(asked));
             Assert.Equal("42", Saved(form, "Folder.Xml").Element("Folder").Element("Identity").Element("FolderNumber").Value);
         }
