@@ -1,339 +1,61 @@
 using System;
-using System.Drawing;
-using System.ComponentModel;
-using System.Windows.Forms;
+using System.Collections;
 
-using BelvoTia.OpenBSBase;
-using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSError;
-using BelvoTia.OpenBSBase.OBSFormats;
 using BelvoTia.OpenBSBase.OBSMetier;
-using BelvoTia.OpenBSBase.OBSTools;
 
 namespace TeltaVia
 {
 	/// <summary>
-	/// Journal correspondences: one row per joint, the source journal and the target journal it
-	/// is joined to. Only the target code can be edited. A joint's Ref1 is always the Format1
-	/// journal and Ref2 the Format2 journal, so the source is Ref1 for an export (Format1To2) and
-	/// Ref2 for an import.
+	/// Journal correspondences: the source journal (code, name) and the target journal it is
+	/// joined to. Only the target code can be edited.
 	/// </summary>
-	public class CtrlJointJournal : System.Windows.Forms.UserControl
+	public class CtrlJointJournal : CtrlJoint
 	{
-		private MainForm mainForm;
-		/// <summary>
-		/// Set while the grid is filled or a cell is rewritten by code, so that CellValueChanged
-		/// does not treat it as a user edit.
-		/// </summary>
-		private bool loading;
-		private bool format1To2;
-		/// <summary>Format that has to accept the target journals.</summary>
-		private FormatRS targetFormat;
-
-		private System.ComponentModel.IContainer components;
-		private System.Windows.Forms.GroupBox group;
-		private System.Windows.Forms.Label formatsLabel;
-		private System.Windows.Forms.DataGridView joints;
-
 		public CtrlJointJournal(MainForm main)
-		{
-			//
-			// Requis pour la prise en charge du Concepteur Windows Forms
-			//
-			InitializeComponent();
-
-			this.mainForm = main;
-
-			joints.ColumnCount = 5;
-			joints.EditMode = DataGridViewEditMode.EditOnEnter;
-			joints.AllowUserToAddRows = false;
-			joints.AllowUserToDeleteRows = false;
-			joints.Name = "JJ1";
-			joints.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.DisplayedCellsExceptHeaders;
-			joints.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Raised;
-			joints.CellBorderStyle = DataGridViewCellBorderStyle.Single;
-			joints.GridColor = SystemColors.ActiveBorder;
-			joints.RowHeadersVisible = false;
-			joints.MultiSelect = false;
-			// The hidden column holds the JournalJoint of the row.
-			joints.Columns[0].Name = "RefObj";
-			joints.Columns[0].Visible = false;
-			joints.Columns[1].Name = "SourceCode";
-			joints.Columns[1].HeaderText = "Code source";
-			joints.Columns[1].ReadOnly = true;
-			joints.Columns[2].Name = "SourceName";
-			joints.Columns[2].HeaderText = "Libellé source";
-			joints.Columns[2].ReadOnly = true;
-			joints.Columns[3].Name = "TargetCode";
-			joints.Columns[3].HeaderText = "Code destination";
-			joints.Columns[3].ReadOnly = false;
-			joints.Columns[4].Name = "TargetName";
-			joints.Columns[4].HeaderText = "Libellé destination";
-			joints.Columns[4].ReadOnly = true;
-			joints.DefaultCellStyle.SelectionBackColor = mainForm.BackgroundGridSelectedCellColor;
-			joints.DefaultCellStyle.SelectionForeColor = mainForm.ForegroundGridSelectedCellColor;
-
-			this.Load += new EventHandler(this.CtrlJointJournal_Load);
-		}
-
-		private void CtrlJointJournal_Load(object sender, EventArgs e)
-		{
-			this.mainForm.LoadHelp(true, "HelpJointJournal.rtf");
-			this.mainForm.SetTitle("Correspondance des journaux");
-			this.mainForm.EnablePrevious();
-			this.mainForm.EnableNext();
-
-			this.joints.Rows.Clear();
-
-			if (this.mainForm.CurrentOpenBS != null
-				&& this.mainForm.CurrentOpenBS.Folder != null
-				&& this.mainForm.CurrentOpenBS.Data != null
-				&& this.mainForm.CurrentOpenBS.Data.JournalsJoints != null
-			)
+			: base(main, "HelpJointJournal.rtf", "Correspondance des journaux", "Chargement des journaux", new string[,]
 			{
-				this.format1To2 = this.mainForm.CurrentOpenBS.Folder.Format1To2;
-				this.targetFormat = this.format1To2 ? this.mainForm.CurrentOpenBS.Format2 : this.mainForm.CurrentOpenBS.Format1;
-
-				// Same naming as the entries screen: the host's ProductSource, when given,
-				// replaces the name of format 1.
-				string format1 = this.mainForm.SelectedFolder.ProductSource;
-				if (string.IsNullOrEmpty(format1))
-					format1 = this.FormatName(this.mainForm.SelectedFolder.FolderInfo.Format1Guid);
-				string format2 = this.FormatName(this.mainForm.SelectedFolder.FolderInfo.Format2Guid);
-
-				if (this.format1To2)
-					this.formatsLabel.Text = "Source : " + format1 + "      Destination : " + format2;
-				else
-					this.formatsLabel.Text = "Source : " + format2 + "      Destination : " + format1;
-
-				HelperProgress.Init(this.mainForm.ProgressBar, "Chargement des journaux", 0, this.mainForm.CurrentOpenBS.Data.JournalsJoints.Count);
-
-				int idx = 0;
-
-				this.loading = true;
-
-				foreach (JournalJoint joint in this.mainForm.CurrentOpenBS.Data.JournalsJoints)
-				{
-					HelperProgress.SetValue(this.mainForm.ProgressBar, idx++);
-
-					Journal source = this.format1To2 ? joint.Ref1 : joint.Ref2;
-					Journal target = this.format1To2 ? joint.Ref2 : joint.Ref1;
-
-					object[] values =
-					{
-						joint,
-						source.Code,
-						source.FullName,
-						target.Code,
-						target.FullName
-					};
-
-					int index = this.joints.Rows.Add(values);
-
-					this.CheckRow(this.joints.Rows[index]);
-				}
-
-				this.joints.Sort(this.joints.Columns[1], ListSortDirection.Ascending);
-
-				this.loading = false;
-
-				HelperProgress.Init(this.mainForm.ProgressBar, "", 0, 0);
-
-				this.ColorRows();
-
-				// MainForm.Display refreshes the error panel from the RS errors once this page is
-				// loaded, so the check errors are shown after it.
-				this.BeginInvoke(new MethodInvoker(delegate { this.RefreshCheckErrors(true); }));
-			}
-		}
-
-		/// <summary>
-		/// Writes an edited target code into the target journal, then checks it again.
-		/// </summary>
-		private void JointsChangeValue(object sender, DataGridViewCellEventArgs e)
+				{ "SourceCode", "Code source", "" },
+				{ "SourceName", "Libellé source", "" },
+				{ "TargetCode", "Code destination", "edit" },
+				{ "TargetName", "Libellé destination", "" }
+			})
 		{
-			if (this.loading || e.RowIndex < 0 || e.ColumnIndex != 3)
-				return;
-
-			DataGridViewRow row = this.joints.Rows[e.RowIndex];
-			JournalJoint joint = (JournalJoint)row.Cells[0].Value;
-			Journal target = this.format1To2 ? joint.Ref2 : joint.Ref1;
-
-			string code = Convert.ToString(row.Cells[3].Value);
-
-			if (target.Code != code)
-			{
-				// Journal.Code trims the value, and the cell shows the stored code.
-				target.Code = code;
-				this.mainForm.Updated = true;
-			}
-
-			this.loading = true;
-			row.Cells[3].Value = target.Code;
-			this.loading = false;
-
-			this.CheckRow(row);
-			this.ColorRows();
-			this.RefreshCheckErrors(false);
 		}
 
-		private void JointsSorted(object sender, EventArgs e)
+		protected override IList Joints
 		{
-			// The alternate colours follow the displayed order.
-			this.ColorRows();
+			get { return this.mainForm.CurrentOpenBS.Data.JournalsJoints; }
 		}
 
-		/// <summary>
-		/// Keeps the target format's errors for the row's target journal in the row's Tag.
-		/// </summary>
-		private void CheckRow(DataGridViewRow row)
+		private Journal Source(object joint)
 		{
-			Errors errors = new Errors();
-
-			if (this.targetFormat != null)
-			{
-				JournalJoint joint = (JournalJoint)row.Cells[0].Value;
-				Journal target = this.format1To2 ? joint.Ref2 : joint.Ref1;
-
-				errors.AddRange(this.targetFormat.CheckJournal(target, false, 0));
-			}
-
-			row.Tag = errors;
+			return this.format1To2 ? ((JournalJoint)joint).Ref1 : ((JournalJoint)joint).Ref2;
 		}
 
-		/// <summary>
-		/// Alternates the two row colours; a row whose target is refused takes the error colour.
-		/// </summary>
-		private void ColorRows()
+		private Journal Target(object joint)
 		{
-			for (int i = 0; i < this.joints.Rows.Count; i++)
-			{
-				DataGridViewRow row = this.joints.Rows[i];
-				Errors errors = row.Tag as Errors;
-
-				if (errors != null && errors.Fatal > 0)
-					row.DefaultCellStyle.BackColor = this.mainForm.BackgroundGridCellErrorColor;
-				else if (i % 2 == 0)
-					row.DefaultCellStyle.BackColor = this.mainForm.BackgroundGridCellColor1;
-				else
-					row.DefaultCellStyle.BackColor = this.mainForm.BackgroundGridCellColor2;
-			}
+			return this.format1To2 ? ((JournalJoint)joint).Ref2 : ((JournalJoint)joint).Ref1;
 		}
 
-		/// <summary>
-		/// Shows the RS errors together with the errors of every row. With show, the error panel
-		/// is opened when a row is refused.
-		/// </summary>
-		private void RefreshCheckErrors(bool show)
+		protected override object[] Cells(object joint)
 		{
-			if (this.IsDisposed)
-				return;
-
-			Errors errors = new Errors();
-			Errors checkErrors = new Errors();
-
-			foreach (DataGridViewRow row in this.joints.Rows)
-				checkErrors.AddRange(row.Tag as Errors);
-
-			errors.AddRange(this.mainForm.Rs.Errors);
-			errors.AddRange(checkErrors);
-
-			this.mainForm.RefreshErrors(errors);
-
-			if (show && checkErrors.Fatal > 0)
-				this.mainForm.ShowErrors();
+			return new object[] { Source(joint).Code, Source(joint).FullName, Target(joint).Code, Target(joint).FullName };
 		}
 
-		/// <summary>
-		/// Name of a known format, or an empty string.
-		/// </summary>
-		private string FormatName(Guid formatGuid)
+		protected override Errors Check(object joint)
 		{
-			if (this.mainForm.CurrentFormats != null && this.mainForm.CurrentFormats[formatGuid] != null)
-				return this.mainForm.CurrentFormats[formatGuid].FormatName;
-
-			return string.Empty;
+			return this.targetFormat.CheckJournal(Target(joint), false, 0);
 		}
 
-		/// <summary>
-		/// Nettoyage des ressources utilisées.
-		/// </summary>
-		protected override void Dispose( bool disposing )
+		protected override string Target(object joint, int column)
 		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
+			return Target(joint).Code;
 		}
 
-		#region Code généré par le Concepteur de composants
-
-		/// <summary> 
-		/// Méthode requise pour la prise en charge du concepteur - ne modifiez pas 
-		/// le contenu de cette méthode avec l'éditeur de code.
-		/// </summary>
-		private void InitializeComponent()
+		protected override void SetTarget(object joint, int column, string value)
 		{
-			this.group = new System.Windows.Forms.GroupBox();
-			this.formatsLabel = new System.Windows.Forms.Label();
-			this.joints = new System.Windows.Forms.DataGridView();
-			this.group.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.joints)).BeginInit();
-			this.SuspendLayout();
-			// 
-			// group
-			// 
-			this.group.Controls.Add(this.formatsLabel);
-			this.group.Controls.Add(this.joints);
-			this.group.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.group.Location = new System.Drawing.Point(0, 0);
-			this.group.Name = "group";
-			this.group.Size = new System.Drawing.Size(794, 470);
-			this.group.TabIndex = 0;
-			this.group.TabStop = false;
-			// 
-			// formatsLabel
-			// 
-			this.formatsLabel.AutoSize = true;
-			this.formatsLabel.Location = new System.Drawing.Point(6, 16);
-			this.formatsLabel.Name = "formatsLabel";
-			this.formatsLabel.Size = new System.Drawing.Size(0, 13);
-			this.formatsLabel.TabIndex = 1;
-			// 
-			// joints
-			// 
-			this.joints.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-			this.joints.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
-			this.joints.BackgroundColor = System.Drawing.Color.White;
-			this.joints.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-			this.joints.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-			this.joints.Location = new System.Drawing.Point(4, 39);
-			this.joints.Name = "joints";
-			this.joints.Size = new System.Drawing.Size(787, 426);
-			this.joints.TabIndex = 0;
-			this.joints.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.JointsChangeValue);
-			this.joints.Sorted += new System.EventHandler(this.JointsSorted);
-			// 
-			// CtrlJointJournal
-			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.group);
-			this.DoubleBuffered = true;
-			this.Name = "CtrlJointJournal";
-			this.Size = new System.Drawing.Size(794, 470);
-			((System.ComponentModel.ISupportInitialize)(this.joints)).EndInit();
-			this.group.ResumeLayout(false);
-			this.group.PerformLayout();
-			this.ResumeLayout(false);
-
+			Target(joint).Code = value;
 		}
-		#endregion
 	}
 }
