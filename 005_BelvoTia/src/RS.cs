@@ -18,8 +18,6 @@ namespace BelvoTia
         private Errors errors = new Errors();
         private Formats lorvaLor = new Formats();
         private OpenBS openBS;
-        private string rootPath;
-        private string formatsPath;
         private string foldersPath;
         #endregion
 
@@ -42,21 +40,6 @@ namespace BelvoTia
             get { return openBS; }
         }
 
-        public string RootPath
-        {
-            get { return rootPath; }
-        }
-
-        public string FormatsPath
-        {
-            get { return formatsPath; }
-        }
-
-        public string FoldersPath
-        {
-            get { return foldersPath; }
-        }
-
         /// <summary>
         /// The directory of the current exchange's output file, else of its input file.
         /// </summary>
@@ -72,14 +55,12 @@ namespace BelvoTia
 
         #region Constructors
         /// <summary>
-        /// An empty path takes its default under the program's directory.
+        /// An empty folders path takes its default under the program's directory. The root and
+        /// formats paths are not read: the formats are the classes of this library.
         /// </summary>
         public RS( string rootPath, string formatsPath, string foldersPath, bool hosted, bool service )
         {
-            string programPath = AppDomain.CurrentDomain.BaseDirectory;
-            this.rootPath = rootPath != string.Empty ? rootPath : Path.Combine( programPath, FolderInfo.PathRoot );
-            this.formatsPath = formatsPath != string.Empty ? formatsPath : Path.Combine( programPath, FolderInfo.PathFormats );
-            this.foldersPath = foldersPath != string.Empty ? foldersPath : Path.Combine( programPath, FolderInfo.PathFolders );
+            this.foldersPath = foldersPath != string.Empty ? foldersPath : Path.Combine( AppDomain.CurrentDomain.BaseDirectory, FolderInfo.PathFolders );
 
             foreach( Type type in typeof( RS ).Assembly.GetTypes() )
                 if( type.IsSubclassOf( typeof( FormatRS ) ) && !type.IsAbstract )
