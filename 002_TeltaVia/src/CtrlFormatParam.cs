@@ -218,29 +218,30 @@ namespace TeltaVia
 				}
 		
 				// The range comes from the selected format's limits. NumericUpDown clamps its
-				// Value when Minimum or Maximum moves past it.
-				journalLength.DataBindings.Add("Value", formatParam, "JournalCodeLength");
+				// Value when Minimum or Maximum moves past it. Each Value is written on change, not
+				// on validation: under Mono a click on the arrows does not focus the box.
+				journalLength.DataBindings.Add("Value", formatParam, "JournalCodeLength", false, DataSourceUpdateMode.OnPropertyChanged);
 				journalLength.Minimum = mainForm.CurrentFormats[formatGuid].JournalCodeSizeMin;
 				journalLength.Maximum = mainForm.CurrentFormats[formatGuid].JournalCodeSizeMax;
 
-				generalLength.DataBindings.Add("Value", formatParam, "GeneralLength");
+				generalLength.DataBindings.Add("Value", formatParam, "GeneralLength", false, DataSourceUpdateMode.OnPropertyChanged);
 				generalLength.Minimum = mainForm.CurrentFormats[formatGuid].AccountSizeMin;
 				generalLength.Maximum = mainForm.CurrentFormats[formatGuid].AccountSizeMax;
 
-				auxiliaryLength.DataBindings.Add("Value", formatParam, "AuxiliaryLength");
+				auxiliaryLength.DataBindings.Add("Value", formatParam, "AuxiliaryLength", false, DataSourceUpdateMode.OnPropertyChanged);
 				auxiliaryLength.Minimum = mainForm.CurrentFormats[formatGuid].AuxiliarySizeMin;
 				// Auxiliary length never goes below 4, whatever the format allows. Example: a
 				// format minimum of 2 gives a control minimum of 4.
 				if (auxiliaryLength.Minimum < 4) auxiliaryLength.Minimum = 4;
 				auxiliaryLength.Maximum = mainForm.CurrentFormats[formatGuid].AuxiliarySizeMax;
 
-				profitCenterLength.DataBindings.Add("Value", formatParam, "ProfitCenterAxisLength");
+				profitCenterLength.DataBindings.Add("Value", formatParam, "ProfitCenterAxisLength", false, DataSourceUpdateMode.OnPropertyChanged);
 				profitCenterLength.Minimum = mainForm.CurrentFormats[formatGuid].ProfitCenterAxisSizeMin;
 				// Same floor of 4 as for auxiliary length.
 				if (profitCenterLength.Minimum < 4) profitCenterLength.Minimum = 4;
 				profitCenterLength.Maximum = mainForm.CurrentFormats[formatGuid].ProfitCenterAxisSizeMax;
 
-				decimalNumber.DataBindings.Add("Value", formatParam, "DecimalNumber");
+				decimalNumber.DataBindings.Add("Value", formatParam, "DecimalNumber", false, DataSourceUpdateMode.OnPropertyChanged);
 				decimalNumber.Minimum = mainForm.CurrentFormats[formatGuid].DecimalNumberMin;
 				decimalNumber.Maximum = mainForm.CurrentFormats[formatGuid].DecimalNumberMax;
 

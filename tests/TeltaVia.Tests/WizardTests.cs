@@ -78,14 +78,15 @@ namespace TeltaVia.Tests
         }
 
         /// <summary>
-        /// Changes a bound control of the page and leaves it, which writes the value to its source.
+        /// Clicks into a bound control of the page, changes it and leaves it for the next one, as a
+        /// user does; the program writes the value to its source.
         /// </summary>
         static void Type<T>(Control page, string name, Action<T> change) where T : Control
         {
             T control = App.Field<T>(page, name);
+            Assert.True(control.Focus());
             change(control);
-            foreach (Binding binding in control.DataBindings)
-                binding.WriteValue();
+            page.SelectNextControl(control, true, true, true, true);
         }
 
         static EnumPage Page(MainForm form)
@@ -246,9 +247,12 @@ namespace TeltaVia.Tests
             form.Next();
             App.Settle();
             CtrlFormatParam page = App.Page<CtrlFormatParam>(form);
-            Assert.Equal(10, App.Field<NumericUpDown>(page, "generalLength").Value);
-            Type<NumericUpDown>(page, "generalLength", c => c.Value = 8);
-            Type<NumericUpDown>(page, "decimalNumber", c => c.Value = 3);
+            NumericUpDown generalLength = App.Field<NumericUpDown>(page, "generalLength");
+            Assert.Equal(10, generalLength.Value);
+            // Clicks on the arrows: under Mono they leave the focus where it was.
+            generalLength.DownButton();
+            generalLength.DownButton();
+            App.Field<NumericUpDown>(page, "decimalNumber").UpButton();
             Type<ComboBox>(page, "decimalSeparator", c => c.SelectedItem = EnumDecimalSeparators.Virgule);
             App.Field<CheckBox>(page, "centralizator").Checked = true;
             DataGridView centralizators = App.Field<DataGridView>(page, "auxCollGrid");
@@ -382,6 +386,27 @@ namespace TeltaVia.Tests
             Assert.Contains("411000", lines[0]);
             Assert.Equal("Essai Ciel", XDocument.Load(Path.Combine(Store, guid.ToString(), "Folder.Xml")).Root.Element("Folder").Element("Name").Value);
             Assert.Equal(2, XDocument.Load(Path.Combine(Store, guid.ToString(), "Data.Xml")).Descendants("JournalJoint").Count());
+        }
+
+        [Fact]
+        public void TheTransferPageCountsWhatTheLastImportReadTheDocumentHoldsAndTheCheckWrites()
+        {
+            string output = Path.Combine(Exchange.NewDirectory(), "ciel.txt");
+            MainForm form = NewExchange(HostExchange(f => f.Element("OutputFile").Value = output), Ciel, "Essai Ciel");
+            form.Next();
+            form.Next();
+            App.Settle();
+            form.Previous();
+            App.Settle();
+            App.Field<NumericUpDown>(App.Page<CtrlFormatParam>(form), "generalLength").DownButton();
+            App.Answering(DialogResult.Yes, form.Next);
+            for (int i = 0; i < 3; i++)
+                form.Next();
+            App.Settle();
+            Assert.Contains("en entrée : 2\n- Nombre de lignes en entrée : 4\n- Nombre d'écritures du document : 2\n"
+                + "- Nombre de lignes du document : 4\n- Nombre d'écritures en sortie : 2\n- Nombre de lignes en sortie : 4",
+                App.Field<RichTextBox>(App.Page<CtrlGo>(form), "summary").Text);
+            Quit(form);
         }
 
         [Fact]

@@ -161,7 +161,8 @@ namespace BelvoTia.OpenBSBase.OBSFormats
 
         #region Import / Export
         /// <summary>
-        /// Reads the folder's input file into the document, after the check when asked.
+        /// Reads the folder's input file into the document, after the check when asked; counts
+        /// from zero the entries and lines read, then those the document holds.
         /// </summary>
         public virtual Errors Import( bool withCheck, OpenBS documentSource, object ctrl )
         {
@@ -172,8 +173,13 @@ namespace BelvoTia.OpenBSBase.OBSFormats
                 if( errors.Fatal > 0 )
                     return errors;
             }
+            documentSource.InNbEntries = documentSource.InNbEntryLines = 0;
             using( StreamReader reader = new StreamReader( documentSource.Folder.InputFile, Encoding.Default, true ) )
                 errors.AddRange( InternalImport( reader, documentSource, ctrl ) );
+            documentSource.ObsNbEntries = documentSource.Document.Entries.Count;
+            documentSource.ObsNbEntryLines = 0;
+            foreach( Entry entry in documentSource.Document.Entries )
+                documentSource.ObsNbEntryLines += entry.EntriesLines.Count;
             return errors;
         }
 
@@ -200,8 +206,12 @@ namespace BelvoTia.OpenBSBase.OBSFormats
             return errors;
         }
 
+        /// <summary>
+        /// The formats count the entries and lines to write while they check them: from zero.
+        /// </summary>
         public virtual Errors CheckForExport( OpenBS documentSource, object ctrl )
         {
+            documentSource.OutNbEntries = documentSource.OutNbEntryLines = 0;
             return InternalCheckForExport( documentSource, ctrl );
         }
 
