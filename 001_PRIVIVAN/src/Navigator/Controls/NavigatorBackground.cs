@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using PRIVIVAN.Navigator.Painters;
@@ -202,21 +201,9 @@ namespace PRIVIVAN.Navigator.Controls
 			{
 				base.OnPaintBackground(pevent);
 			}
-			else if(IsMono)
-			{
-				// Mono has no WS_EX_TRANSPARENT: this window would stay black over the parent's
-				// drawing, so it paints the parent's background and layers (this control among
-				// them) itself, as seen through its bounds.
-				GraphicsState state = pevent.Graphics.Save();
-				pevent.Graphics.TranslateTransform(-this.Left, -this.Top);
-				PaintEventArgs parentArgs = new PaintEventArgs(pevent.Graphics, new Rectangle(pevent.ClipRectangle.X + this.Left, pevent.ClipRectangle.Y + this.Top, pevent.ClipRectangle.Width, pevent.ClipRectangle.Height));
-				this.InvokePaintBackground(this.Parent, parentArgs);
-				this.InvokePaint(this.Parent, parentArgs);
-				pevent.Graphics.Restore(state);
-			}
+			else if(MonoTransparency.IsMono)
+				MonoTransparency.PaintParent(this, pevent, this.InvokePaintBackground, this.InvokePaint);
 		}
-
-		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
 		protected override void OnPaint(PaintEventArgs e)
 		{

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using PRIVIVAN.Navigator.Effects;
 using PRIVIVAN.Navigator.Painters;
 using PRIVIVAN.Navigator.Interfaces;
+using PRIVIVAN.Navigator.Utils;
 
 namespace PRIVIVAN.Navigator.Controls
 {
@@ -154,21 +155,9 @@ namespace PRIVIVAN.Navigator.Controls
 			// through.
 			if (!(this.Parent is ILayerable))
 				base.OnPaintBackground(pevent);
-			else if (IsMono)
-			{
-				// Mono has no WS_EX_TRANSPARENT: this window would stay black over the parent's
-				// drawing, so it paints the parent's background and layers (this control among
-				// them) itself, as seen through its bounds.
-				GraphicsState state = pevent.Graphics.Save();
-				pevent.Graphics.TranslateTransform(-this.Left, -this.Top);
-				PaintEventArgs parentArgs = new PaintEventArgs(pevent.Graphics, new Rectangle(pevent.ClipRectangle.X + this.Left, pevent.ClipRectangle.Y + this.Top, pevent.ClipRectangle.Width, pevent.ClipRectangle.Height));
-				this.InvokePaintBackground(this.Parent, parentArgs);
-				this.InvokePaint(this.Parent, parentArgs);
-				pevent.Graphics.Restore(state);
-			}
+			else if (MonoTransparency.IsMono)
+				MonoTransparency.PaintParent(this, pevent, this.InvokePaintBackground, this.InvokePaint);
 		}
-
-		private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
