@@ -184,7 +184,7 @@ namespace TeltaVia.Tests
         {
             RS rs; string written;
             Errors errors = Run(new Guid(partner), false, input, out rs, out written);
-            Assert.True(errors.Fatal > 0);
+            Exchange.AssertRefused(errors, code);
             Assert.Equal(code, errors.Fatals[0].Code);
             Assert.Empty(rs.OpenBS.Document.Entries);
         }

@@ -50,13 +50,6 @@ namespace TeltaVia.Tests
                 string.Format("{0} {1:00}/{2:00}/{3} {4} {5:0.00} {6:0.00}", e.Journal.Code, l.Day, e.Month, e.Year, l.Account.General, l.HostAmount.Debit, l.HostAmount.Credit))).ToArray();
         }
 
-        static void AssertFatal(Errors errors, EnumErrors code)
-        {
-            Assert.True(errors.Fatal > 0);
-            Assert.Contains(errors.Fatals.Cast<Error>(), e => e.Code == code);
-            Assert.DoesNotContain(errors.Fatals.Cast<Error>(), e => e.Code == EnumErrors.EException);
-        }
-
         static void AssertImported(RS rs, string output, string journal, string[] accounts)
         {
             Assert.Equal(2, rs.OpenBS.Data.JournalsJoints.Count);
@@ -92,7 +85,7 @@ namespace TeltaVia.Tests
         [Fact]
         public void CcmxImportReportsAnUnknownRecordTypeAsALineError()
         {
-            AssertFatal(Run(Ccmx, false, "CCMXExp/UnknownType.dat", out RS rs, out string output), EnumErrors.ELine);
+            Exchange.AssertRefused(Run(Ccmx, false, "CCMXExp/UnknownType.dat", out RS rs, out string output), EnumErrors.ELine);
         }
 
         [Fact]
@@ -106,7 +99,7 @@ namespace TeltaVia.Tests
         [Fact]
         public void ApiImportReportsAnAccountTooLong()
         {
-            AssertFatal(Run(Api, false, "API/AccountTooLong.txt", out RS rs, out string output), EnumErrors.EAccount);
+            Exchange.AssertRefused(Run(Api, false, "API/AccountTooLong.txt", out RS rs, out string output), EnumErrors.EAccount);
         }
 
         [Fact]
@@ -140,7 +133,7 @@ namespace TeltaVia.Tests
         [Fact]
         public void ApisoftV3ImportReportsALineMissingItsSens()
         {
-            AssertFatal(Run(ApisoftV3, false, "ApisoftV3/MissingSens.txt", out RS rs, out string output), EnumErrors.ESens);
+            Exchange.AssertRefused(Run(ApisoftV3, false, "ApisoftV3/MissingSens.txt", out RS rs, out string output), EnumErrors.ESens);
         }
 
         /// <summary>
@@ -177,7 +170,7 @@ namespace TeltaVia.Tests
         [Fact]
         public void SagefExportCheckReportsASecondCostCentreAmountTooLong()
         {
-            AssertFatal(Run(Sagef, true, "ITool.txt", out RS rs, out string output, CostCentres(100m, 1234567890m)), EnumErrors.EAmount);
+            Exchange.AssertRefused(Run(Sagef, true, "ITool.txt", out RS rs, out string output, CostCentres(100m, 1234567890m)), EnumErrors.EAmount);
         }
     }
 }

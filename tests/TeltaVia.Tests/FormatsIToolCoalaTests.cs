@@ -79,9 +79,8 @@ namespace TeltaVia.Tests
             RS rs;
             string[] output;
             Errors errors = Run(partner, false, input, out rs, out output);
-            Assert.True(errors.Fatal > 0);
+            Exchange.AssertRefused(errors, code);
             Assert.Equal(code, errors.Fatals[0].Code);
-            Assert.DoesNotContain(errors.Fatals, e => e.Code == EnumErrors.EException);
             Assert.Empty(output);
         }
 

@@ -120,9 +120,7 @@ namespace TeltaVia.Tests
             string output;
             RS rs = Open(partner, false, Exchange.Data(sample), out output);
             Errors errors = rs.Import(true, null);
-            Assert.True(errors.Fatal > 0);
-            Assert.True(errors.Fatals.Exists(e => e.Code == code), Exchange.Describe(errors));
-            Assert.False(errors.Fatals.Exists(e => e.Code == EnumErrors.EException), Exchange.Describe(errors));
+            Exchange.AssertRefused(errors, code);
             Assert.Empty(rs.OpenBS.Document.Entries);
         }
 

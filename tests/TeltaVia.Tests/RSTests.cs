@@ -62,6 +62,16 @@ namespace TeltaVia.Tests
             return errors;
         }
 
+        /// <summary>
+        /// A refused file: a fatal error of the format's own code among the errors, and no exception.
+        /// </summary>
+        public static void AssertRefused(BelvoTia.OpenBSBase.OBSError.Errors errors, BelvoTia.OpenBSBase.OBSError.EnumErrors code)
+        {
+            Assert.True(errors.Fatal > 0);
+            Assert.True(errors.Fatals.Exists(e => e.Code == code), Describe(errors));
+            Assert.False(errors.Fatals.Exists(e => e.Code == BelvoTia.OpenBSBase.OBSError.EnumErrors.EException), Describe(errors));
+        }
+
         public static string Describe(BelvoTia.OpenBSBase.OBSError.Errors errors)
         {
             string text = string.Empty;
