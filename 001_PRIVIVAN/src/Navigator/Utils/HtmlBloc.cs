@@ -128,7 +128,10 @@ namespace PRIVIVAN.Navigator.Utils
 					}
 				}
 				// The image is loaded from disk on every draw.
-				graphics.DrawImage(Image.FromFile(imageFile),position.X,position.Y,size.Width,size.Height);
+				using (Image image = Image.FromFile(imageFile))
+				{
+					graphics.DrawImage(image,position.X,position.Y,size.Width,size.Height);
+				}
 				
 			}
 			else if (imageList!= null)
