@@ -165,6 +165,7 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator
             focusEffect.StartEventHandler();
             moveResizeEffect.StartEventHandler();
             bringToFrontEffect.StartEventHandler();
+            base.OnLoad(e);
         }
 
         protected override void OnInvalidated(InvalidateEventArgs e)
@@ -182,6 +183,7 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator
             // CreateParams reads Parent, so the window must be recreated to apply or remove the
             // transparent extended style.
             RecreateHandle();
+            base.OnParentChanged(e);
         }
 
         protected override CreateParams CreateParams
