@@ -147,6 +147,7 @@ namespace PRIVIVAN.Navigator.Controls
       
       // Reset invalid region
       invalidatedRegion.MakeEmpty();
+      base.OnPaint(e);
     }
 
 		/// <summary>

@@ -108,6 +108,7 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator
             }
             // Cleared after painting, so the next paint starts from only the new invalidations.
             this.invalidatedRegion.MakeEmpty();
+            base.OnPaint(e);
         }
 
         protected virtual void DrawBackground(Graphics graphics)
