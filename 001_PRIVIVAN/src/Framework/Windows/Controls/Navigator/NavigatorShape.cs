@@ -125,6 +125,8 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator
             focusEffect.StartEventHandler();
             moveResizeEffect.StartEventHandler();
             bringToFrontEffect.StartEventHandler();
+
+            base.OnLoad(e);
         }
 
         protected override void OnInvalidated(InvalidateEventArgs e)
@@ -141,6 +143,7 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator
         {
             // Transparency in CreateParams depends on the parent type, so the window handle is
             // rebuilt whenever the parent changes.
+            base.OnParentChanged(e);
             RecreateHandle();
         }
 
