@@ -174,9 +174,8 @@ namespace PRIVIVAN.Navigator.Painters
 			get{ return bitmap; }
 			set
 			{
-                // The previous bitmap is disposed even when the new value is the same object, so
-                // reassigning the current bitmap leaves a disposed one stored.
-                if (bitmap != null)
+                // The previous bitmap is disposed unless the new value is the same object.
+                if (bitmap != null && bitmap != value)
                 {
                     bitmap.Dispose();
                     bitmap = null;
@@ -225,7 +224,7 @@ namespace PRIVIVAN.Navigator.Painters
 			{
                 // The old icon is disposed before the new one is stored, so a caller must not keep
                 // using an icon it has replaced.
-                if (icon != null)
+                if (icon != null && icon != value)
                 {
                     icon.Dispose();
                     icon = null;
