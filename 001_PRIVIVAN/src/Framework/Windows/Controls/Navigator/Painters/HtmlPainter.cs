@@ -156,11 +156,11 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters {
 				htmlPainterInfo.ProcessedHeight = context.ProcessedHeight;
 				predrawed = true;
 				htmlPainterInfo.NeedPredraw = false;
-				// Without caching, the tokens are dropped after layout. Parsed stays true, so a
-				// later Predraw without NeedParse lays out no tokens and produces only one empty
-				// line.
+				// Without caching, the tokens are dropped after layout. Parsed is reset, so a
+				// later Predraw parses the HtmlCode again.
 				if ( !htmlPainterInfo.Caching ) {
 					tokens.Clear();
+					parsed = false;
 				}
 			}
 			return htmlPainterInfo.ProcessedHeight;
@@ -526,8 +526,10 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Painters {
 						length ++;
 					}
 					// Also takes the '>' itself. A tag with no closing '>' runs to the end of the
-					// input, and the length can then exceed it by one.
-					length ++;
+					// input.
+					if (length < htmlCode.Length) {
+						length ++;
+					}
 				}
 			} else {
 				// No tag was found anywhere, so the whole remaining input becomes one Text token.
