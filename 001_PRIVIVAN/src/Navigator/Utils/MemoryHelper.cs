@@ -12,7 +12,7 @@ namespace PRIVIVAN.Navigator.Utils
 		private Timer timer;
 
 		[DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", SetLastError=true)]
-		private static extern int SetProcessWorkingSetSize(int hProcess, int dwMinimumWorkingSetSize, int dwMaximumWorkingSetSize);
+		private static extern int SetProcessWorkingSetSize(IntPtr hProcess, IntPtr dwMinimumWorkingSetSize, IntPtr dwMaximumWorkingSetSize);
 
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace PRIVIVAN.Navigator.Utils
 			{
 				// Passing -1 for both sizes asks Windows to trim the working set; trimmed pages
 				// are faulted back in when touched.
-				SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle.ToInt32(), -1, -1);
+				SetProcessWorkingSetSize(System.Diagnostics.Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
 			}
 		}
 	}

@@ -33,7 +33,7 @@ namespace PRIVIVAN.Framework.Windows.Forms.Utils
             {
                 // Passing -1 for both minimum and maximum asks Windows to page out as much of the
                 // working set as it can.
-                SetProcessWorkingSetSize((int)Process.GetCurrentProcess().Handle, -1, -1);
+                SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1));
             }
         }
 
@@ -41,7 +41,7 @@ namespace PRIVIVAN.Framework.Windows.Forms.Utils
         /// Set the working set size of the specified process.
         /// </summary>
         [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize", SetLastError = true)]
-        private static extern int SetProcessWorkingSetSize(int hProcess, int dwMinimumWorkingSetSize, int dwMaximumWorkingSetSize);
+        private static extern int SetProcessWorkingSetSize(IntPtr hProcess, IntPtr dwMinimumWorkingSetSize, IntPtr dwMaximumWorkingSetSize);
         
     }
 }
