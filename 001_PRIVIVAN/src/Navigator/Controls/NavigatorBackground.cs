@@ -142,6 +142,8 @@ namespace PRIVIVAN.Navigator.Controls
 			focusEffect.StartEventHandler();
 			moveResizeEffect.StartEventHandler();
 			bringToFrontEffect.StartEventHandler();
+
+			base.OnLoad(e);
 		}
 
 		/// <summary>
@@ -177,6 +179,7 @@ namespace PRIVIVAN.Navigator.Controls
 			// The handle is recreated so CreateParams is read again; the transparent style depends
 			// on the parent.
 			this.RecreateHandle();
+			base.OnParentChanged(e);
 		}
 
 		protected override CreateParams CreateParams
