@@ -129,6 +129,7 @@ namespace PRIVIVAN.Navigator.Controls
 
 		protected override void OnDoubleClick(EventArgs e)
 		{
+			base.OnDoubleClick(e);
 			if (editable)
 			{
 				// The editor covers the padded client area and is reloaded from the painter each
@@ -145,6 +146,7 @@ namespace PRIVIVAN.Navigator.Controls
 
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
 		{
+			base.OnMouseDoubleClick(e);
 			if (editable)
 			{
 				Rectangle re = new Rectangle(this.Padding.Left, this.Padding.Top, this.ClientRectangle.Width-this.Padding.Horizontal, this.ClientRectangle.Height - this.Padding.Vertical);
