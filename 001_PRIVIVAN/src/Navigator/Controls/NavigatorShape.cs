@@ -104,6 +104,8 @@ namespace PRIVIVAN.Navigator.Controls
 			focusEffect.StartEventHandler();
 			moveResizeEffect.StartEventHandler();
 			bringToFrontEffect.StartEventHandler();
+
+			base.OnLoad(e);
 		}
 
 		protected override void OnInvalidated(InvalidateEventArgs e)
@@ -133,6 +135,7 @@ namespace PRIVIVAN.Navigator.Controls
 			// CreateParams depends on the parent, so the handle is rebuilt to add or drop
 			// WS_EX_TRANSPARENT.
 			this.RecreateHandle();
+			base.OnParentChanged(e);
 		}
 		
 		protected override CreateParams CreateParams
