@@ -138,8 +138,11 @@ namespace PRIVIVAN.Navigator.Effects
 
 					control.Bounds = new Rectangle(newLeft, newTop, control.Width, control.Height);
 
-					// Parent is used without a null check here, unlike the clamping above.
-					control.Parent.Invalidate(bound);
+					// Parent is checked for null here, as in the clamping above.
+					if (control.Parent != null)
+					{
+						control.Parent.Invalidate(bound);
+					}
 					control.Invalidate();
 				}
 			
@@ -157,7 +160,10 @@ namespace PRIVIVAN.Navigator.Effects
 					// measured from the previous point.
 					mousePosition = e.Location;
 		
-					control.Parent.Invalidate(bound);
+					if (control.Parent != null)
+					{
+						control.Parent.Invalidate(bound);
+					}
 					control.Invalidate();
 				}
 

@@ -72,7 +72,6 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Effects
 						y = 0 ;
 					}
 					// The position is clamped to the parent's size only when there is a parent.
-					// The later Parent.Invalidate still needs a parent.
 					if( this.control.Parent != null )
 					{
 						if( x + this.control.Width > this.control.Parent.Width )
@@ -89,7 +88,10 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Effects
 					// repaints where the control and its resize frame were.
 					bound.Inflate( 10 , 10 ) ;
 					this.control.Bounds = new Rectangle( x , y , this.control.Width , this.control.Height ) ;
-					this.control.Parent.Invalidate( bound ) ;
+					if( this.control.Parent != null )
+					{
+						this.control.Parent.Invalidate( bound ) ;
+					}
 					this.control.Invalidate();
 				}
 				
@@ -101,7 +103,10 @@ namespace PRIVIVAN.Framework.Windows.Controls.Navigator.Effects
 					// mousePosition is updated each time. The size is not clamped here.
 					this.control.Size = new Size(this.control.Width - this.mousePosition.X + e.X,this.control.Height - this.mousePosition.Y + e.Y);
 					this.mousePosition = e.Location ;
-					this.control.Parent.Invalidate( bound ) ;
+					if( this.control.Parent != null )
+					{
+						this.control.Parent.Invalidate( bound ) ;
+					}
 					this.control.Invalidate();
 				}
 				
