@@ -244,6 +244,7 @@ namespace PRIVIVAN.Navigator.Painters
             if (!htmlPainterInfo.Caching)
             {
                this.tokens.Clear();
+               this.parsed = false;
             }
          }
          return htmlPainterInfo.ProcessedHeight;
