@@ -86,7 +86,8 @@ namespace TeltaVia
 	
 			// Setting the index from -1 to 0 raises SelectedIndexChanged, which is what first
 			// fills the tree.
-			this.comboBox1.SelectedIndex = 0;
+			if (this.comboBox1.Items.Count > 0)
+				this.comboBox1.SelectedIndex = 0;
 		}
 
 		private void LoadTree()
