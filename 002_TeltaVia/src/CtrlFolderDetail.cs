@@ -43,6 +43,17 @@ namespace TeltaVia
             startingDate.DataBindings.Clear();
             endingDate.DataBindings.Clear();
             folderNumber.DataBindings.Clear();
+            currency.DataBindings.Clear();
+            zipFile.DataBindings.Clear();
+            zipFileName.DataBindings.Clear();
+            zipProtect.DataBindings.Clear();
+            zipPassword.DataBindings.Clear();
+            sendByMail.DataBindings.Clear();
+            redatingAN.DataBindings.Clear();
+            genSubByBalancedAmount.DataBindings.Clear();
+            genSubByVoucher.DataBindings.Clear();
+            allowUnBalancedExport.DataBindings.Clear();
+            exportOnlyFolderCurrency.DataBindings.Clear();
 
             if (mainForm.SelectedFolder != null)
             {
