@@ -86,7 +86,8 @@ namespace TeltaVia
 
 					// Defaults to the first format, then moves to the one matching the exchange's
 					// saved partner format.
-					this.formats.SelectedIndex = 0;
+					if (this.formats.Items.Count > 0)
+						this.formats.SelectedIndex = 0;
 
 					for (int i = 0; i < this.formats.Items.Count; i++)
 					{
