@@ -132,6 +132,7 @@ namespace TeltaVia
 			capitalLetters.DataBindings.Clear();
 			ascii.DataBindings.Clear();
 			fixedProfitCenter.DataBindings.Clear();
+			decimalSeparator.DataBindings.Clear();
 
 			if (mainForm.SelectedFolder != null)
 			{
@@ -264,12 +265,15 @@ namespace TeltaVia
 
 				// Each Checked assignment that changes state fires its CheckedChanged handler,
 				// which copies checkbox states back into formatParam and calls UpdateMainForm.
+				bool savedCentralizator = formatParam.Centralizator;
+				bool savedAscii = formatParam.Ascii;
+				bool savedTrimAccount = formatParam.TrimAccount;
 				auxiliary.Checked = formatParam.Auxiliary;
-				centralizator.Checked = formatParam.Centralizator;
+				centralizator.Checked = savedCentralizator;
 				fixedGeneral.Checked = formatParam.FixedGeneral;
 				capitalLetters.Checked = formatParam.CapitalLetters;
-				ascii.Checked = formatParam.Ascii;
-				trimAccount.Checked = formatParam.TrimAccount;
+				ascii.Checked = savedAscii;
+				trimAccount.Checked = savedTrimAccount;
 				useJournalsAccountsParameters.Checked = formatParam.UseJournalsAccountsParameters;
 
 				cutPurposeRight.Checked = formatParam.CutPurposeRight;
@@ -343,7 +347,7 @@ namespace TeltaVia
 			} // if (mainForm.SelectedFolder != null)
 
 			// Cacher ou montrer la case à cocher Euro pour les anciennes versions selon le format
-			if(mainForm.CurrentFormats[formatGuid].SetEuroForOldVersionsVisibility)
+			if(mainForm.SelectedFolder != null && mainForm.CurrentFormats[formatGuid].SetEuroForOldVersionsVisibility)
 			{
 				SetEuroForOldVersionsCheckBox.Show();
 				SetEuroForOldVersionsCheckBox.Checked = formatParam.SetEuroForOldVersions;
