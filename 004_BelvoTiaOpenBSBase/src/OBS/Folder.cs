@@ -430,7 +430,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     if (format1Params != null && format1Params.Check())
                     {
                         // Check format2Params
-                        if (format2Params != null)
+                        if (format2Params != null && (!checkFormat || format2Params.Check()))
                         {
                             // Check identity	
                             if (identity != null && identity.Check())
