@@ -516,12 +516,13 @@ namespace BelvoTia.OpenBSBase.OBS
                 return false;
 
             // Valids of folderPath
-            if( !Directory.Exists( folderPath ) )
-                Directory.CreateDirectory( folderPath );
+            string savePath = Path.Combine( foldersPath, folder.FolderInfo.Guid.ToString() );
+            if( !Directory.Exists( savePath ) )
+                Directory.CreateDirectory( savePath );
 
             // Save folder
             return folder.SaveAsXml(
-                Path.Combine( folderPath, "Folder.Xml" ),
+                Path.Combine( savePath, "Folder.Xml" ),
                 null,
                 ctrl );
         }
@@ -1188,7 +1189,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     this.Data.ProfitCentersAxis.Add( profitCenterAxis );
                     data.ProfitCentersAxisJoints.Add( new ProfitCenterAxisJoint(
                         profitCenterAxis,
-                        Format2.ProposalProfitCenterAxis( profitCenterAxis, this ),
+                        ( folder.Format1To2 ? format2 : format1 ).ProposalProfitCenterAxis( profitCenterAxis, this ),
                         folder.Format1To2 ) );
                 }
 
