@@ -12,7 +12,7 @@ namespace BelvoTia.OpenBSBase.OBSMetier
         {
             // Null items and null keys sort ahead of everything else.
             if (x == null || x.Key == null)
-                return -1;
+                return (y == null || y.Key == null) ? 0 : -1;
             if (y == null || y.Key == null)
                 return 1;
             return -(x.Key.Length - y.Key.Length);
