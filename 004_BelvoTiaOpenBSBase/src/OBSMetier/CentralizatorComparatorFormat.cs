@@ -10,6 +10,8 @@ namespace BelvoTia.OpenBSBase.OBSMetier
     {
         public override int Compare(Centralizator x, Centralizator y)
         {
+            if ((x == null || x.Format == null) && (y == null || y.Format == null))
+                return 0;
             if (x == null || x.Format == null)
                 return -1;
             if (y == null || y.Format == null)
