@@ -372,6 +372,10 @@ namespace BelvoTia.OpenBSBase.OBSMetier
                     this.lastName = this.lastName.Trim();
                     ret = this.lastName.Length > 0;
                 }
+                else
+                {
+                    ret = false;
+                }
             }
             return ret;
         }
