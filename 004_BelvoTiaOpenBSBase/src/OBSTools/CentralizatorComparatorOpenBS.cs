@@ -18,15 +18,15 @@ namespace BelvoTia.OpenBSBase.OBSTools
         public override int Compare(Centralizator x, Centralizator y)
         {
             // Vérifie si x est null
-            if (x == null || x.Format == null)
-                return -1;
+            if (x == null || x.OpenBS == null)
+                return (y == null || y.OpenBS == null) ? 0 : -1;
 
             // Vérifie si y est null
-            if (y == null || y.Format == null)
+            if (y == null || y.OpenBS == null)
                 return 1;
 
             // Longer OpenBS codes sort first: lengths 4 and 3 give -1, so "4011" comes before
-            // "401". An entry that is null or has no Format goes to the front.
+            // "401". An entry that is null or has no OpenBS code goes to the front.
             return -(x.OpenBS.Length - y.OpenBS.Length);
         }
     }
