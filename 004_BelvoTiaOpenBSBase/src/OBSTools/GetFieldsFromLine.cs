@@ -158,7 +158,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
           {
             //si le caractère n'est pas le dernier et 
             //si j'ai un séparateur juste derrière
-            if (i < line.Length - 1)
+            if (i + this.splitChars.Length < line.Length)
             {
               if (line.Substring(i + 1, this.splitChars.Length).CompareTo(this.splitChars) == 0)
               {
@@ -188,8 +188,8 @@ namespace BelvoTia.OpenBSBase.OBSTools
 
           if (!findChar)
           {//si je trouve le séparateur que je cherche
-            // When fewer than SplitChars.Length characters remain, the text after the last
-            // separator is taken as the final field.
+            // At the last character of the line, the text after the last separator is taken as
+            // the final field.
             if ((i + this.splitChars.Length) < line.Length)
             {
               if (line.Substring(i, this.splitChars.Length).CompareTo(this.splitChars) == 0)
@@ -198,7 +198,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
                 indexLastSplitChar = i;
               }
             }
-            else
+            else if (i == line.Length - 1)
             {
               listField.Add(line.Substring(indexLastSplitChar + 1));
             }

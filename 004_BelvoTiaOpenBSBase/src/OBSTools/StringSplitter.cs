@@ -102,7 +102,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
                         // A quote counts as closing when a delimiter follows and a field is open,
                         // and as opening at line start or right after a delimiter; a quote on the
                         // last character always closes.
-                        if (pos < (line.Length - 1))
+                        if (pos + this.splitChars.Length < line.Length)
                         {
                             if ((line.Substring((pos + 1), this.splitChars.Length).CompareTo(this.splitChars) == 0) && inString)
                             {
@@ -137,10 +137,10 @@ namespace BelvoTia.OpenBSBase.OBSTools
                             }
 
                         }
-                        else
+                        else if (pos == line.Length - 1)
                         {
-                            // Once fewer than a delimiter's length of characters remains, the rest
-                            // of the line becomes the last field.
+                            // At the last character of the line, the rest of the line becomes the
+                            // last field.
                             fields.Add(line.Substring(start + 1));
                         }
                     }
