@@ -141,6 +141,8 @@ namespace BelvoTia.OpenBSBase.OBSTools
         if (formatProposal.ParamsFormat.Auxiliary && accout.Auxiliary != string.Empty)
         {
             // Regarde s'il n'y a pas déjà cet auxiliaire
+            if (accout.Auxiliary.Length > formatProposal.ParamsFormat.AuxiliaryLength - 2)
+              accout.Auxiliary = accout.Auxiliary.Substring(0, formatProposal.ParamsFormat.AuxiliaryLength - 2);
             strProposal = accout.Auxiliary;
             strProposal = accout.Auxiliary + i.ToString("00");
             // Suffixes run from 01 upward; once 98 is found taken the loop ends and 99 becomes the
@@ -160,6 +162,8 @@ namespace BelvoTia.OpenBSBase.OBSTools
         else
         {
             //Regarde s'il n'y a pas déjà ce compte général
+            if (accout.General.Length > formatProposal.ParamsFormat.GeneralLength - 2)
+              accout.General = accout.General.Substring(0, formatProposal.ParamsFormat.GeneralLength - 2);
             strProposal = accout.General;
             strProposal = accout.General + i.ToString("00");
             while (!errorNumberGenerated && documentSource.IsExistAccount(strProposal, accout.Auxiliary, formatProposal.Guid))
@@ -223,6 +227,8 @@ namespace BelvoTia.OpenBSBase.OBSTools
         JournalSizeTooBig(journal, formatProposal);
       else if (!forced)
         return;
+      else if (journal.Code.Length > 0 && journal.Code.Length == formatProposal.ParamsFormat.JournalCodeLength)
+        journal.Code = journal.Code.Substring(0, journal.Code.Length - 1);
 
       //génère un code journal tant qu'il existe
       strProposal = journal.Code;
@@ -290,6 +296,8 @@ namespace BelvoTia.OpenBSBase.OBSTools
         i++;
         // The first candidate uses one digit and later ones two: "AX1", then "AX02", "AX03". After
         // 99 is found taken the proposal ends with 100.
+        if (ProfitCenterAxis.FullName.Length > 0 && ProfitCenterAxis.FullName.Length == formatProposal.ParamsFormat.ProfitCenterAxisLength - 1)
+          ProfitCenterAxis.FullName = ProfitCenterAxis.FullName.Substring(0, ProfitCenterAxis.FullName.Length - 1);
         strProposal = ProfitCenterAxis.FullName + i.ToString("00");
       }
 
