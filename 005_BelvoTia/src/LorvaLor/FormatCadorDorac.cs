@@ -700,11 +700,15 @@ namespace BelvoTia.LorvaLor
                         {
                             nbLine++;
 
-                            GetEntryLineFromDocument(entry, entryLine, obs, out line);
+                            Errors lineErrors = GetEntryLineFromDocument(entry, entryLine, obs, out line);
                             errors.LineNumber = nbLine;
                             errors.LineContent = line;
+                            errors.AddRange(lineErrors);
 
-                            errors.AddRange(CheckEntryLine(false, line, nbLine, obs));
+                            if (lineErrors.Fatal == 0)
+                            {
+                                errors.AddRange(CheckEntryLine(false, line, nbLine, obs));
+                            }
 
                             if (Due)
                             {
