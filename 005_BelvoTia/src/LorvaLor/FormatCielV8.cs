@@ -514,8 +514,8 @@ namespace BelvoTia.LorvaLor
             amount = amount.PadLeft(AmountSizeMax);
             account_ = account_.PadRight(AccountSizeMax, ' ');
             string analyticCode = string.Empty.PadRight(AnalyticCodeSize);
-            // The ticking code is padded to 12 characters but never truncated.
-            string pointingNumber = entryLine.TickingCode.PadRight(PointingNumberSize);
+            // The ticking code is cut and padded to 12 characters.
+            string pointingNumber = HelperFormat.TruncateRight(entryLine.TickingCode, PointingNumberSize).PadRight(PointingNumberSize);
             // Eight spaces keep the due-date slot empty when there is no due date, or more than
             // one. Only a single exportable due date is written.
             string dueDate = "        ";
