@@ -275,6 +275,19 @@ namespace TeltaVia.Tests
                 "\t10/02/2024 BQ 5120000000 \"R001\" \"Reglement 1\" D 120,00 E ",
                 "\t10/02/2024 BQ 4110000000 \"R001\" \"Reglement 1\" C 120,00 E ",
             }, lines);
+
+            // A host folder of another century: its entries keep their year.
+            string dir = Exchange.NewDirectory(), output = Path.Combine(dir, "out.txt");
+            string input = Saved(File.ReadAllLines(Exchange.Data("ITool.txt")).Select(l => l.Replace("\t2024", "\t1999")).ToArray());
+            rs = new RS(dir, dir, dir, true, false);
+            var folder = Exchange.NewFolder(rs, CoalaEcritures, true, input, output);
+            folder.StartingDate = new DateTime(1999, 1, 1);
+            folder.EndingDate = new DateTime(1999, 12, 31);
+            errors = Exchange.Transfer(rs, folder);
+            Assert.True(errors.Fatal == 0, Exchange.Describe(errors));
+            Assert.Equal("\t15/01/1999 VE 4110000000 \"F001\" \"Facture 1\" D 120,00 E ", File.ReadAllLines(output)[2]);
+            File.Delete(input);
+            Directory.Delete(dir, true);
         }
 
         [Fact]

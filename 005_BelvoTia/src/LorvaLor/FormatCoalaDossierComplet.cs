@@ -414,9 +414,8 @@ namespace BelvoTia.LorvaLor
             }
             DateTime dateTime = new DateTime(entry.Year, entry.Month, entryLine.Day);
             line = "\t";
-            // The year is written as a literal "20" followed by the two-digit year, so any date
-            // outside 2000–2099 comes out with the wrong century; for example 1999 becomes "2099".
-            line += dateTime.ToString("dd/MM/20yy");
+            // The year is written with four digits, matching the dd/MM/yyyy pattern read on import.
+            line += dateTime.ToString("dd/MM/yyyy");
             line += " ";
             line += journalJoint.Code;
             line += " ";

@@ -451,9 +451,8 @@ namespace BelvoTia.LorvaLor
       // This throws if the stored day does not exist in the entry's month and year.
       DateTime entryDate = new DateTime(entry.Year, entry.Month, entryLine.Day);
       line += "\t";
-      // The "20yy" pattern writes a literal "20" before the two-digit year, so every exported year
-      // is written as 20xx.
-      line += entryDate.ToString("dd/MM/20yy");
+      // The year is written with four digits, matching the dd/MM/yyyy pattern read on import.
+      line += entryDate.ToString("dd/MM/yyyy");
       line += " ";
       line += journal.Code;
       line += " ";
@@ -563,10 +562,14 @@ namespace BelvoTia.LorvaLor
               // Each exportable line is rebuilt exactly as it would be exported and then
               // re-checked with import=false. The line numbers counted here start at 1 and do not
               // include the header.
-              GetLineFromDocument(entry, entryLine, obs, out line);
+              Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out line);
               errors.LineNumber = count;
               errors.LineContent = line;
-              errors.AddRange(CheckEcriture(line, false, obs, count));
+              errors.AddRange(lineErrors);
+              if (lineErrors.Fatal == 0)
+              {
+                errors.AddRange(CheckEcriture(line, false, obs, count));
+              }
               if (Due)
               {
                 errors.AddRange(CheckDues(entry.Year, entry.Month, entryLine, false, count));

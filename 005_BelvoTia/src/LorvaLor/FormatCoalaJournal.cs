@@ -333,9 +333,8 @@ namespace BelvoTia.LorvaLor
       // entry.Month and entryLine.Day must form a real date before this line runs.
       DateTime dateExport = new DateTime(entry.Year, entry.Month, entryLine.Day);
 
-      // The century is written as the literal "20" followed by the two-digit year. For example, 5
-      // March 2024 becomes "05/03/2024", and any year is always exported in the 2000s.
-      line = dateExport.ToString("dd/MM/20yy") + "\t"; // on force l'annee
+      // The year is written with four digits, matching the dd/MM/yyyy pattern read on import.
+      line = dateExport.ToString("dd/MM/yyyy") + "\t";
 
       line = line + journal.Code + "\t" + account.General + "\t";
 
