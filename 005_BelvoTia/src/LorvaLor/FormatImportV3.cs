@@ -869,6 +869,14 @@ namespace BelvoTia.LorvaLor
 						// The progress counter, already incremented, becomes the line number
 						// written in the record.
 						GetLineFromDocument(progress, entry, line, documentSource, out sLine);
+						if (sLine == string.Format(Resource.AccountJointNull, line.Account)
+							|| sLine == string.Format(Resource.JournalJointNull, entry.Journal.Code))
+						{
+							Error joinError = new Error(EnumErrors.Line, sLine);
+							joinError.InfoComp.Add(Resource.LineNumber, number.ToString());
+							joinError.InfoComp.Add(Resource.Line, sLine);
+							listErrors.Add(joinError);
+						}
 						listErrors.AddRange(CheckStructLine(false, sLine, number++, documentSource));
 						for (int i = 0; i < line.ProfitCenterLines.Count; i++)
 						{
