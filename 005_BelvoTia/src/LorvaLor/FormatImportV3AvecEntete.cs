@@ -257,9 +257,9 @@ namespace BelvoTia.LorvaLor
             // 4 premiers catactère d'une ligne analytique = ">n°x" ou x = 1,2 ou 3.
             if (line.StartsWith(">"))
             {
-                // An analytic line numbered 0 has no accounting line before it to attach to, so it
+                // An analytic line numbered 1 has no accounting line before it to attach to, so it
                 // is a fatal error.
-                if (number == 0)
+                if (number == 1)
                 {
                     errors.Add(new Error(EnumErrors.FATAL_ERROR, Resource.LineInvalid));
                     return errors;
@@ -393,7 +393,7 @@ namespace BelvoTia.LorvaLor
 
         /// <summary>
         /// Builds one exported accounting line from an entry line. If the account or journal has no
-        /// joint, sLine holds a readable message instead, and CheckStructLine then reports it.
+        /// joint, sLine holds a readable message instead, which the export check reports as an error.
         /// </summary>
         private void GetLineFromDocument(int lineNumber, Entry entry, EntryLine entryline,
         OpenBS documentSource, out string sLine)
@@ -884,6 +884,10 @@ namespace BelvoTia.LorvaLor
                         // numbers start at 1.
                         GetLineFromDocument(iProgressInit, entry, entryline, documentSource, out sLine);
 
+                        if (sLine.Length == 0 || !Char.IsNumber(sLine, 0))
+                        {
+                            errors.Add(new Error(EnumErrors.FATAL_ERROR, sLine));
+                        }
                         errors.AddRange(CheckStructLine(false, sLine, iLigne++, documentSource));
 
                         //chercher les analytiques liés au écritures.
