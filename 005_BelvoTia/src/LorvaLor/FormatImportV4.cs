@@ -244,7 +244,9 @@ namespace BelvoTia.LorvaLor
             if (listErrors.Fatal == 0 && (int)CheckLabel.DueDate < fldLine.Count)
             {
                 DateTime dtEcheance = DateTime.MinValue;
-                BelvoTia.OpenBSBase.OBSTools.HelperCheck.GetDate(fldLine[(int)CheckLabel.DueDate], new string[] { "ddMMyy", "ddMMyyyy" }, out dtEcheance);
+                Error dueDateError = BelvoTia.OpenBSBase.OBSTools.HelperCheck.GetDate(fldLine[(int)CheckLabel.DueDate], new string[] { "ddMMyy", "ddMMyyyy" }, out dtEcheance);
+                if (fldLine[(int)CheckLabel.DueDate].Length != 0)
+                    listErrors.Add(dueDateError);
 
                 // If the due date stays at DateTime.MinValue, it is not compared with the entry
                 // date.
@@ -479,7 +481,7 @@ namespace BelvoTia.LorvaLor
             // A six-digit ddMMyy due date becomes a full year by adding 2000: "300424" gives 30
             // April 2024. The due date carries the whole line amount.
             if (fldLine.Count > (int)CheckLabel.DueDate && fldLine[(int)CheckLabel.DueDate].Length != 0)
-                writtingLine.Dues.Add(new Due(new DateTime(2000 + Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(4, 2)), Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(2, 2)), Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(0, 2))), Montant));
+                writtingLine.Dues.Add(new Due(new DateTime((fldLine[(int)CheckLabel.DueDate].Length == 8 ? Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(4, 4)) : 2000 + Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(4, 2))), Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(2, 2)), Int32.Parse(fldLine[(int)CheckLabel.DueDate].Substring(0, 2))), Montant));
 
             writtingLine.LineNumber = Int32.Parse(fldLine[(int)CheckLabel.LineNumber]);
 
@@ -487,20 +489,20 @@ namespace BelvoTia.LorvaLor
             // A new entry is opened only when the journal code, month or year differs from the
             // current one; otherwise the line joins the current entry. For a date field "150324"
             // the month is 3 and the year is 24, as two digits.
-            if (writting == null || writting.Journal.Code.CompareTo(directJournal.Code) != 0 || writting.Month != Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(2, 2)) || writting.Year != Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(4, 2)))
+            if (writting == null || writting.Journal.Code.CompareTo(directJournal.Code) != 0 || writting.Month != Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(2, 2)) || writting.Year != Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(fldLine[(int)CheckLabel.Date].Length - 2)))
             {
                 if (writting != null)
                     documentSource.AddEntry(writting);
                 // The first line of a file always gets a fresh entry. Later changes first look for
                 // an entry with the same month, year, journal and format already in the document,
                 // and reuse it if found.
-                if (writting == null || ((writting = documentSource.GetEntry(Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(2, 2)), Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(4, 2)), directJournal.Code, Guid)) == null))
+                if (writting == null || ((writting = documentSource.GetEntry(Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(2, 2)), Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(fldLine[(int)CheckLabel.Date].Length - 2)), directJournal.Code, Guid)) == null))
                 {
                     writting = new Entry();
                     writting.FormatGuid = Guid;
                     writting.Journal = directJournal;
                     writting.Month = Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(2, 2));
-                    writting.Year = Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(4, 2));
+                    writting.Year = Int32.Parse(fldLine[(int)CheckLabel.Date].Substring(fldLine[(int)CheckLabel.Date].Length - 2));
                 }
             }
             writting.EntriesLines.Add(writtingLine);
@@ -636,7 +638,7 @@ namespace BelvoTia.LorvaLor
                                 sLine2 = sLine2 + "," + entryline.ProfitCenterLines[i].Amount.Debit.ToString("F", Nfi);
                             else
                                 sLine2 = sLine2 + "," + entryline.ProfitCenterLines[i].Amount.Credit.ToString("F", Nfi);
-                            listErrors.AddRange(CheckStructLine(false, sLine, lineNumber++, documentSource));
+                            listErrors.AddRange(CheckStructLine(false, sLine2, lineNumber++, documentSource));
                         }
                     }
             }
