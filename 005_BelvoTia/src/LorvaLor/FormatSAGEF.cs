@@ -515,14 +515,16 @@ namespace BelvoTia.LorvaLor
                             nbLine++;
 
                             // Pour chaque entryLine, on crée une ligne.
-                            this.GetLineFromDocument(entry, entryLine, obs, out line);
+                            Errors lineErrors = this.GetLineFromDocument(entry, entryLine, obs, out line);
 
                             // LineNumber and LineContent are set before the checks so that any
                             // errors added are attached to this line.
                             errors.LineNumber = nbLine;
                             errors.LineContent = line;
 
-                            errors.AddRange(this.CheckStructLine(line, nbLine, obs));
+                            errors.AddRange(lineErrors);
+                            if (lineErrors.Fatal == 0)
+                                errors.AddRange(this.CheckStructLine(line, nbLine, obs));
 
                             if (this.Due)
                                 errors.AddRange(this.CheckDues(entry.Year, entry.Month, entryLine, false, nbLine));
