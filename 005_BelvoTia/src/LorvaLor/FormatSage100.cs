@@ -659,12 +659,14 @@ namespace BelvoTia.LorvaLor
             {
               lineNumber++;
 
-              GetLineFromDocument(entry, entryLine, obs, out line);
+              Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out line);
               erreurs.LineNumber = lineNumber;
               erreurs.LineContent = line;
+              erreurs.AddRange(lineErrors);
               // The generated line is parsed back through the import checks, so export is
               // validated against the same field layout.
-              erreurs.AddRange(CheckStructLine(line, lineNumber, obs, false));
+              if (lineErrors.Fatal == 0)
+                erreurs.AddRange(CheckStructLine(line, lineNumber, obs, false));
               // Dues are checked separately only when the format supports them and the line's dues
               // can be exported.
               if (this.Due && IsDuesExportable(entry.Year, entry.Month, entryLine))
