@@ -611,12 +611,16 @@ namespace BelvoTia.OpenBSFormats
                         {
                             lineNumber++;
 
-                            GetLineFromDocument(entry, entryLine, obs, out line);
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out line);
 
                             lstErrors.LineNumber = lineNumber;
                             lstErrors.LineContent = line;
 
-                            lstErrors.AddRange(CheckStructLineExport(line, obs, lineNumber));
+                            lstErrors.AddRange(lineErrors);
+                            if (lineErrors.Fatal == 0)
+                            {
+                                lstErrors.AddRange(CheckStructLineExport(line, obs, lineNumber));
+                            }
 
 
                             // Due dates are checked only when the Due flag is set.
