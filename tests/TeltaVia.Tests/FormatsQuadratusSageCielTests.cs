@@ -234,6 +234,8 @@ namespace TeltaVia.Tests
                 "VE 20240115 706000 0.00 120.00",
                 "BQ 20240210 512000 120.00 0.00",
                 "BQ 20240210 411000 0.00 120.00" }, Lines(rs));
+            // The first line has both a pointing number and a matching code: the pointing number stays.
+            Assert.Equal("P0001", rs.OpenBS.Document.Entries[0].EntriesLines[0].TickingCode);
         }
 
         [Fact]

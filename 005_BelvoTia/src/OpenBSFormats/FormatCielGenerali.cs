@@ -400,7 +400,8 @@ namespace BelvoTia.OpenBSFormats
                 //Code Analytique
                 thisEntryLine.ApplyingCode = entryToSplit[(int)CheckLabel.ApplyingCode];
                 //MatchingCode
-                thisEntryLine.TickingCode = entryToSplit[(int)CheckLabel.MatchingCode];
+                if (String.IsNullOrEmpty(thisEntryLine.TickingCode))
+                    thisEntryLine.TickingCode = entryToSplit[(int)CheckLabel.MatchingCode];
                 //Statut
                 if (entryToSplit[(int)CheckLabel.Statut] == "V")
                 {
@@ -580,7 +581,7 @@ namespace BelvoTia.OpenBSFormats
                 return tErrors;
             }
             //N° de compte
-            sb.Append(thisAccount.General.PadRight(AccountSizeMax, ' '));
+            sb.Append(thisAccount.General.PadRight(fieldsLength[(int)CheckLabel.AccountNumber], ' '));
 
             //Libellé
             thisString = entryLine.Purpose;
