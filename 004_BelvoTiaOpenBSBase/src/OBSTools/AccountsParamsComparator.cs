@@ -9,7 +9,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
     {
       // Vérifie si x est null
       if (x == null || x.Key == null)
-        return -1;
+        return (y == null || y.Key == null) ? 0 : -1;
 
       // Vérifie si y est null
       if (y == null || y.Key == null)

@@ -11,7 +11,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
         {
             if (x == null || x.Format == null)
             {
-                return -1;
+                return (y == null || y.Format == null) ? 0 : -1;
             }
             if (y == null || y.Format == null)
             {
