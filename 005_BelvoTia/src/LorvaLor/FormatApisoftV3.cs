@@ -592,13 +592,15 @@ namespace BelvoTia.LorvaLor
                         if (IsEntryLineExportable(entryLine, obs))
                         {
                             lineNumber++;
-                            // The returned errors are discarded; a missing mapping leaves an empty
-                            // line, which the split check then reports.
-                            GetLineFromDocument(entry, entryLine, obs, out line);
+                            // A missing mapping is reported as such and leaves an empty line,
+                            // which is then not checked.
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out line);
                             errors.LineNumber = lineNumber;
                             errors.LineContent = line;
+                            errors.AddRange(lineErrors);
                             // Ecritures
-                            errors.AddRange(CheckStructLineExport(line, lineNumber, obs));
+                            if (lineErrors.Fatal == 0)
+                                errors.AddRange(CheckStructLineExport(line, lineNumber, obs));
                             // Echéances
                             if (Due)
                                 errors.AddRange(CheckDues(entry.Year, entry.Month, entryLine, false, lineNumber));

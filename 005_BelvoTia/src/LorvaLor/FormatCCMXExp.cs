@@ -684,10 +684,12 @@ namespace BelvoTia.LorvaLor
                         {
                             nbLignes++;
 
-                            GetLineFromDocument(entry, entryLine, obs, out ligne);
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out ligne);
                             errors.LineNumber = nbLignes;
                             errors.LineContent = ligne;
-                            errors.AddRange(CheckStructLine(ligne, nbLignes, enLineType.Content, false, obs));
+                            errors.AddRange(lineErrors);
+                            if (lineErrors.Fatal == 0)
+                                errors.AddRange(CheckStructLine(ligne, nbLignes, enLineType.Content, false, obs));
                             // Due dates are checked only when the format enables them; this
                             // constructor sets Due to false.
                             if (this.Due)

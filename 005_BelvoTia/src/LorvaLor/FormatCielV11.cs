@@ -698,12 +698,14 @@ namespace BelvoTia.LorvaLor
                             // how import groups lines. The line is then parsed back through
                             // CheckStructLine, so the export layout is checked by the import
                             // rules.
-                            GetLineFromDocument(entry, entryLine, obs, footCounter, out line);
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, footCounter, out line);
 
                             errors.LineNumber = lineCounter;
                             errors.LineContent = line;
+                            errors.AddRange(lineErrors);
 
-                            errors.AddRange(CheckStructLine(false, line, lineCounter, obs));
+                            if (lineErrors.Fatal == 0)
+                                errors.AddRange(CheckStructLine(false, line, lineCounter, obs));
 
                             if (base.Due && IsDuesExportable(entry.Year, entry.Month, entryLine))
                             {

@@ -645,14 +645,15 @@ namespace BelvoTia.LorvaLor
 
                     // The line is built before it is validated, so export checking goes through
                     // the same parser that import uses. Errors from the conversion itself, such as
-                    // a missing joint, are discarded here. In that case line is empty and fails
-                    // the field-count check.
-                    GetLineFromDocument(entry, entryLine, obs, entryCounter, out line);
+                    // a missing joint, are reported instead, since line is then empty.
+                    Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, entryCounter, out line);
 
                     errors.LineNumber = lineCounter;
                     errors.LineContent = line;
+                    errors.AddRange(lineErrors);
 
-                    errors.AddRange(CheckStructLine(false, line, lineCounter, obs));
+                    if (lineErrors.Fatal == 0)
+                        errors.AddRange(CheckStructLine(false, line, lineCounter, obs));
 
                     // The due-date rules are checked separately from the line structure, and only
                     // when the format supports due dates.

@@ -595,12 +595,14 @@ namespace BelvoTia.LorvaLor
                         if (base.IsEntryLineExportable(entryLine, obs))
                         {
                             total++;
-                            // The returned errors, such as a missing joint, are dropped here. The
-                            // produced line, which may be empty, is checked instead.
-                            GetLineFromDocument(entry1, entryLine, obs, out stringLine);
+                            // The returned errors, such as a missing joint, are kept; the line,
+                            // then empty, is checked only without them.
+                            Errors lineErrors = GetLineFromDocument(entry1, entryLine, obs, out stringLine);
                             errors.LineNumber = total;
                             errors.LineContent = stringLine;
-                            errors.AddRange(this.CheckEcriture(stringLine, false, obs, total));
+                            errors.AddRange(lineErrors);
+                            if (lineErrors.Fatal == 0)
+                                errors.AddRange(this.CheckEcriture(stringLine, false, obs, total));
                             if (base.Due)
                             {
                                 errors.AddRange(base.CheckDues(entry1.Year, entry1.Month, entryLine, false, total));

@@ -209,12 +209,14 @@ namespace BelvoTia.OpenBSFormats
                             // Nombre de lignes exportées
                             count++;
                             // Constitution de la ligne à exporter
-                            GetLineFromDocument(thisEntry, thisEntryLine, obs, CountLines, out txt);
+                            Errors lineErrors = GetLineFromDocument(thisEntry, thisEntryLine, obs, CountLines, out txt);
                             tErrors.LineNumber = count;
                             tErrors.LineContent = txt;
+                            tErrors.AddRange(lineErrors);
 
                             // Contrôle la structure de la ligne à exporter
-                            tErrors.AddRange(CheckStructLine(false, txt, count, obs));
+                            if (lineErrors.Fatal == 0)
+                                tErrors.AddRange(CheckStructLine(false, txt, count, obs));
 
                             // Dues are checked only when the format handles them and this line's
                             // dues can be exported.
