@@ -1,13 +1,13 @@
 /*
  * Stand-in for MAPI32.DLL, the Simple MAPI library of a Windows mail client: this machine has no
- * mail client. TeltaVia's MAPI class (002_TeltaVia/src/MAPI.cs) calls MAPISendMail to hand a
+ * mail client. TeltaVia's MAPI class (TeltaVia/src/MAPI.cs) calls MAPISendMail to hand a
  * message to the user's mail client; Mono loads this library in its place through the dllmap in
  * TeltaVia.exe.config. Nothing is sent: each message is written as a text file into the folder
  * named by the environment variable TELTAVIA_MAPI_OUTBOX (subject, recipients, each attachment's
  * path, then the text), so a run can read what was sent. With the variable unset, nothing is
  * written and the call fails with MAPI_E_FAILURE, as it does with no mail client.
  *
- * Built by 002_TeltaVia/TeltaVia.csproj: cc -shared -fPIC -o libmapi32.so mapi32.c
+ * Built by TeltaVia/TeltaVia.csproj: cc -shared -fPIC -o libmapi32.so mapi32.c
  */
 #include <stdint.h>
 #include <stdio.h>
