@@ -162,33 +162,33 @@ namespace TeltaVia
 						int n = nodeJ.Nodes.Add(new TreeNode(nodeMonth));
 						nodeM = nodeJ.Nodes[n];
 
-						TreeNode noedE = new TreeNode(Resource.Entry);
+						TreeNode entryNode = new TreeNode(Resource.Entry);
 
 						// As for the month's other entries: the test also sets entry.Balanced,
 						// which the formats leave unset.
 						if (!this.mainForm.CurrentOpenBS.Format2.IsEntryExportable(entry, this.mainForm.CurrentOpenBS))
-							noedE.ForeColor = Color.Green;
+							entryNode.ForeColor = Color.Green;
 
 						if (!entry.Balanced)
-							noedE.ForeColor = Color.Red;
+							entryNode.ForeColor = Color.Red;
 
-						n = nodeM.Nodes.Add(noedE);
+						n = nodeM.Nodes.Add(entryNode);
 						nodeE = nodeM.Nodes[n];
 					}
 					else
 					{
-						TreeNode noedE = new TreeNode(Resource.Entry);
+						TreeNode entryNode = new TreeNode(Resource.Entry);
 
 						if (!this.mainForm.CurrentOpenBS.Format2.IsEntryExportable(entry, this.mainForm.CurrentOpenBS))
-							noedE.ForeColor = Color.Green;
+							entryNode.ForeColor = Color.Green;
 
 						// Set after the green test, so an unbalanced entry shows red even when it
 						// is not exportable.
 						if (!entry.Balanced)
-							noedE.ForeColor = Color.Red;
+							entryNode.ForeColor = Color.Red;
 
 
-						int n = nodeM.Nodes.Add(noedE);
+						int n = nodeM.Nodes.Add(entryNode);
 						nodeE = nodeM.Nodes[n];
 					}
 

@@ -589,7 +589,7 @@ namespace TeltaVia
 			this.SetEuroForOldVersionsCheckBox.TabIndex = 7;
 			this.SetEuroForOldVersionsCheckBox.Text = "Préciser Euro pour les anciennes versions";
 			this.SetEuroForOldVersionsCheckBox.UseVisualStyleBackColor = true;
-			this.SetEuroForOldVersionsCheckBox.CheckedChanged += new System.EventHandler(this.IgnoreDeviseFlagCheckBox_CheckedChanged);
+			this.SetEuroForOldVersionsCheckBox.CheckedChanged += new System.EventHandler(this.SetEuroForOldVersionsCheckBox_CheckedChanged);
 			// 
 			// CtrlFormatParam
 			// 

@@ -22,7 +22,7 @@ namespace TeltaVia
 		private bool format2;
 		private MainForm mainForm;
 		private FormatRSParams formatParam;
-		private bool buzy;
+		private bool busy;
 		private bool destination;
 
 		public CtrlFormatParam(MainForm main, bool format2, bool destination)
@@ -487,27 +487,27 @@ namespace TeltaVia
 
 			if (auxCollGrid.Rows[e.RowIndex].Cells[1].Value != null)
 			{
-				String pType = auxCollGrid.Rows[e.RowIndex].Cells[1].Value.ToString().Trim();
-				if (String.IsNullOrEmpty(pType))
+				String cellText = auxCollGrid.Rows[e.RowIndex].Cells[1].Value.ToString().Trim();
+				if (String.IsNullOrEmpty(cellText))
 				{
 					auxCollGrid.Rows[e.RowIndex].Cells[1].Value = null;
 				}
 				else
 				{
-					auxCollGrid.Rows[e.RowIndex].Cells[1].Value = pType;
+					auxCollGrid.Rows[e.RowIndex].Cells[1].Value = cellText;
 				}
 			}
 
 			if (auxCollGrid.Rows[e.RowIndex].Cells[2].Value != null)
 			{
-				String pType = auxCollGrid.Rows[e.RowIndex].Cells[2].Value.ToString().Trim();
-				if (String.IsNullOrEmpty(pType))
+				String cellText = auxCollGrid.Rows[e.RowIndex].Cells[2].Value.ToString().Trim();
+				if (String.IsNullOrEmpty(cellText))
 				{
 					auxCollGrid.Rows[e.RowIndex].Cells[2].Value = null;
 				}
 				else
 				{
-					auxCollGrid.Rows[e.RowIndex].Cells[2].Value = pType;
+					auxCollGrid.Rows[e.RowIndex].Cells[2].Value = cellText;
 				}
 			}
 
@@ -559,14 +559,14 @@ namespace TeltaVia
 
 		/// <summary>
 		/// Recomputes which dependent controls are enabled and marks the main form as updated.
-		/// While buzy is set, further calls are dropped, so an event raised from inside this method
+		/// While busy is set, further calls are dropped, so an event raised from inside this method
 		/// cannot re-enter it.
 		/// </summary>
 		private void UpdateMainForm(Object sender, EventArgs e)
 		{
-			if (!buzy)
+			if (!busy)
 			{
-				buzy = true;
+				busy = true;
 
 				mainForm.Updated = true;
 
@@ -596,7 +596,7 @@ namespace TeltaVia
 					accountType.RowsDefaultCellStyle.ForeColor = SystemColors.WindowText;
 				}
 			
-				buzy = false;
+				busy = false;
 			}			
 		}
 
@@ -721,7 +721,7 @@ namespace TeltaVia
 			UpdateMainForm(null, null);
 		}
 
-		private void IgnoreDeviseFlagCheckBox_CheckedChanged(object sender, EventArgs e)
+		private void SetEuroForOldVersionsCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
 			formatParam.SetEuroForOldVersions = SetEuroForOldVersionsCheckBox.Checked;
 			UpdateMainForm(null, null);
