@@ -111,12 +111,12 @@ namespace PRIVIVAN.Navigator.Utils
 					int q = 0;
 					
 					int p = 0;
-					bool fin=true;
+					bool scanning=true;
 					
 					// Each pass starts at a space and reads the next attribute up to the following
 					// space, or to the closing quote once a quote has been seen, so quoted values
 					// may contain spaces.
-					while (fin)
+					while (scanning)
 					{
 
 						while (q<s.Length && s[q]!=' ') q++;
@@ -153,7 +153,7 @@ namespace PRIVIVAN.Navigator.Utils
 						else 
 						{
 
-							fin=false;
+							scanning=false;
 						}
 					}
 				}
@@ -163,7 +163,7 @@ namespace PRIVIVAN.Navigator.Utils
 			}
 		}
 		#endregion
-		#region IDisponsable
+		#region IDisposable
 		public void Dispose()
 		{
 			this.Attributes.Clear();
