@@ -109,7 +109,7 @@ namespace TeltaVia
                 parametersGroupBox.Visible = true;
                 // The fiscal-year dates are editable only when writing and when the target format
                 // has AccountingYear.
-                if ((Boolean)mainForm.CurrentFormats[mainForm.SelectedFolder.FolderInfo.Format2Guid].AccountingYear && mainForm.SelectedFolder.Format1To2)
+                if (mainForm.CurrentFormats[mainForm.SelectedFolder.FolderInfo.Format2Guid].AccountingYear && mainForm.SelectedFolder.Format1To2)
                 {
                     startingDate.Enabled = true;
                     endingDate.Enabled = true;

@@ -77,9 +77,9 @@ namespace PRIVIVAN.Navigator.Controls
 		{
 			// Repaints only the text area, leaving out the scrollbar strip when it is shown.
 			if (vScrollBar.Visible)
-				this.Invalidate(new Rectangle(this.Padding.Left, this.Padding.Top, this.ClientRectangle.Size.Width - this.Padding.Left - this.Padding.Right - vScrollBar.Width, (int)this.ClientRectangle.Height - this.Padding.Top - this.Padding.Bottom));
+				this.Invalidate(new Rectangle(this.Padding.Left, this.Padding.Top, this.ClientRectangle.Size.Width - this.Padding.Left - this.Padding.Right - vScrollBar.Width, this.ClientRectangle.Height - this.Padding.Top - this.Padding.Bottom));
 			else
-				this.Invalidate(new Rectangle(this.Padding.Left, this.Padding.Top, this.ClientRectangle.Size.Width - this.Padding.Left - this.Padding.Right, (int)this.ClientRectangle.Height - this.Padding.Top - this.Padding.Bottom));
+				this.Invalidate(new Rectangle(this.Padding.Left, this.Padding.Top, this.ClientRectangle.Size.Width - this.Padding.Left - this.Padding.Right, this.ClientRectangle.Height - this.Padding.Top - this.Padding.Bottom));
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
