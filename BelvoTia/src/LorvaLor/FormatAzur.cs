@@ -542,8 +542,8 @@ namespace BelvoTia.LorvaLor
 
             // The header must total 495 characters to match fieldsLengthHeader. That is 2 + 10 +
             // 30 + 173 + 277 + 3.
-            line += folderNumber.PadRight(10);
-            line += HelperFormat.TruncateRight(obs.Folder.Name, 30).PadRight(30);
+            line += folderNumber.PadRight(fieldsLengthHeader[(int)enHeaderLine.FolderID]);
+            line += HelperFormat.TruncateRight(obs.Folder.Name, fieldsLengthHeader[(int)enHeaderLine.ReasonSocial]).PadRight(fieldsLengthHeader[(int)enHeaderLine.ReasonSocial]);
             // PadLeft(173) puts the 165-character Padding1 field in front of the 8-character
             // starting date.
             line += dateDebut.PadLeft(173);

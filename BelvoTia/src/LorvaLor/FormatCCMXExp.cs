@@ -396,8 +396,8 @@ namespace BelvoTia.LorvaLor
         /// </summary>
         private Errors GetLineHeader(OpenBS obs, out string line)
         {
-            string dateStart = obs.Folder.StartingDate.ToString("yyMMdd") ?? string.Empty.PadRight(fieldsLengthHeader[3]);
-            string dateEnd = obs.Folder.EndingDate.ToString("yyMMdd") ?? string.Empty.PadRight(fieldsLengthHeader[4]);
+            string dateStart = obs.Folder.StartingDate.ToString("yyMMdd") ?? string.Empty.PadRight(fieldsLengthHeader[(int)CheckHeader.DateDebEx]);
+            string dateEnd = obs.Folder.EndingDate.ToString("yyMMdd") ?? string.Empty.PadRight(fieldsLengthHeader[(int)CheckHeader.DateFinEx]);
             string today = DateTime.Now.ToString("yyMMdd");
 
             line = "00";
@@ -440,8 +440,6 @@ namespace BelvoTia.LorvaLor
                 errors.Add(new Error(true, EnumErrors.EJournal, string.Format(Resource.JournalJointNull, entry.Journal), "", entryLine.LineNumber, ""));
                 return errors;
             }
-            journal.Code = journal.Code;
-
             // Fields
             string compte, journalCode, montant;
             char sens;

@@ -634,8 +634,8 @@ namespace BelvoTia.LorvaLor
             line = line + "      00 0".PadRight(EntryLineFields[(int)enEntryLine.Pad3]);
             string label = HelperFormat.TruncateRight(account.FullName, EntryLineFields[(int)enEntryLine.AccountLabel]);
             line = line + label.PadRight(EntryLineFields[(int)enEntryLine.AccountLabel]);
-            // The 4 here is the JournalCode width, matching JournalCodeSizeMax.
-            line = line + journal.Code.PadRight(4); // code journal
+            // The JournalCode width matches JournalCodeSizeMax.
+            line = line + journal.Code.PadRight(EntryLineFields[(int)enEntryLine.JournalCode]); // code journal
             // This switch writes the JournalType digit read back by ImportEntryLine. CA shares "3"
             // with BQ, and any other type writes "4".
             switch (journal.Type)

@@ -236,13 +236,13 @@ namespace BelvoTia.LorvaLor
             var split = this.splitter.Split(line, true);
             // Index 9 is the first cost-centre field; the caller only reaches here when that field
             // is present and non-empty.
-            if (string.IsNullOrEmpty(split[9]))
+            if (string.IsNullOrEmpty(split[(int)CheckLabel.Analytique]))
             {
                 errors.Add(new Error(true, EnumErrors.EAnalytic, Resource.AnalyticalLineInvalid, "", lineNumber, "")); return errors;
             }
             // The cost-centre fields from index 9 on come in groups of three: axis name, centre
             // name, amount.
-            var splits = split.GetRange(9, split.Count - 9);
+            var splits = split.GetRange((int)CheckLabel.Analytique, split.Count - (int)CheckLabel.Analytique);
             for (int i = 0; i < splits.Count; )
             {
                 // Stops on an incomplete trailing group, so a group missing its amount is never
@@ -468,9 +468,7 @@ namespace BelvoTia.LorvaLor
                 string profitCenter = profitLine.ProfitCenterAxis.FullName;
 
                 string montant = profitLine.HostAmount.Credit != 0 ? profitLine.HostAmount.Credit.ToString("F", this.Nfi) : profitLine.HostAmount.Debit.ToString("F", this.Nfi);
-                string variable = $"Axe{(i + 1)}#{profitCenter}#{montant}#";
-
-                line += variable;
+                line += $"Axe{(i + 1)}#{profitCenter}#{montant}#";
             }
             return errors;
         }

@@ -594,7 +594,7 @@ namespace BelvoTia.LorvaLor
 
             entryLine.HostAmount.Currency = obs.Folder.Currency;
             Journal journal;
-            journal = obs.AddJournal(fields[0], Guid, "", EnumJournalTypes.Inconnu);
+            journal = obs.AddJournal(fields[(int)CheckLabel.JournalCode], Guid, "", EnumJournalTypes.Inconnu);
 
             Entry entry;
             // Entries are grouped by month, year and journal code, so lines of one journal in the

@@ -550,38 +550,38 @@ namespace BelvoTia.OpenBSFormats
                 List<string> datas = splitter.Split(line.Substring(1),true);
 
                 Account account = new Account();
-                account.General = datas[1];
-                account.Auxiliary = datas[2];
-                account.FullName = datas[3];
+                account.General = datas[(int)LineAccount.General];
+                account.Auxiliary = datas[(int)LineAccount.Auxiliary];
+                account.FullName = datas[(int)LineAccount.FullName];
                 // Unknown type codes leave the account type at its default instead of raising an
                 // error.
-                if (datas[4] == "CAP")
+                if (datas[(int)LineAccount.Type] == "CAP")
                     account.Type = EnumAccountTypes.Capitaux;
-                if (datas[4] == "IMM")
+                if (datas[(int)LineAccount.Type] == "IMM")
                     account.Type = EnumAccountTypes.Immobilisations;
-                if (datas[4] == "STO")
+                if (datas[(int)LineAccount.Type] == "STO")
                     account.Type = EnumAccountTypes.Stocks;
-                if (datas[4] == "TIE")
+                if (datas[(int)LineAccount.Type] == "TIE")
                     account.Type = EnumAccountTypes.Tiers;
-                if (datas[4] == "CLI")
+                if (datas[(int)LineAccount.Type] == "CLI")
                     account.Type = EnumAccountTypes.Clients;
-                if (datas[4] == "FOU")
+                if (datas[(int)LineAccount.Type] == "FOU")
                     account.Type = EnumAccountTypes.Fournisseurs;
-                if (datas[4] == "PER")
+                if (datas[(int)LineAccount.Type] == "PER")
                     account.Type = EnumAccountTypes.Personnel;
-                if (datas[4] == "FIN")
+                if (datas[(int)LineAccount.Type] == "FIN")
                     account.Type = EnumAccountTypes.Financiers;
-                if (datas[4] == "BAN")
+                if (datas[(int)LineAccount.Type] == "BAN")
                     account.Type = EnumAccountTypes.Banque;
-                if (datas[4] == "CAI")
+                if (datas[(int)LineAccount.Type] == "CAI")
                     account.Type = EnumAccountTypes.Caisse;
-                if (datas[4] == "CHA")
+                if (datas[(int)LineAccount.Type] == "CHA")
                     account.Type = EnumAccountTypes.Charges;
-                if (datas[4] == "PRO")
+                if (datas[(int)LineAccount.Type] == "PRO")
                     account.Type = EnumAccountTypes.Produits;
-                if (datas[4] == "SPE")
+                if (datas[(int)LineAccount.Type] == "SPE")
                     account.Type = EnumAccountTypes.Speciaux;
-                if (datas[4] == "DIV")
+                if (datas[(int)LineAccount.Type] == "DIV")
                     account.Type = EnumAccountTypes.Autre;
 
                 // Only general, auxiliary, full name and type are checked; contact fields are not
@@ -609,23 +609,23 @@ namespace BelvoTia.OpenBSFormats
                 List<string> datas = splitter.Split(line.Substring(1),true);
 
                 Journal journal = new Journal();
-                journal.Code = datas[1];
-                journal.FullName = datas[2];
-                if (datas[3] == "AN")
+                journal.Code = datas[(int)LineJournal.Code];
+                journal.FullName = datas[(int)LineJournal.FullName];
+                if (datas[(int)LineJournal.Type] == "AN")
                     journal.Type = EnumJournalTypes.AN;
-                if (datas[3] == "VE")
+                if (datas[(int)LineJournal.Type] == "VE")
                     journal.Type = EnumJournalTypes.VE;
-                if (datas[3] == "AC")
+                if (datas[(int)LineJournal.Type] == "AC")
                     journal.Type = EnumJournalTypes.AC;
-                if (datas[3] == "TR")
+                if (datas[(int)LineJournal.Type] == "TR")
                     journal.Type = EnumJournalTypes.TR;
-                if (datas[3] == "CA")
+                if (datas[(int)LineJournal.Type] == "CA")
                     journal.Type = EnumJournalTypes.CA;
-                if (datas[3] == "BQ")
+                if (datas[(int)LineJournal.Type] == "BQ")
                     journal.Type = EnumJournalTypes.BQ;
-                if (datas[3] == "DI")
+                if (datas[(int)LineJournal.Type] == "DI")
                     journal.Type = EnumJournalTypes.DI;
-                if (datas[3] == "OD")
+                if (datas[(int)LineJournal.Type] == "OD")
                     journal.Type = EnumJournalTypes.OD;
 
                 errors.AddRange(CheckJournal(journal, true, lineNumber));
@@ -655,7 +655,7 @@ namespace BelvoTia.OpenBSFormats
                 List<string> datas = splitter.Split(line.Substring(1), true);
                 
                 Journal journal = new Journal();
-                journal.Code = datas[3];
+                journal.Code = datas[(int)LineEntryLine.JournalCode];
                 // Checks stop at the first fatal error in this order, so later fields such as the
                 // amount are not reported while an earlier one fails.
                 errors.AddRange(CheckJournal(journal, false, lineNumber));
@@ -663,24 +663,24 @@ namespace BelvoTia.OpenBSFormats
                 if (errors.Fatal == 0)
                 {
                     Account account = new Account();
-                    account.General = datas[4];
-                    account.Auxiliary = datas[5];
+                    account.General = datas[(int)LineEntryLine.GeneralAccount];
+                    account.Auxiliary = datas[(int)LineEntryLine.AuxiliaryAccount];
                     errors.AddRange(CheckAccount(account, false, lineNumber));
                 }
                 if (errors.Fatal == 0)
-                    errors.Add(HelperFormat.ParseDate(datas[2], new string[]{"yyyyMMdd"}, out currentEntryLineDate));
+                    errors.Add(HelperFormat.ParseDate(datas[(int)LineEntryLine.Date], new string[]{"yyyyMMdd"}, out currentEntryLineDate));
                 if (errors.Fatal == 0)
                     errors.AddRange(CheckDate(import, currentEntryLineDate, obs, lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckManualPurpose(datas[6], lineNumber));
+                    errors.AddRange(CheckManualPurpose(datas[(int)LineEntryLine.Label], lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckVoucherNumber(datas[7], lineNumber));
+                    errors.AddRange(CheckVoucherNumber(datas[(int)LineEntryLine.VoucherNumber], lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckAmount(datas[8], ParamsFormat.DecimalNumber, lineNumber));
+                    errors.AddRange(CheckAmount(datas[(int)LineEntryLine.Amount], ParamsFormat.DecimalNumber, lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckSens(datas[9], "C", "D", lineNumber));
+                    errors.AddRange(CheckSens(datas[(int)LineEntryLine.Sens], "C", "D", lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckCurrency(datas[10], 3, lineNumber));
+                    errors.AddRange(CheckCurrency(datas[(int)LineEntryLine.Currency], 3, lineNumber));
                 if (errors.Fatal == 0)
                     errors.AddRange(CheckClosedJournal(import, obs, journal, currentEntryLineDate, lineNumber));
                 if (errors.Fatal == 0)
@@ -689,11 +689,11 @@ namespace BelvoTia.OpenBSFormats
                     // The split trims the space status to an empty string; CheckStatut compares
                     // trimmed values, so it still matches " ".
                     statuts.Add("B"); statuts.Add("V"); statuts.Add(" ");
-                    errors.AddRange(CheckStatut(datas[11], statuts, lineNumber));
+                    errors.AddRange(CheckStatut(datas[(int)LineEntryLine.Statut], statuts, lineNumber));
                     statuts = null;
                 }
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckEventNumber(datas[12], lineNumber));
+                    errors.AddRange(CheckEventNumber(datas[(int)LineEntryLine.EventNumber], lineNumber));
             }
             return errors;
         }
@@ -717,11 +717,11 @@ namespace BelvoTia.OpenBSFormats
                 
                 DateTime date = DateTime.MinValue;
                 if (errors.Fatal == 0)
-                    errors.Add(HelperFormat.ParseDate(datas[0], new string[]{"yyyyMMdd"}, out date));
+                    errors.Add(HelperFormat.ParseDate(datas[(int)LineDue.Date], new string[]{"yyyyMMdd"}, out date));
                 if (errors.Fatal == 0)
                     errors.AddRange(CheckDueDate(date, currentEntryLineDate, lineNumber));
                 if (errors.Fatal == 0)
-                    errors.AddRange(CheckSens(datas[2], "C", "D", lineNumber));
+                    errors.AddRange(CheckSens(datas[(int)LineDue.Sens], "C", "D", lineNumber));
             }
             return errors;
         }
@@ -751,36 +751,36 @@ namespace BelvoTia.OpenBSFormats
 
             account.FormatGuid = Guid;
 
-            account.General = datas[1];
-            account.Auxiliary = datas[2];
-            account.FullName = datas[3];
-            if (datas[4] == "CAP")
+            account.General = datas[(int)LineAccount.General];
+            account.Auxiliary = datas[(int)LineAccount.Auxiliary];
+            account.FullName = datas[(int)LineAccount.FullName];
+            if (datas[(int)LineAccount.Type] == "CAP")
                 account.Type = EnumAccountTypes.Capitaux;
-            if (datas[4] == "IMM")
+            if (datas[(int)LineAccount.Type] == "IMM")
                 account.Type = EnumAccountTypes.Immobilisations;
-            if (datas[4] == "STO")
+            if (datas[(int)LineAccount.Type] == "STO")
                 account.Type = EnumAccountTypes.Stocks;
-            if (datas[4] == "TIE")
+            if (datas[(int)LineAccount.Type] == "TIE")
                 account.Type = EnumAccountTypes.Tiers;
-            if (datas[4] == "CLI")
+            if (datas[(int)LineAccount.Type] == "CLI")
                 account.Type = EnumAccountTypes.Clients;
-            if (datas[4] == "FOU")
+            if (datas[(int)LineAccount.Type] == "FOU")
                 account.Type = EnumAccountTypes.Fournisseurs;
-            if (datas[4] == "PER")
+            if (datas[(int)LineAccount.Type] == "PER")
                 account.Type = EnumAccountTypes.Personnel;
-            if (datas[4] == "FIN")
+            if (datas[(int)LineAccount.Type] == "FIN")
                 account.Type = EnumAccountTypes.Financiers;
-            if (datas[4] == "BAN")
+            if (datas[(int)LineAccount.Type] == "BAN")
                 account.Type = EnumAccountTypes.Banque;
-            if (datas[4] == "CAI")
+            if (datas[(int)LineAccount.Type] == "CAI")
                 account.Type = EnumAccountTypes.Caisse;
-            if (datas[4] == "CHA")
+            if (datas[(int)LineAccount.Type] == "CHA")
                 account.Type = EnumAccountTypes.Charges;
-            if (datas[4] == "PRO")
+            if (datas[(int)LineAccount.Type] == "PRO")
                 account.Type = EnumAccountTypes.Produits;
-            if (datas[4] == "SPE")
+            if (datas[(int)LineAccount.Type] == "SPE")
                 account.Type = EnumAccountTypes.Speciaux;
-            if (datas[4] == "DIV")
+            if (datas[(int)LineAccount.Type] == "DIV")
                 account.Type = EnumAccountTypes.Autre;
             // Empty fields are skipped so that blank columns do not add empty entries to the
             // identity lists.
@@ -823,23 +823,23 @@ namespace BelvoTia.OpenBSFormats
 
             journal.FormatGuid = Guid;
 
-            journal.Code = datas[1];
-            journal.FullName = datas[2];
-            if (datas[3] == "AN")
+            journal.Code = datas[(int)LineJournal.Code];
+            journal.FullName = datas[(int)LineJournal.FullName];
+            if (datas[(int)LineJournal.Type] == "AN")
                 journal.Type = EnumJournalTypes.AN;
-            if (datas[3] == "VE")
+            if (datas[(int)LineJournal.Type] == "VE")
                 journal.Type = EnumJournalTypes.VE;
-            if (datas[3] == "AC")
+            if (datas[(int)LineJournal.Type] == "AC")
                 journal.Type = EnumJournalTypes.AC;
-            if (datas[3] == "TR")
+            if (datas[(int)LineJournal.Type] == "TR")
                 journal.Type = EnumJournalTypes.TR;
-            if (datas[3] == "CA")
+            if (datas[(int)LineJournal.Type] == "CA")
                 journal.Type = EnumJournalTypes.CA;
-            if (datas[3] == "BQ")
+            if (datas[(int)LineJournal.Type] == "BQ")
                 journal.Type = EnumJournalTypes.BQ;
-            if (datas[3] == "DI")
+            if (datas[(int)LineJournal.Type] == "DI")
                 journal.Type = EnumJournalTypes.DI;
-            if (datas[3] == "OD")
+            if (datas[(int)LineJournal.Type] == "OD")
                 journal.Type = EnumJournalTypes.OD;
 
             obs.AddJournal(journal);
