@@ -154,23 +154,23 @@ namespace BelvoTia.LorvaLor
         private Error CheckType(string type, int lineNumber)
         {
             bool fatal = true;
-            EnumErrors operationCompta = EnumErrors.EType;
+            EnumErrors errorCode = EnumErrors.EType;
             string textError = Resource.TypeInvalid;
             string lineData = Resource.Type + " : " + type;
             if (string.IsNullOrEmpty(type))
             {
                 lineData = Resource.Type + " : " + Resource.Null;
-                return new Error(fatal, operationCompta, textError, lineData, lineNumber, "");
+                return new Error(fatal, errorCode, textError, lineData, lineNumber, "");
             }
             if (type.Length != 1)
             {
-                return new Error(fatal, operationCompta, textError, lineData, lineNumber, "");
+                return new Error(fatal, errorCode, textError, lineData, lineNumber, "");
             }
             // The accepted type letters are A, V, T, O, C, P and B. ConverType maps only A and V
             // specifically; every other accepted letter becomes OD.
             if (((((type != "A") && (type != "V")) && ((type != "T") && (type != "O"))) && (type != "C")) && ((type != "P") && (type != "B")))
             {
-                return new Error(fatal, operationCompta, textError, lineData, lineNumber, "");
+                return new Error(fatal, errorCode, textError, lineData, lineNumber, "");
             }
             return null;
         }
@@ -199,13 +199,13 @@ namespace BelvoTia.LorvaLor
             // stops the checks on the rest of the line.
             if (errors.Fatal == 0)
             {
-                journal.Code = words[1];
+                journal.Code = words[(int)CheckEcritureType.JournalCode];
                 errors.AddRange(base.CheckJournal(journal, false, lineNumber));
             }
             if (errors.Fatal == 0)
             {
                 DateTime date;
-                errors.Add(HelperFormat.ParseDate(words[0], new string[] { "dd/MM/yyyy" }, out date));
+                errors.Add(HelperFormat.ParseDate(words[(int)CheckEcritureType.Date], new string[] { "dd/MM/yyyy" }, out date));
                 if (errors.Fatal == 0)
                 {
                     errors.AddRange(base.CheckDate(import, date, obs, lineNumber));
@@ -218,36 +218,36 @@ namespace BelvoTia.LorvaLor
             if (errors.Fatal == 0)
             {
                 Account account = new Account();
-                account.General = words[2];
+                account.General = words[(int)CheckEcritureType.Account];
                 errors.AddRange(base.CheckAccount(account, false, lineNumber));
             }
             if (errors.Fatal == 0)
             {
-                errors.AddRange(base.CheckVoucherNumber(words[3], lineNumber));
+                errors.AddRange(base.CheckVoucherNumber(words[(int)CheckEcritureType.VoucherNumber], lineNumber));
             }
             if (errors.Fatal == 0)
             {
-                errors.AddRange(base.CheckManualPurpose(words[4], lineNumber));
+                errors.AddRange(base.CheckManualPurpose(words[(int)CheckEcritureType.Libelle], lineNumber));
             }
             if (errors.Fatal == 0)
             {
                 // Credit is "C" and debit is "D", the same letters that import reads and export
                 // writes.
-                errors.AddRange(this.CheckSens(words[5], "C", "D", lineNumber));
+                errors.AddRange(this.CheckSens(words[(int)CheckEcritureType.Sens], "C", "D", lineNumber));
             }
             if (errors.Fatal == 0)
             {
-                errors.AddRange(base.CheckAmount(words[6], 0, lineNumber));
+                errors.AddRange(base.CheckAmount(words[(int)CheckEcritureType.Amount], 0, lineNumber));
             }
             // Currency and lettrage are optional trailing fields and are checked only when
             // present.
             if ((errors.Fatal == 0) && (7 < words.Count))
             {
-                errors.AddRange(base.CheckCurrency(words[7], 1, lineNumber));
+                errors.AddRange(base.CheckCurrency(words[(int)CheckEcritureType.Currency], 1, lineNumber));
             }
             if ((errors.Fatal == 0) && (8 < words.Count))
             {
-                errors.AddRange(base.CheckApplyingCode(words[8], lineNumber));
+                errors.AddRange(base.CheckApplyingCode(words[(int)CheckEcritureType.Lettrage], lineNumber));
             }
             return errors;
         }
@@ -260,12 +260,12 @@ namespace BelvoTia.LorvaLor
             // with fewer than three fields throws.
             List<string> words = this.splitter.Split(line, true);
             Account account = new Account();
-            account.General = words[0];
-            account.FullName = words[2];
+            account.General = words[(int)CheckPlanComptableType.Account];
+            account.FullName = words[(int)CheckPlanComptableType.Libelle];
             errors.AddRange(base.CheckAccount(account, true, lineNumber));
             if (errors.Fatal == 0)
             {
-                errors.Add(this.CheckMemo(words[1], lineNumber));
+                errors.Add(this.CheckMemo(words[(int)CheckPlanComptableType.Memo], lineNumber));
             }
             return errors;
         }
@@ -276,12 +276,12 @@ namespace BelvoTia.LorvaLor
             Errors errors = new Errors();
             List<string> words = this.splitter.Split(line, true);
             Journal journal = new Journal();
-            journal.Code = words[0];
-            journal.FullName = words[1];
+            journal.Code = words[(int)CheckJournalType.JournalCode];
+            journal.FullName = words[(int)CheckJournalType.Libelle];
             errors.AddRange(base.CheckJournal(journal, true, lineNumber));
             if (errors.Fatal == 0)
             {
-                errors.Add(this.CheckType(words[2], lineNumber));
+                errors.Add(this.CheckType(words[(int)CheckJournalType.Type], lineNumber));
             }
             return errors;
         }
@@ -291,7 +291,7 @@ namespace BelvoTia.LorvaLor
             // Account;Memo;Libelle
             List<string> words = this.splitter.Split(line, true);
             // The memo field (index 1) is validated but not imported.
-            obs.AddAccount(words[0], "", base.Guid, words[2], EnumAccountTypes.Inconnu);
+            obs.AddAccount(words[(int)CheckPlanComptableType.Account], "", base.Guid, words[(int)CheckPlanComptableType.Libelle], EnumAccountTypes.Inconnu);
             return null;
         }
 
@@ -299,7 +299,7 @@ namespace BelvoTia.LorvaLor
         {
             // JournalCode;Libelle;Type
             List<string> words = this.splitter.Split(line, true);
-            obs.AddJournal(words[0], base.Guid, words[1], this.ConverType(words[2]));
+            obs.AddJournal(words[(int)CheckJournalType.JournalCode], base.Guid, words[(int)CheckJournalType.Libelle], this.ConverType(words[(int)CheckJournalType.Type]));
             return null;
         }
 
@@ -311,13 +311,13 @@ namespace BelvoTia.LorvaLor
             entryLine.FormatGuid = base.Guid;
             // Accounts that are referenced by entries but absent from the chart are added through
             // this call with an empty label.
-            entryLine.Account = obs.AddAccount(words[2], "", Guid, "", EnumAccountTypes.Inconnu);
+            entryLine.Account = obs.AddAccount(words[(int)CheckEcritureType.Account], "", Guid, "", EnumAccountTypes.Inconnu);
             DateTime dateTime = DateTime.MinValue;
             // The parse result is ignored here because the check pass has already validated the
             // date. On failure dateTime would stay at its parsed default.
-            HelperFormat.ParseDate(words[0], new string[] { "dd/MM/yyyy" }, out dateTime);
-            entryLine.Purpose = words[4];
-            entryLine.VoucherNumber = words[3];
+            HelperFormat.ParseDate(words[(int)CheckEcritureType.Date], new string[] { "dd/MM/yyyy" }, out dateTime);
+            entryLine.Purpose = words[(int)CheckEcritureType.Libelle];
+            entryLine.VoucherNumber = words[(int)CheckEcritureType.VoucherNumber];
             if (base.ParamsFormat.Ascii)
             {
                 entryLine.Purpose = HelperFormat.ToASCII(entryLine.Purpose);
@@ -330,19 +330,19 @@ namespace BelvoTia.LorvaLor
             }
             // Only the day is kept on the line. The month and year live on the Entry chosen below.
             entryLine.Day = dateTime.Day;
-            entryLine.ApplyingCode = (8 < words.Count) ? words[8] : null;
+            entryLine.ApplyingCode = (8 < words.Count) ? words[(int)CheckEcritureType.Lettrage] : null;
             Amount amount = new Amount();
             // Any sens other than "C" is read as a debit. The check pass rejects other values
             // before import.
-            if (words[5] == "C")
+            if (words[(int)CheckEcritureType.Sens] == "C")
             {
-                amount.Credit = HelperFormat.ParseDecimal(words[6], Nfi);
+                amount.Credit = HelperFormat.ParseDecimal(words[(int)CheckEcritureType.Amount], Nfi);
             }
             else
             {
-                amount.Debit = HelperFormat.ParseDecimal(words[6], Nfi);
+                amount.Debit = HelperFormat.ParseDecimal(words[(int)CheckEcritureType.Amount], Nfi);
             }
-            string currency = (7 < words.Count) ? words[7] : string.Empty;
+            string currency = (7 < words.Count) ? words[(int)CheckEcritureType.Currency] : string.Empty;
             // The file holds only the first letter of the currency. "F" and "E" are widened to
             // "FRF" and "EUR", and any other value or a missing field falls back to the folder
             // currency.
@@ -372,7 +372,7 @@ namespace BelvoTia.LorvaLor
                 amount.Currency = currency;
                 entryLine.VoucherAmount = amount;
             }
-            Journal journal = obs.AddJournal(words[1], base.Guid, "", EnumJournalTypes.Inconnu);
+            Journal journal = obs.AddJournal(words[(int)CheckEcritureType.JournalCode], base.Guid, "", EnumJournalTypes.Inconnu);
             // Entries are grouped per month, year and journal code, so every line of the same
             // journal in the same month goes into one Entry. The counter only counts new groups.
             Entry entry = obs.GetEntry(dateTime.Month, dateTime.Year, journal.Code, base.Guid);
@@ -397,9 +397,9 @@ namespace BelvoTia.LorvaLor
         {
             Errors errors = new Errors();
             line = string.Empty;
-            decimal num = new decimal();
+            decimal amount = new decimal();
             string currency = "EUR";
-            char ch = '\0';
+            char sens = '\0';
             Account accountJoint = obs.GetAccountJoint(entryLine.Account, obs.Folder.Format1To2);
             Journal journalJoint = obs.GetJournalJoint(entry.Journal, obs.Folder.Format1To2);
             if (accountJoint == null)
@@ -423,39 +423,39 @@ namespace BelvoTia.LorvaLor
             line += " ";
             string voucherToExport;
             string stringToExport;
-            string text2 = entryLine.Purpose;
+            string text = entryLine.Purpose;
             if (base.ParamsFormat.Ascii)
             {
-                text2 = HelperFormat.ToASCII(text2);
+                text = HelperFormat.ToASCII(text);
             }
             if (base.ParamsFormat.CapitalLetters)
             {
-                text2 = HelperFormat.CapitalLetter(text2);
+                text = HelperFormat.CapitalLetter(text);
             }
             if (base.ParamsFormat.CutPurposeRight)
             {
-                stringToExport = HelperFormat.TruncateRight(text2, base.ManualPurposeSizeMax);
+                stringToExport = HelperFormat.TruncateRight(text, base.ManualPurposeSizeMax);
             }
             else
             {
-                stringToExport = HelperFormat.TruncateLeft(text2, base.ManualPurposeSizeMax);
+                stringToExport = HelperFormat.TruncateLeft(text, base.ManualPurposeSizeMax);
             }
-            text2 = entryLine.VoucherNumber;
+            text = entryLine.VoucherNumber;
             if (base.ParamsFormat.Ascii)
             {
-                text2 = HelperFormat.ToASCII(text2);
+                text = HelperFormat.ToASCII(text);
             }
             if (base.ParamsFormat.CapitalLetters)
             {
-                text2 = HelperFormat.CapitalLetter(text2);
+                text = HelperFormat.CapitalLetter(text);
             }
             if (!base.ParamsFormat.CutVoucherRight)
             {
-                voucherToExport = HelperFormat.TruncateLeft(text2, base.VoucherNumberSizeMax);
+                voucherToExport = HelperFormat.TruncateLeft(text, base.VoucherNumberSizeMax);
             }
             else
             {
-                voucherToExport = HelperFormat.TruncateRight(text2, base.VoucherNumberSizeMax);
+                voucherToExport = HelperFormat.TruncateRight(text, base.VoucherNumberSizeMax);
             }
             // Double quotes inside the voucher and the purpose are replaced by spaces because the
             // splitter treats '"' as a field delimiter. A quote left in the text would shift every
@@ -468,18 +468,18 @@ namespace BelvoTia.LorvaLor
             // so a line with both amounts at zero is exported as a zero debit.
             if (entryLine.HostAmount.Credit != decimal.Zero)
             {
-                num = entryLine.HostAmount.Credit;
-                ch = "C".ToCharArray()[0];
+                amount = entryLine.HostAmount.Credit;
+                sens = "C".ToCharArray()[0];
             }
             else
             {
-                num = entryLine.HostAmount.Debit;
-                ch = "D".ToCharArray()[0];
+                amount = entryLine.HostAmount.Debit;
+                sens = "D".ToCharArray()[0];
             }
             currency = entryLine.HostAmount.Currency;
-            line = line + ch.ToString();
+            line = line + sens.ToString();
             line += " ";
-            line += num.ToString("F", Nfi);
+            line += amount.ToString("F", Nfi);
             line += " ";
             // Only the first character of the host currency code goes out, so "EUR" is written as
             // "E" and "FRF" as "F". Import maps these two letters back. A null or empty currency
@@ -584,20 +584,20 @@ namespace BelvoTia.LorvaLor
             }
             HelperProgress.Init(ctrl, Resource.CheckForExportTo + " " + base.FormatName, 0, compter);
             compter = 0;
-            foreach (Entry entry1 in obs.Document.Entries)
+            foreach (Entry entry in obs.Document.Entries)
             {
-                if (base.IsEntryExportable(entry1, obs))
+                if (base.IsEntryExportable(entry, obs))
                 {
                     HelperProgress.SetValue(ctrl, compter++);
                     obs.OutNbEntries++;
-                    foreach (EntryLine entryLine in entry1.EntriesLines)
+                    foreach (EntryLine entryLine in entry.EntriesLines)
                     {
                         if (base.IsEntryLineExportable(entryLine, obs))
                         {
                             total++;
                             // The returned errors, such as a missing joint, are kept; the line,
                             // then empty, is checked only without them.
-                            Errors lineErrors = GetLineFromDocument(entry1, entryLine, obs, out stringLine);
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out stringLine);
                             errors.LineNumber = total;
                             errors.LineContent = stringLine;
                             errors.AddRange(lineErrors);
@@ -605,7 +605,7 @@ namespace BelvoTia.LorvaLor
                                 errors.AddRange(this.CheckEcriture(stringLine, false, obs, total));
                             if (base.Due)
                             {
-                                errors.AddRange(base.CheckDues(entry1.Year, entry1.Month, entryLine, false, total));
+                                errors.AddRange(base.CheckDues(entry.Year, entry.Month, entryLine, false, total));
                             }
                             obs.OutNbEntryLines++;
                         }
@@ -619,15 +619,15 @@ namespace BelvoTia.LorvaLor
         {
             Errors errors = new Errors();
             int compter = 0;
-            int num2 = 0;
+            int lineNumber = 0;
             // The sections are written in a fixed order: chart, journals, then entries. Import
             // switches its parsing mode on these section headers.
-            num2 += this.ExportPlanComptable(obs, streamWriter);
-            num2 += this.ExportJournaux(obs, streamWriter);
+            lineNumber += this.ExportPlanComptable(obs, streamWriter);
+            lineNumber += this.ExportJournaux(obs, streamWriter);
             streamWriter.WriteLine("ECRITURES");
-            num2++;
+            lineNumber++;
             streamWriter.WriteLine("");
-            num2++;
+            lineNumber++;
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (base.IsEntryExportable(entry, obs))
@@ -637,23 +637,23 @@ namespace BelvoTia.LorvaLor
             }
             HelperProgress.Init(ctrl, Resource.ExportTo + " " + base.FormatName, 0, compter);
             compter = 0;
-            foreach (Entry entry1 in obs.Document.Entries)
+            foreach (Entry entry in obs.Document.Entries)
             {
-                if (base.IsEntryExportable(entry1, obs))
+                if (base.IsEntryExportable(entry, obs))
                 {
                     HelperProgress.SetValue(ctrl, compter++);
-                    foreach (EntryLine entryLine in entry1.EntriesLines)
+                    foreach (EntryLine entryLine in entry.EntriesLines)
                     {
                         if (base.IsEntryLineExportable(entryLine, obs))
                         {
                             string line;
-                            this.GetLineFromDocument(entry1, entryLine, obs, out line);
-                            errors.LineNumber = num2;
+                            this.GetLineFromDocument(entry, entryLine, obs, out line);
+                            errors.LineNumber = lineNumber;
                             errors.LineContent = line;
                             // Lines are written even if GetLineFromDocument reported errors. The
                             // check pass is expected to have run first.
                             streamWriter.WriteLine(line);
-                            num2++;
+                            lineNumber++;
                         }
                     }
                 }
