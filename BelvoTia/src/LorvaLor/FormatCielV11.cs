@@ -440,17 +440,17 @@ namespace BelvoTia.LorvaLor
             // with the invariant-like en-US culture and is padded with six leading spaces.
             p_amount = p_amount.PadLeft(AmountSizeMax);
             p_account = p_account.PadRight(AccountSizeMax, ' ');
-            string p_empty2 = string.Empty.PadRight(AnalyticCodeSize);
+            string p_analyticCode = string.Empty.PadRight(AnalyticCodeSize);
             string p_pointing = entryLine.TickingCode.PadRight(PointingNumberSize);
 
             // Eight spaces keep the fixed-width due-date column aligned when there is no single
             // exportable due date.
-            string date3 = "        ";
+            string p_dueDate = "        ";
             // Only a line with exactly one due date exports it; several dues are dropped because
             // the layout holds one date.
             if (entryLine.Dues.Count == 1 && IsDuesExportable(entry.Year, entry.Month, entryLine))
             {
-                date3 = entryLine.Dues[0].Date.ToString("yyyyMMdd");
+                p_dueDate = entryLine.Dues[0].Date.ToString("yyyyMMdd");
             }
 
             // construction de la ligne
@@ -459,14 +459,14 @@ namespace BelvoTia.LorvaLor
             line += entry.Year.ToString("0000");                    // Date YYYY
             line += entry.Month.ToString("00");                     // Date MM
             line += entryLine.Day.ToString("00");
-            line += date3;                                          // Echéance
+            line += p_dueDate;                                          // Echéance
             line += p_voucher;                                      // VoucherNumber
             line += p_account;                                      // Account General
             line += p_purpose;                                      // Manual Purpose
             line += p_amount;                                       // Amount 13 char
             line += p_sens;                                         // Sens
             line += p_pointing;                                     // Pointing number
-            line += p_empty2;                                       // Analytic code
+            line += p_analyticCode;                                       // Analytic code
             line += p_accountFullName;                              // Account fullname
             // The trailing currency flag is optional; without it the line ends after the account
             // name, and import still accepts the line because fewer fields than the full list are
@@ -666,26 +666,26 @@ namespace BelvoTia.LorvaLor
             string line = "";
 
             int lineCounter = 0;
-            int footCounter = 0;
+            int entryCounter = 0;
 
             // First pass only counts exportable entries to size the progress bar.
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    footCounter++;
+                    entryCounter++;
                 }
             }
 
-            HelperProgress.Init(ctrl, Resource.CheckForExportTo + " " + FormatName, 0, footCounter);
+            HelperProgress.Init(ctrl, Resource.CheckForExportTo + " " + FormatName, 0, entryCounter);
 
-            footCounter = 0;
+            entryCounter = 0;
 
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    HelperProgress.SetValue(ctrl, footCounter++);
+                    HelperProgress.SetValue(ctrl, entryCounter++);
                     obs.OutNbEntries++;
 
                     foreach (EntryLine entryLine in entry.EntriesLines)
@@ -698,7 +698,7 @@ namespace BelvoTia.LorvaLor
                             // how import groups lines. The line is then parsed back through
                             // CheckStructLine, so the export layout is checked by the import
                             // rules.
-                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, footCounter, out line);
+                            Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, entryCounter, out line);
 
                             errors.LineNumber = lineCounter;
                             errors.LineContent = line;
@@ -727,25 +727,25 @@ namespace BelvoTia.LorvaLor
             string line = "";
 
             int lineCounter = 0;
-            int footCounter = 0;
+            int entryCounter = 0;
 
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    footCounter++;
+                    entryCounter++;
                 }
             }
 
-            HelperProgress.Init(ctrl, Resource.ExportTo + " " + FormatName, 0, footCounter);
+            HelperProgress.Init(ctrl, Resource.ExportTo + " " + FormatName, 0, entryCounter);
 
-            footCounter = 0;
+            entryCounter = 0;
 
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    HelperProgress.SetValue(ctrl, footCounter++);
+                    HelperProgress.SetValue(ctrl, entryCounter++);
 
                     foreach (EntryLine entryLine in entry.EntriesLines)
                     {
@@ -754,10 +754,10 @@ namespace BelvoTia.LorvaLor
 
                             lineCounter++;
 
-                            // Same numbering as in the check pass: footCounter was already
+                            // Same numbering as in the check pass: entryCounter was already
                             // incremented, so the first exported entry is numbered 1 and written
                             // as "00001".
-                            GetLineFromDocument(entry, entryLine, obs, footCounter, out line);
+                            GetLineFromDocument(entry, entryLine, obs, entryCounter, out line);
 
                             errors.LineNumber = lineCounter;
                             errors.LineContent = line;

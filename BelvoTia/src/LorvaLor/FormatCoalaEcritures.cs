@@ -684,7 +684,7 @@ namespace BelvoTia.LorvaLor
       Errors errors = new Errors();
       string line = "";
       int count = 0;
-      bool plancompta = false;
+      bool ecriture = false;
 
       // Lecture de la ligne courante
       while ((line = streamReader.ReadLine()) != null)
@@ -701,11 +701,11 @@ namespace BelvoTia.LorvaLor
           // the lines that were validated.
           if (line.StartsWith("ECRITURES"))
           {
-            plancompta = true;
+            ecriture = true;
             continue;
           }
 
-          if (plancompta)
+          if (ecriture)
           {
             errors.AddRange(ImportEcriture(line, obs, count));
           }

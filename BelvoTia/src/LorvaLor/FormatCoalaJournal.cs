@@ -443,8 +443,8 @@ namespace BelvoTia.LorvaLor
       int nbLines = 0;
       int indexLine = 0;
 
-      int sizeLine;
-      sizeLine = 0;
+      int lineNumber;
+      lineNumber = 0;
 
       foreach (Entry entry in obs.Document.Entries)
       {
@@ -472,14 +472,14 @@ namespace BelvoTia.LorvaLor
           {
             if (this.IsEntryLineExportable(entryLine, obs))
             {
-              sizeLine++;
+              lineNumber++;
               // The check pass rebuilds the exact exported text and then re-parses it. The
               // validation therefore applies to what will be written, not to the document values.
               Errors lineErrors = GetLineFromDocument(entry, entryLine, obs, out line);
 
               // This numbers exported lines, not entries. It counts one for each exportable entry
               // line across the whole document.
-              errors.LineNumber = sizeLine;
+              errors.LineNumber = lineNumber;
               errors.LineContent = line;
 
               errors.AddRange(lineErrors);
@@ -488,12 +488,12 @@ namespace BelvoTia.LorvaLor
               // error the line may be empty or incomplete.
               if (lineErrors.Fatal == 0)
               {
-                errors.AddRange(CheckEcriture(line, false, obs, sizeLine));
+                errors.AddRange(CheckEcriture(line, false, obs, lineNumber));
               } // if
 
               if (base.Due)
               {
-                errors.AddRange(CheckDues(entry.Year, entry.Month, entryLine, false, sizeLine));
+                errors.AddRange(CheckDues(entry.Year, entry.Month, entryLine, false, lineNumber));
               } // if
 
               obs.OutNbEntryLines++;
@@ -523,8 +523,8 @@ namespace BelvoTia.LorvaLor
       int nbLines = 0;
       int indexLine = 0;
 
-      int sizeLine;
-      sizeLine = 0;
+      int lineNumber;
+      lineNumber = 0;
 
       foreach (Entry entry in obs.Document.Entries)
       {
@@ -547,12 +547,12 @@ namespace BelvoTia.LorvaLor
           {
             if (this.IsEntryLineExportable(entryLine, obs))
             {
-              sizeLine++;
+              lineNumber++;
               // Errors from building the line are not collected here. InternalExport relies on
               // InternalCheckForExport having reported them.
               GetLineFromDocument(entry, entryLine, obs, out line);
 
-              errors.LineNumber = sizeLine;
+              errors.LineNumber = lineNumber;
               errors.LineContent = line;
 
               streamWriter.WriteLine(line);

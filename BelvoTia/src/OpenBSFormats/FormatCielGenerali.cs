@@ -548,7 +548,7 @@ namespace BelvoTia.OpenBSFormats
             return null;
         }
 
-        private Errors CheckQuantity(string analyticCode)
+        private Errors CheckQuantity(string quantity)
         {
             return null;
         }

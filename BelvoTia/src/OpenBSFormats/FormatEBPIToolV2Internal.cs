@@ -916,12 +916,12 @@ namespace BelvoTia.OpenBSFormats
                 //Statut
                 if (errors.Fatal == 0)
                 {
-                    List<string> allowedSentences = new List<string>();
-                    allowedSentences.Add("B"); //Simulation
-                    allowedSentences.Add("V"); //Validé
-                    allowedSentences.Add(" "); //Aucun            
-                    errors.AddRange(CheckStatut(splittedLine[(int)LineEntryLine.Statut], allowedSentences, lineNumber));
-                    allowedSentences = null;
+                    List<string> statuts = new List<string>();
+                    statuts.Add("B"); //Simulation
+                    statuts.Add("V"); //Validé
+                    statuts.Add(" "); //Aucun            
+                    errors.AddRange(CheckStatut(splittedLine[(int)LineEntryLine.Statut], statuts, lineNumber));
+                    statuts = null;
                 }
 
                 //EventNumber
@@ -1329,8 +1329,8 @@ namespace BelvoTia.OpenBSFormats
                 //Split
                 List<string> splittedLine = splitter.Split(line.Substring(1), true);
 
-                DateTime temp = DateTime.MinValue;
-                HelperFormat.ParseDate(splittedLine[(int)LineDue.Date], new string[] { "yyyyMMdd" }, out temp);
+                DateTime dueDate = DateTime.MinValue;
+                HelperFormat.ParseDate(splittedLine[(int)LineDue.Date], new string[] { "yyyyMMdd" }, out dueDate);
 
                 Amount dueAmount = new Amount();
                 //Sens
@@ -1343,7 +1343,7 @@ namespace BelvoTia.OpenBSFormats
                     dueAmount.Debit = HelperFormat.ParseDecimal(splittedLine[(int)LineDue.Amount], Nfi);
                 }
 
-                Due due = new Due(temp, dueAmount);
+                Due due = new Due(dueDate, dueAmount);
                 currentEntryLine.Dues.Add(due);
             }
             else
@@ -1501,16 +1501,16 @@ namespace BelvoTia.OpenBSFormats
             Errors errors = new Errors();
 
             //Variables
-            int cptQuantities = 0;
+            int entryCounter = 0;
             int count = 0;
             int entryNumber;
 
-            //Get sum of amount
+            //Count the exportable entries
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    cptQuantities++;
+                    entryCounter++;
                 }
             }
 
@@ -1518,10 +1518,10 @@ namespace BelvoTia.OpenBSFormats
             HelperProgress.Init(ctrl,
                         Resource.CheckForExportTo + " " + base.FormatName,
                         0,
-                        cptQuantities);
+                        entryCounter);
 
             // Accounts
-            cptQuantities = 0;
+            entryCounter = 0;
             foreach (Account account in obs.Data.Accounts)
             {
                 // Only accounts and journals owned by this format are written.
@@ -1563,7 +1563,7 @@ namespace BelvoTia.OpenBSFormats
                 if (IsEntryExportable(entry, obs))
                 {
                     //Progress
-                    HelperProgress.SetValue(ctrl, cptQuantities++);
+                    HelperProgress.SetValue(ctrl, entryCounter++);
 
                     int lineNumber = 0;
                     entryNumber += 1;
@@ -1632,16 +1632,16 @@ namespace BelvoTia.OpenBSFormats
             Errors errors = new Errors();
 
             //Variables
-            int cptQuantities = 0;
+            int entryCounter = 0;
             int count = 0;
             int entryNumber;
 
-            //Get sum of amount
+            //Count the exportable entries
             foreach (Entry entry in obs.Document.Entries)
             {
                 if (IsEntryExportable(entry, obs))
                 {
-                    cptQuantities++;
+                    entryCounter++;
                 }
             }
 
@@ -1649,10 +1649,10 @@ namespace BelvoTia.OpenBSFormats
             HelperProgress.Init(ctrl,
                         Resource.ExportTo + " " + base.FormatName,
                         0,
-                        cptQuantities);
+                        entryCounter);
 
             // Accounts
-            cptQuantities = 0;
+            entryCounter = 0;
             foreach (Account account in obs.Data.Accounts)
             {
                 if (account.FormatGuid == base.Guid)
@@ -1693,7 +1693,7 @@ namespace BelvoTia.OpenBSFormats
                 if (IsEntryExportable(entry, obs))
                 {
                     //Progress
-                    HelperProgress.SetValue(ctrl, cptQuantities++);
+                    HelperProgress.SetValue(ctrl, entryCounter++);
 
                     int lineNumber = 0;
                     entryNumber += 1;
