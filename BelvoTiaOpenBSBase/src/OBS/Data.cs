@@ -243,10 +243,9 @@ namespace BelvoTia.OpenBSBase.OBS
         public bool Deserialize(XmlReader reader, OpenBS documentRef, object ctrl)
         {
             int id = 0;
-            bool b = false;
-            bool b2 = true;
+            bool reading = true;
             PropertyInfo[] tabInfo = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
-            if (reader.Name != this.GetType().Name) return b;
+            if (reader.Name != this.GetType().Name) return false;
             // The subtree's first node is the opening element itself, so matching starts there.
             XmlReader subTree = reader.ReadSubtree();
             while (subTree.Read())
@@ -256,7 +255,7 @@ namespace BelvoTia.OpenBSBase.OBS
                     case XmlNodeType.Element:
                         // Text is taken only after a matched property that has no BS attribute.
                         // Text after an unknown element is skipped.
-                        b2 = false;
+                        reading = false;
                         id = GetFieldFromTab(subTree.Name.ToLower(), tabInfo);
                         if (id != -1)
                         {
@@ -288,12 +287,12 @@ namespace BelvoTia.OpenBSBase.OBS
                             }
                             else
                             {
-                                b2 = true;
+                                reading = true;
                             }
                         }
                         break;
                     case XmlNodeType.Text:
-                        if (b2 == true)
+                        if (reading == true)
                         {
                             tabInfo[id].SetValue(this, Convert.ChangeType(subTree.Value, tabInfo[id].PropertyType), null);
                             id++;

@@ -522,7 +522,7 @@ namespace BelvoTia.OpenBSBase.OBS
 
             // Save folder
             return folder.SaveAsXml(
-                Path.Combine( savePath, "Folder.Xml" ),
+                Path.Combine( savePath, Includes.FolderFileName ),
                 null,
                 ctrl );
         }
@@ -584,14 +584,14 @@ namespace BelvoTia.OpenBSBase.OBS
         public bool LoadData( object ctrl )
         {
             // Load data from saved folders
-            if( File.Exists( Path.Combine( folderPath, "Data.Xml" ) ) )
+            if( File.Exists( Path.Combine( folderPath, Includes.DataFileName ) ) )
             {
                 // The current data is replaced before loading, so a failed load leaves a freshly
                 // built Data instead of the old one.
                 data = null;
                 data = new Data( folder.Info, folder.FolderInfo );
                 return data.LoadAsXml(
-                    Path.Combine( folderPath, "Data.Xml" ),
+                    Path.Combine( folderPath, Includes.DataFileName ),
                     this,
                     ctrl );
             }
@@ -610,7 +610,7 @@ namespace BelvoTia.OpenBSBase.OBS
                 if( !Directory.Exists( folderPath ) )
                     Directory.CreateDirectory( folderPath );
                 return data.SaveAsXml(
-                    Path.Combine( folderPath, "Data.Xml" ),
+                    Path.Combine( folderPath, Includes.DataFileName ),
                     null,
                     ctrl );
             }
@@ -621,9 +621,9 @@ namespace BelvoTia.OpenBSBase.OBS
         public bool DeleteData( object ctrl )
         {
             // Delete saved data of folder
-            if( File.Exists( Path.Combine( folderPath, "Data.Xml" ) ) )
+            if( File.Exists( Path.Combine( folderPath, Includes.DataFileName ) ) )
             {
-                File.Delete( Path.Combine( folderPath, "Data.Xml" ) );
+                File.Delete( Path.Combine( folderPath, Includes.DataFileName ) );
             }
 
             // Always reports success, including when there was no file to delete.

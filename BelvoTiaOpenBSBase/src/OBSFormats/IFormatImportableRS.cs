@@ -9,7 +9,7 @@ namespace BelvoTia.OpenBSBase.OBSFormats
     /// </summary>
     public interface IFormatImportableRS
     {
-        Errors CheckForImport(string fileNameOut, OpenBS documentSource, object ctrl);
+        Errors CheckForImport(string fileNameIn, OpenBS documentSource, object ctrl);
         Errors Import(bool withCheck, OpenBS documentSource, string fileNameIn, object ctrl);
         Account GetRealAccount(Account account, OpenBS documentSource);
     }

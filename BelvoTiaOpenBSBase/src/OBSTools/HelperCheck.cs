@@ -58,7 +58,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
 
       for (int i = 0; i < val.Length; i++)
       {
-        if ((short)((short)result & 3) == 3)
+        if ((result & TypeString.AlphaNumeric) == TypeString.AlphaNumeric)
           break;
 
         if (char.IsDigit(val[i]))

@@ -19,7 +19,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
             if (entry != null && entry.Journal != null && entryLine != null && entryLine.Account != null)
             {
                 // Throws when year, month and day do not form a valid date.
-                DateTime date = new DateTime((int)entry.Year, (int)entry.Month, (int)entryLine.Day);
+                DateTime date = new DateTime(entry.Year, entry.Month, entryLine.Day);
 
                 // Output shape, for example "05/03/2024 VE 411000 AUX Sale 120.50D EUR"; the
                 // auxiliary account and zero amounts are omitted.

@@ -123,7 +123,7 @@ namespace BelvoTia.OpenBSBase.OBSTools
       /// <summary>
       /// Propose un Compte unique basé sur un Compte non unique + numéro (ex: 451 -> 45101)
       /// </summary>
-      public static void UniqueAccount(bool forced, Account accout, OpenBS documentSource, FormatRS formatProposal)
+      public static void UniqueAccount(bool forced, Account account, OpenBS documentSource, FormatRS formatProposal)
       {
         // Without forced, a code that is not too long is left as is. The bare code is never
         // tested; the first candidate already carries "01".
@@ -132,51 +132,51 @@ namespace BelvoTia.OpenBSBase.OBSTools
         string strProposal = string.Empty;
 
         // Taille trop longue
-        if (IsAccountSizeTooBig(accout, formatProposal))
-          AccountSizeTooBig(accout, formatProposal);
+        if (IsAccountSizeTooBig(account, formatProposal))
+          AccountSizeTooBig(account, formatProposal);
         else if (!forced)
           return;
         
         // Vérifie S'il y a des auxiliaires
-        if (formatProposal.ParamsFormat.Auxiliary && accout.Auxiliary != string.Empty)
+        if (formatProposal.ParamsFormat.Auxiliary && account.Auxiliary != string.Empty)
         {
             // Regarde s'il n'y a pas déjà cet auxiliaire
-            if (accout.Auxiliary.Length > formatProposal.ParamsFormat.AuxiliaryLength - 2)
-              accout.Auxiliary = accout.Auxiliary.Substring(0, formatProposal.ParamsFormat.AuxiliaryLength - 2);
-            strProposal = accout.Auxiliary;
-            strProposal = accout.Auxiliary + i.ToString("00");
+            if (account.Auxiliary.Length > formatProposal.ParamsFormat.AuxiliaryLength - 2)
+              account.Auxiliary = account.Auxiliary.Substring(0, formatProposal.ParamsFormat.AuxiliaryLength - 2);
+            strProposal = account.Auxiliary;
+            strProposal = account.Auxiliary + i.ToString("00");
             // Suffixes run from 01 upward; once 98 is found taken the loop ends and 99 becomes the
             // proposal. The general code is not changed in this branch.
-            while (!errorNumberGenerated && documentSource.IsExistAccount(accout.General, strProposal, formatProposal.Guid))
+            while (!errorNumberGenerated && documentSource.IsExistAccount(account.General, strProposal, formatProposal.Guid))
             {
                 // Code auxiliaire si le nombre est > 98
                 if (i >= 98)
                   errorNumberGenerated = true;
 
                 i++;
-                strProposal = accout.Auxiliary + i.ToString("00");
+                strProposal = account.Auxiliary + i.ToString("00");
             }
 
-            accout.Auxiliary = strProposal;
+            account.Auxiliary = strProposal;
         }
         else
         {
             //Regarde s'il n'y a pas déjà ce compte général
-            if (accout.General.Length > formatProposal.ParamsFormat.GeneralLength - 2)
-              accout.General = accout.General.Substring(0, formatProposal.ParamsFormat.GeneralLength - 2);
-            strProposal = accout.General;
-            strProposal = accout.General + i.ToString("00");
-            while (!errorNumberGenerated && documentSource.IsExistAccount(strProposal, accout.Auxiliary, formatProposal.Guid))
+            if (account.General.Length > formatProposal.ParamsFormat.GeneralLength - 2)
+              account.General = account.General.Substring(0, formatProposal.ParamsFormat.GeneralLength - 2);
+            strProposal = account.General;
+            strProposal = account.General + i.ToString("00");
+            while (!errorNumberGenerated && documentSource.IsExistAccount(strProposal, account.Auxiliary, formatProposal.Guid))
             {
                 // Code auxiliaire si le nombre est > 98
                 if (i >= 98)
                     errorNumberGenerated = true;
 
                 i++;
-                strProposal = accout.General + i.ToString("00");
+                strProposal = account.General + i.ToString("00");
             }
 
-            accout.General = strProposal;
+            account.General = strProposal;
         }
       }
 
