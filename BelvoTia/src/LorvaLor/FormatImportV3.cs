@@ -64,7 +64,7 @@ namespace BelvoTia.LorvaLor
 		/// Counts the analytic lines read since the last journal line. Each journal line resets it
 		/// to zero, and CheckStructLineAnalytique rejects lines beyond ProfitCenterAxisMax.
 		/// </summary>
-		private int profitCenterAxisCout;
+		private int profitCenterAxisCount;
 		private BelvoTia.OpenBSBase.OBSTools.GetFieldsFromLine splitter;
 		private bool isHeader;
 
@@ -178,7 +178,7 @@ namespace BelvoTia.LorvaLor
 			BelvoTia.OpenBSBase.OBSError.Error error;
 			// Once ProfitCenterAxisMax analytic lines have followed one journal line, each further
 			// one is reported and its amount is not checked.
-			if (this.profitCenterAxisCout >= ProfitCenterAxisMax)
+			if (this.profitCenterAxisCount >= ProfitCenterAxisMax)
 			{
 				error = new BelvoTia.OpenBSBase.OBSError.Error(
 				EnumErrors.TooManyAnalyticalLine,
@@ -198,7 +198,7 @@ namespace BelvoTia.LorvaLor
 
 				listErrors.Add(error);
 			}
-			profitCenterAxisCout++;
+			profitCenterAxisCount++;
 
 			return listErrors;
 		}
@@ -265,7 +265,7 @@ namespace BelvoTia.LorvaLor
 			if (char.IsNumber(line, 0))
 			{
 				// A new journal line starts a fresh count of its analytic lines.
-				profitCenterAxisCout = 0;
+				profitCenterAxisCount = 0;
 				List<string> fields = splitter.Split(line, true);
 				if (fields == null)
 				{

@@ -29,7 +29,7 @@ namespace BelvoTia.LorvaLor
         /// every accounting line and compared against ProfitCenterAxisMax before each analytic line
         /// is accepted.
         /// </summary>
-        private int profitCenterAxisCout = 0;
+        private int profitCenterAxisCount = 0;
         /// <summary>
         /// Shared comma splitter, configured in the constructor. The same instance is used for
         /// checking, importing and analytic lines, so every path splits fields the same way.
@@ -220,7 +220,7 @@ namespace BelvoTia.LorvaLor
             Errors errors = new Errors();
             Error error = null;
 
-            if (profitCenterAxisCout >= ProfitCenterAxisMax)
+            if (profitCenterAxisCount >= ProfitCenterAxisMax)
             {
                 error = new Error(EnumErrors.ERROR, Resource.TooManyAnalyticalLine);
                 error.InfoComp.Add(Resource.LineNumber, number.ToString());
@@ -240,7 +240,7 @@ namespace BelvoTia.LorvaLor
                 errors.Add(error);
             }
 
-            profitCenterAxisCout++;
+            profitCenterAxisCount++;
 
             return errors;
         }
@@ -274,7 +274,7 @@ namespace BelvoTia.LorvaLor
             if (Char.IsNumber(line, 0))
             {
                 // A new accounting line starts a fresh group of analytic lines.
-                profitCenterAxisCout = 0;
+                profitCenterAxisCount = 0;
 
                 List<string> list = splitter.Split(line, true);
 
@@ -542,12 +542,12 @@ namespace BelvoTia.LorvaLor
                 int iLigne = 1;
                 // Encoding.Default is used with BOM detection enabled, so UTF-8 files that carry a
                 // BOM are still read correctly.
-                StreamReader bip = new StreamReader(fileNameIn, Encoding.Default, true);
+                StreamReader reader = new StreamReader(fileNameIn, Encoding.Default, true);
                 try
                 {
                     // Leading empty lines are skipped, so the first non-empty line is the one
                     // tested as a header.
-                    while ((sLine = bip.ReadLine()) != null)
+                    while ((sLine = reader.ReadLine()) != null)
                     {
                         if (!string.IsNullOrEmpty(sLine))
                         {
@@ -571,10 +571,10 @@ namespace BelvoTia.LorvaLor
 
 
                     // Progress is measured in bytes of the underlying stream, cast to int.
-                    HelperProgress.Init(ctrl, Resource.CheckForImportFrom + " " + FormatName, 0, (int)(bip.BaseStream.Length));
-                    while ((sLine = bip.ReadLine()) != null)
+                    HelperProgress.Init(ctrl, Resource.CheckForImportFrom + " " + FormatName, 0, (int)(reader.BaseStream.Length));
+                    while ((sLine = reader.ReadLine()) != null)
                     {
-                        HelperProgress.SetValue(ctrl, (int)(bip.BaseStream.Position));
+                        HelperProgress.SetValue(ctrl, (int)(reader.BaseStream.Position));
                         if (!String.IsNullOrEmpty(sLine))
                         {
                             errors.AddRange(CheckStructLine(true, sLine, iLigne, documentSource));
@@ -586,7 +586,7 @@ namespace BelvoTia.LorvaLor
                 }
                 finally
                 {
-                    if (bip != null) bip.Dispose();
+                    if (reader != null) reader.Dispose();
                 }
             }
 
@@ -789,7 +789,7 @@ namespace BelvoTia.LorvaLor
             {
                 string sLine;
 
-                StreamReader bip = new StreamReader(fileNameIn, Encoding.Default, true);
+                StreamReader reader = new StreamReader(fileNameIn, Encoding.Default, true);
                 try
                 {
                     //dernière ecriture importer, initialiser à null
@@ -797,7 +797,7 @@ namespace BelvoTia.LorvaLor
                     EntryLine writtingLine = null;
 
 
-                    while ((sLine = bip.ReadLine()) != null)
+                    while ((sLine = reader.ReadLine()) != null)
                     {
                         if (!string.IsNullOrEmpty(sLine))
                         {
@@ -819,10 +819,10 @@ namespace BelvoTia.LorvaLor
                     }
 
                     int iLigne = 0;
-                    HelperProgress.Init(ctrl, Resource.ImportFrom + " " + FormatName, 0, (int)(bip.BaseStream.Length));
-                    while ((sLine = bip.ReadLine()) != null)
+                    HelperProgress.Init(ctrl, Resource.ImportFrom + " " + FormatName, 0, (int)(reader.BaseStream.Length));
+                    while ((sLine = reader.ReadLine()) != null)
                     {
-                        HelperProgress.SetValue(ctrl, (int)(bip.BaseStream.Position));
+                        HelperProgress.SetValue(ctrl, (int)(reader.BaseStream.Position));
                         if (!String.IsNullOrEmpty(sLine))
                         {
                             ImportLine(sLine, errors, ref writting, ref writtingLine, documentSource);
@@ -832,7 +832,7 @@ namespace BelvoTia.LorvaLor
                 }
                 finally
                 {
-                    if (bip != null) bip.Dispose();
+                    if (reader != null) reader.Dispose();
                 }
             }
 
@@ -996,7 +996,7 @@ namespace BelvoTia.LorvaLor
                 {
 
 
-                    FileStream cipe = null;
+                    FileStream fsTest = null;
                     // Comptes.txt is written in the directory of the folder's OutputFile, not next
                     // to fileNameOut.
                     string sRep = System.IO.Path.GetDirectoryName(documentSource.Folder.OutputFile);
@@ -1009,7 +1009,7 @@ namespace BelvoTia.LorvaLor
                     try
                     {
                         // Try to open file in asked mode
-                        cipe = File.Open(sRep, FileMode.OpenOrCreate, FileAccess.Write);
+                        fsTest = File.Open(sRep, FileMode.OpenOrCreate, FileAccess.Write);
                     }
 
                     catch (Exception ex)
@@ -1024,9 +1024,9 @@ namespace BelvoTia.LorvaLor
 
                     finally
                     {
-                        if (cipe != null)
+                        if (fsTest != null)
                         {
-                            cipe.Close();
+                            fsTest.Close();
                         }
                     }
 
@@ -1034,7 +1034,7 @@ namespace BelvoTia.LorvaLor
                     {
                         // The StreamWriter is opened with append set to false, so it replaces any
                         // earlier Comptes.txt.
-                        using (StreamWriter bop = new StreamWriter(sRep, false, Encoding.Default))
+                        using (StreamWriter writer = new StreamWriter(sRep, false, Encoding.Default))
                         {
                             sLine = "";
                             sLine1 = "";
@@ -1056,7 +1056,7 @@ namespace BelvoTia.LorvaLor
                                 // each account line.
                                 sLine += ",,,,,,,,";
 
-                                bop.WriteLine(sLine);
+                                writer.WriteLine(sLine);
                                 }
                             }
                         }

@@ -46,7 +46,7 @@ namespace BelvoTia.LorvaLor
         enum enValidFormat { Account, Journal };
         private GetFieldsFromLine splitter;
 
-        int profitCenterAxisCout;
+        int profitCenterAxisCount;
 
         /// <summary>
         /// Le constructeur de la classe
@@ -147,7 +147,7 @@ namespace BelvoTia.LorvaLor
             Error error = null;
 
             // Once the count reaches the maximum, the line is rejected without parsing its fields.
-            if (profitCenterAxisCout >= ProfitCenterAxisMax)
+            if (profitCenterAxisCount >= ProfitCenterAxisMax)
             {
                 error = new Error(EnumErrors.TooManyAnalyticalLine, Resource.TooManyAnalyticalLine);
                 error.InfoComp.Add(Resource.LineNumber, number.ToString());
@@ -164,7 +164,7 @@ namespace BelvoTia.LorvaLor
                 error.InfoComp.Add(Resource.Line, line);
                 listErrors.Add(error);
             }
-            profitCenterAxisCout++;
+            profitCenterAxisCount++;
             return listErrors;
         }
 
@@ -186,7 +186,7 @@ namespace BelvoTia.LorvaLor
             }
             // Each accounting line resets the analytic counter, so the limit of
             // ProfitCenterAxisMax (3) applies per accounting line, not per file.
-            profitCenterAxisCout = 0;
+            profitCenterAxisCount = 0;
 
             List<string> fldLine = splitter.Split(line, true);
             if (fldLine == null)
