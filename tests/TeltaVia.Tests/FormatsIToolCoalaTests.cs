@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BelvoTia;
+using BelvoTia.OpenBSBase.OBS;
 using BelvoTia.OpenBSBase.OBSError;
 using BelvoTia.OpenBSBase.OBSMetier;
 using Xunit;
@@ -41,14 +42,21 @@ namespace TeltaVia.Tests
         };
 
         /// <summary>
-        /// Runs one transfer in a fresh store and returns its errors and the lines written.
+        /// Runs one transfer in a fresh store and returns its errors and the lines written; year,
+        /// when given, is the host folder's fiscal year in place of 2024.
         /// </summary>
-        static Errors Run(Guid partner, bool format1To2, string input, out RS rs, out string[] output)
+        static Errors Run(Guid partner, bool format1To2, string input, out RS rs, out string[] output, int year = 0)
         {
             string dir = Exchange.NewDirectory();
             rs = new RS(dir, dir, dir, true, false);
             string file = Path.Combine(dir, "out.txt");
-            Errors errors = Exchange.Transfer(rs, Exchange.NewFolder(rs, partner, format1To2, input, file));
+            Folder folder = Exchange.NewFolder(rs, partner, format1To2, input, file);
+            if (year != 0)
+            {
+                folder.StartingDate = new DateTime(year, 1, 1);
+                folder.EndingDate = new DateTime(year, 12, 31);
+            }
+            Errors errors = Exchange.Transfer(rs, folder);
             output = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
             Directory.Delete(dir, true);
             return errors;
@@ -277,17 +285,11 @@ namespace TeltaVia.Tests
             }, lines);
 
             // A host folder of another century: its entries keep their year.
-            string dir = Exchange.NewDirectory(), output = Path.Combine(dir, "out.txt");
             string input = Saved(File.ReadAllLines(Exchange.Data("ITool.txt")).Select(l => l.Replace("\t2024", "\t1999")).ToArray());
-            rs = new RS(dir, dir, dir, true, false);
-            var folder = Exchange.NewFolder(rs, CoalaEcritures, true, input, output);
-            folder.StartingDate = new DateTime(1999, 1, 1);
-            folder.EndingDate = new DateTime(1999, 12, 31);
-            errors = Exchange.Transfer(rs, folder);
-            Assert.True(errors.Fatal == 0, Exchange.Describe(errors));
-            Assert.Equal("\t15/01/1999 VE 4110000000 \"F001\" \"Facture 1\" D 120,00 E ", File.ReadAllLines(output)[2]);
+            errors = Run(CoalaEcritures, true, input, out rs, out lines, 1999);
             File.Delete(input);
-            Directory.Delete(dir, true);
+            Assert.True(errors.Fatal == 0, Exchange.Describe(errors));
+            Assert.Equal("\t15/01/1999 VE 4110000000 \"F001\" \"Facture 1\" D 120,00 E ", lines[2]);
         }
 
         [Fact]
