@@ -80,6 +80,7 @@ namespace TeltaVia.Tests
             Assert.Equal(2, rs.OpenBS.Data.JournalsJoints.Count);
             Assert.Equal(3, rs.OpenBS.Data.AccountsJoints.Count);
             Assert.Equal(TwoEntries, Entries(rs));
+            Assert.Equal(new DateTime(2024, 2, 15), rs.OpenBS.Document.Entries[0].EntriesLines[0].Dues[0].Date);
             Assert.Equal("Banque", rs.OpenBS.GetJournal("BQ", Azur).FullName);
             Assert.Contains("J\tBQ\tBanque\tBQ", written);
         }

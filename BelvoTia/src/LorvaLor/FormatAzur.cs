@@ -879,6 +879,10 @@ namespace BelvoTia.LorvaLor
                 // currency.
                 amount.Currency = obs.Folder.Currency;
                 entryLine.HostAmount = entryLine.VoucherAmount = amount;
+                // The due date field, blank when the line has none, gives the line's single due.
+                DateTime dueDate;
+                if (HelperFormat.ParseDate(_champs[(int)enentryLine.DueDate], new string[] { dateFormat }, out dueDate) == null && dueDate != DateTime.MinValue)
+                    entryLine.Dues.Add(new Due(dueDate, amount));
                 // Entries are grouped by month, year and journal code. Every MV line of the same
                 // journal in the same month joins one Entry, whatever order the lines come in.
                 // Only the first line of a group creates the Entry and increments InNbEntries.
